@@ -1090,6 +1090,7 @@ public class EventHandler : SingeltonBase<EventHandler>
 
     public void On_GernadeBooster_Capture()
     {
+        SingletonForScripts<Refrences>.Instance.Player.GetComponent<GernadeThrower>().Gernade_Timer += Constants.GrenadeBoosterTime;
     }
 
     #region Hook

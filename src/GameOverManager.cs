@@ -36,9 +36,9 @@ public class GameOverManager : MonoBehaviour
         {
             isLevelCompletion = false;
             Variables.rateCount++;
-            // Counts completions: at the third story-mode completion without a rating, the rate
+            // Counts completions: at the third career-mode completion without a rating, the rate
             // popup shows instead of the completion sound and state, and the count restarts at 0.
-            if (Variables.rateCount >= 3 && !UserPrefs.isRatesUS && Variables.currentModeType == Constants.ModeType.STORYMODE)
+            if (Variables.rateCount >= 3 && !UserPrefs.isRatesUS && Variables.currentModeType == Variables.ModeType.CAREERMODE)
             {
                 Instantiate(Resources.Load("uGUIMenus/RateUsConfirmation"));
                 Variables.rateCount = 0;
@@ -74,6 +74,7 @@ public class GameOverManager : MonoBehaviour
         }
         // LEVELFAIL keeps Update's completion branch from running during the fail camera rotation.
         state = LevelState.LEVELFAIL;
+        SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.CRASHED);
     }
     private void setCameraRotation()
     {

@@ -857,6 +857,41 @@ public class PlayerController : MonoBehaviour, IPunObservable
         return false;
     }
 
+    void OnTriggerEnter(Collider collide)
+    {
+        if (collide.CompareTag("water"))
+            isOnWater = true;
+        else if (collide.CompareTag("Ladder"))
+            isClimbing = true;
+        else if (collide.CompareTag("LadderTop"))
+            isClimbing = false;
+        else if (collide.CompareTag("Trampoline"))
+            trampolineMode = true;
+        else if (collide.CompareTag("TriggerToSlide"))
+        {
+            slide = true;
+            isControl = false;
+            k = 0;
+            _animController.Enable_RollUp();
+        }
+        else if (collide.CompareTag("JetpackBooster"))
+            SingeltonBase<EventHandler>.Instance.jetPackPickUpButton.SetActive(true);
+        else if (collide.CompareTag("RocketBooster"))
+            SingeltonBase<EventHandler>.Instance.rocketPickupButton.SetActive(true);
+        else if (collide.CompareTag("SucideBooster"))
+            SingeltonBase<EventHandler>.Instance.sucidePickupButton.SetActive(true);
+        else if (collide.CompareTag("GunBooster"))
+        {
+            SingeltonBase<EventHandler>.Instance.On_GunBooster_Capture();
+            collide.gameObject.SetActive(false);
+        }
+        else if (collide.CompareTag("GernadeBooster"))
+        {
+            SingeltonBase<EventHandler>.Instance.On_GernadeBooster_Capture();
+            collide.gameObject.SetActive(false);
+        }
+    }
+
     void OnTriggerExit(Collider collide)
     {
         if (collide.CompareTag("BuildingExitTrigger"))
@@ -877,6 +912,12 @@ public class PlayerController : MonoBehaviour, IPunObservable
         {
             SingeltonBase<EventHandler>.Instance.sucidePickupButton.SetActive(false);
         }
+        else if (collide.CompareTag("water"))
+            isOnWater = false;
+        else if (collide.CompareTag("Ladder"))
+            isClimbing = false;
+        else if (collide.CompareTag("Trampoline"))
+            trampolineMode = false;
     }
     #endregion
 

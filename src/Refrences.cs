@@ -117,6 +117,7 @@ public class Refrences : SingletonForScripts<Refrences>
         {
             // Episode is 1-based here while the level is used as the column index directly.
             targetCount = Constants.targetsPerLevel[UserPrefs.currentEpisode - 1, UserPrefs.currentLevel];
+            Variables.currentMissionCount = 0;
             pointsBarPrefab.SetActive(true);
             pointsBarForeground.fillAmount = 0;
             ShowTargetsCount();

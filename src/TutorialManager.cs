@@ -26,6 +26,11 @@ public class TutorialManager : MonoBehaviour
 
 	private void Start()
 	{
+		TutorialSetup();
+		if (SingletonForScripts<Refrences>.Instance.CareerMode && UserPrefs.currentLevel == 1)
+		{
+			CameraSetupTutorial();
+		}
 	}
 
 	private void Update()

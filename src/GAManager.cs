@@ -1,0 +1,13 @@
+using GameAnalyticsSDK;
+using UnityEngine;
+
+/// <summary>
+/// Sends the game's design events to the analytics service.
+/// </summary>
+public class GAManager : SingeltonBase<GAManager>
+{
+    public void LogDesignEvent(string eventName)
+    {
+        GameAnalytics.NewDesignEvent(eventName);
+    }
+}

@@ -1,0 +1,6 @@
+public enum GrappleMovement
+{
+    None,
+    Drag,
+    Jump
+}

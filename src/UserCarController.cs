@@ -1,0 +1,33 @@
+using UnityEngine;
+
+/// <summary>
+/// A car the goat can drive. While it is in use and enabled, the HUD joystick drives it: forward and
+/// back on the vertical axis, turning on the horizontal one.
+/// </summary>
+public class UserCarController : MonoBehaviour
+{
+    public bool isCarInUse;
+    public float speed = 15f;
+    public float turnSpeed = 60f;
+
+    /// <summary>
+    /// The car's box collider goes off while the goat sits inside. On leaving, PlayerController
+    /// turns it back on 0.2 s after the goat's own colliders.
+    /// </summary>
+    public void ToggleCollider(bool inUse)
+    {
+        isCarInUse = inUse;
+        if (inUse && GetComponent<BoxCollider>())
+            GetComponent<BoxCollider>().enabled = false;
+    }
+
+    void Update()
+    {
+        if (!isCarInUse)
+            return;
+
+        ETCJoystick joyStick = SingeltonBase<EventHandler>.Instance.joyStick;
+        transform.Rotate(0, joyStick.axisX.axisValue * turnSpeed * Time.deltaTime, 0);
+        transform.position += transform.forward * joyStick.axisY.axisValue * speed * Time.deltaTime;
+    }
+}
