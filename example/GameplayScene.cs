@@ -26,8 +26,8 @@ public static partial class Scenes
         Obj("Manager", null, "Manager", typeof(GameOverManager), typeof(PauseResume));
         var device = Obj("DeviceCheck").AddComponent<DeviceSpecificationCheck>();
         device.memorySize = new[] { 1024, 2048, 3072, 4096, 6144 };
-        BuildHud();
-        BuildReferences();
+        EventHandler hud = BuildHud();
+        BuildReferences(hud);
         BuildWorld();
     }
 
@@ -98,6 +98,7 @@ public static partial class Scenes
         hook.GrapplingDistance = 60;
 
         var face = Obj("GoatFace", t);
+        face.layer = 2;
         Box(face, 1, 1, 1, true).center = new Vector3(0, 1, 0.8f);
         face.AddComponent<GoatFaceTrigger>();
         return player;
@@ -116,7 +117,7 @@ public static partial class Scenes
         Obj("Crosshair", camera.transform).SetActive(false);
     }
 
-    static void BuildHud()
+    static EventHandler BuildHud()
     {
         GameObject hud = Obj("Hud", null, "Hud", typeof(CanvasGroup));
         Transform h = hud.transform;
@@ -208,9 +209,10 @@ public static partial class Scenes
         tutorial.AimDisableTutorial = Obj("AimDisableTip", tips);
         foreach (Transform tip in tips)
             tip.gameObject.SetActive(false);
+        return events;
     }
 
-    static void BuildReferences()
+    static void BuildReferences(EventHandler hud)
     {
         var refs = Obj("Refrences").AddComponent<Refrences>();
         Transform r = refs.transform;
@@ -221,7 +223,7 @@ public static partial class Scenes
         refs.DrinkButton = Press("Drink", r).gameObject;
         refs.DrinkButton.SetActive(false);
         refs.PlayerBlood = Picture("PlayerBlood", r);
-        refs.newjoyStick = GameObject.Find("Joystick") ?? Obj("NewJoystick", r);
+        refs.newjoyStick = hud.joyStick.gameObject;
         refs.Gernade_Explosion = Prefab("Effects/GrenadeExplosion");
         refs.sparksEffect = Prefab("Effects/Sparks");
         refs.simple_Explosion = Prefab("Effects/Explosion");
@@ -261,7 +263,7 @@ public static partial class Scenes
 
         foreach (string tag in new[] { "water", "Ladder", "LadderTop", "Trampoline", "JetpackBooster", "RocketBooster", "SucideBooster", "GunBooster", "GernadeBooster" })
             At(Obj(tag, null, tag), -50, 0, 0).AddComponent<BoxCollider>().isTrigger = true;
-        var drink = At(Obj("Drink", null, null, typeof(GoatItemsToEat)), -55, 0, 0);
+        var drink = At(Obj("WaterBottle", null, null, typeof(GoatItemsToEat)), -55, 0, 0);
         Box(drink, 1, 1, 1, true);
 
         // Humans: the body collider (tag HumanAI) under a root holding the health.
@@ -284,6 +286,8 @@ public static partial class Scenes
         GameObject moving = At(Obj("CarPath0", null, "MovingCar", typeof(PhotonView), typeof(MeshRenderer), typeof(Rigidbody)), 100, 0, 40);
         moving.layer = 17;
         Box(moving, 2, 1.5f, 4);
+        moving.GetComponent<MeshRenderer>().material = new Material("CarPaint");
+        moving.AddComponent<CarPhysics>().motion = CarPhysics.CarMotion.MoveAble;
         moving.AddComponent<CarControllerCartoon>();
         Obj("Wheel", moving.transform, null, typeof(WheelRotate));
 
@@ -304,6 +308,7 @@ public static partial class Scenes
     static GameObject Prop(string name, string tag)
     {
         GameObject prop = Obj(name, null, tag, typeof(MeshRenderer));
+        prop.GetComponent<MeshRenderer>().material = new Material(name);
         Box(prop, 1, 2, 1).center = new Vector3(0, 1, 0);
         if (tag == "Container" || tag == "BowlingPin" || tag == "Fuel_Machine")
             prop.AddComponent<Rigidbody>().isKinematic = true;

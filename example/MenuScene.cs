@@ -47,6 +47,8 @@ public static partial class Scenes
         Press("btn_Yes", popup.transform);
         Press("btn_No", popup.transform);
         menus.menus = new[] { main, levels, players };
+        levels.SetActive(false);
+        players.SetActive(false);
 
         GameObject goats = Obj("MenuPlayers", null, "MenuPlayers");
         GameObject goat = Obj("MenuGoat", goats.transform);
@@ -101,7 +103,8 @@ public static partial class Scenes
         }
         Resources.Register("Props/Car", () =>
         {
-            GameObject car = Obj("Car", null, "Car", typeof(MeshRenderer), typeof(Rigidbody));
+            GameObject car = Obj("Car", null, "Car", typeof(MeshRenderer), typeof(Rigidbody), typeof(CarPhysics));
+            car.GetComponent<MeshRenderer>().material = new Material("CarPaint");
             car.layer = 17;
             Box(car, 2, 1.5f, 4);
             return car;

@@ -1086,11 +1086,13 @@ public class EventHandler : SingeltonBase<EventHandler>
         SingletonForScripts<Refrences>.Instance.Player.GetComponent<ShootingController>().Gun_Timer += Constants.GunBoosterTime;
         GunTimer.SetActive(true);
         GunTimer.GetComponentInChildren<Text>().text = string.Empty + Mathf.Round(SingletonForScripts<Refrences>.Instance.Player.GetComponent<ShootingController>().Gun_Timer).ToString();
+        SingletonForScripts<Refrences>.Instance.tutorial_Obj.FireTutorialCallEnable();
     }
 
     public void On_GernadeBooster_Capture()
     {
         SingletonForScripts<Refrences>.Instance.Player.GetComponent<GernadeThrower>().Gernade_Timer += Constants.GrenadeBoosterTime;
+        SingletonForScripts<Refrences>.Instance.tutorial_Obj.GernadeTutorialCallEnable();
     }
 
     #region Hook
