@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Job 1: a level starts in career, free and killer mode.</summary>
@@ -9,10 +10,80 @@ public class LevelStartTests : GameTest
     {
         Play(Variables.ModeType.CAREERMODE, 3);
         Assert.Equal("0/400", Get<Refrences>("Refrences").targetCountText.text);
+        Assert.True(Find("PointsBar").activeSelf);
         Assert.Throws<System.ArgumentException>(() => Find("Hud/LoadingImage"));
         Run("set Hud/Joystick ETCJoystick.axisY.axisValue 1\nstep 1");
         Vector3 goat = Find("Goat").transform.position, camera = Find("Main Camera").transform.position;
         Assert.True(goat.z > 5);
         Assert.InRange(goat.z - camera.z, 7, 10);
+    }
+
+    [Fact]
+    public void LoadingImageFadesBeforeItGoes()
+    {
+        Variables.currentModeType = Variables.ModeType.CAREERMODE;
+        UserPrefs.currentLevel = 0;
+        Run("load " + Constants.SCENE_EPISODE1 + "\nstep 1.56");
+        Assert.Equal(0f, Get<Image>("Hud/LoadingImage/Background").color.a);
+        Assert.Equal("0/100", Get<Refrences>("Refrences").targetCountText.text);
+        Run("step 0.1");
+        Assert.Throws<System.ArgumentException>(() => Find("Hud/LoadingImage"));
+    }
+
+    [Fact]
+    public void FreeModeShowsPropertiesPanelOfUnlockedSkins()
+    {
+        UserPrefs.playerTextures[3] = true;
+        Play(Variables.ModeType.FREEMODE);
+        var hud = Get<EventHandler>("Hud");
+        Assert.False(hud.propertiesPanelGiftImages[3].enabled);
+        Assert.True(hud.propertiesPanelButtons[3].interactable);
+        Assert.True(hud.propertiesPanelGiftImages[1].enabled);
+        Assert.False(hud.propertiesPanelButtons[1].interactable);
+        Assert.False(Find("PointsBar").activeSelf);
+        Assert.False(hud.timeToCompleteLevelUI.activeSelf);
+    }
+
+    [Fact]
+    public void KillerModeShowsCountdownFromSavedTime()
+    {
+        UserPrefs.KillerModeTime = 30;
+        Play(Variables.ModeType.KILLERMODE);
+        var hud = Get<EventHandler>("Hud");
+        Assert.True(hud.timeToCompleteLevelUI.activeSelf);
+        Assert.Equal("30", hud.timeToCompleteLevelText.text);
+    }
+
+    [Fact]
+    public void PlayerWearsSavedSkinAndMask()
+    {
+        Variables.selectedTextureIndex = 2;
+        Variables.GoatMaskNumber = 2;
+        Play(Variables.ModeType.CAREERMODE);
+        Assert.Equal("Skin2", Get<SkinnedMeshRenderer>("Goat/Body").material.name);
+        Assert.True(Find("Goat/GoatHead/Mask2").activeSelf);
+        Assert.False(Find("Goat/GoatHead/Mask0").activeSelf);
+    }
+
+    [Theory]
+    [InlineData(1000, 0)]
+    [InlineData(2500, 2)]
+    [InlineData(8000, 4)]
+    public void QualityLevelCountsMemoryThresholdsPassed(int memory, int quality)
+    {
+        SystemInfo.systemMemorySize = memory;
+        Play(Variables.ModeType.CAREERMODE);
+        Assert.Equal(quality, DeviceSpecificationCheck.currentQualityIndex);
+        Assert.Equal(quality, QualitySettings.GetQualityLevel());
+    }
+
+    [Fact]
+    public void QualityIsPickedOnlyOnce()
+    {
+        SystemInfo.systemMemorySize = 4096;
+        Play(Variables.ModeType.CAREERMODE);
+        SystemInfo.systemMemorySize = 1000;
+        Run("load " + Constants.SCENE_EPISODE1 + "\nstep 0.1");
+        Assert.Equal(3, DeviceSpecificationCheck.currentQualityIndex);
     }
 }
