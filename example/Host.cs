@@ -178,7 +178,11 @@ public class Host
             first = 3;
         }
         string[] args = words.Skip(first).ToArray();
-        MethodInfo method = type.GetMethods(Flags).FirstOrDefault(x => x.Name == name && x.GetParameters().Length >= args.Length
+        // Public methods only, as a button's onClick reaches them; static ones of the game's own
+        // classes only, so no stand-in's test hook (a paid purchase) can be called from here.
+        if (target == null && type.Assembly != typeof(EventHandler).Assembly)
+            throw new ArgumentException("static calls reach the game's own classes only");
+        MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy).FirstOrDefault(x => x.Name == name && x.GetParameters().Length >= args.Length
             && x.GetParameters().Skip(args.Length).All(p => p.HasDefaultValue))
             ?? throw new ArgumentException(type.Name + " has no " + name + " taking " + args.Length);
         ParameterInfo[] ps = method.GetParameters();
