@@ -21,9 +21,16 @@ public static partial class Scenes
 
     static void BuildGameplay()
     {
+        // Online mode: the lobby is not rebuilt; the player enters the offline room under its nickname
+        // (set PhotonNetwork.LocalPlayer.NickName PlayerIndex<n>), which the player's view owns.
+        if (UserPrefs.isMultiplayerMode && !PhotonNetwork.InRoom)
+            PhotonNetwork.JoinOfflineRoom(PhotonNetwork.LocalPlayer.NickName);
         GameObject player = BuildPlayer();
         BuildCamera();
         Obj("Manager", null, "Manager", typeof(GameOverManager), typeof(PauseResume));
+        var sub = Obj("SubMenuManager").AddComponent<SubMenuManager>();
+        sub.background = Obj("Background", sub.transform);
+        sub.background.SetActive(false);
         var device = Obj("DeviceCheck").AddComponent<DeviceSpecificationCheck>();
         device.memorySize = new[] { 1024, 2048, 3072, 4096, 6144 };
         EventHandler hud = BuildHud();
@@ -249,7 +256,9 @@ public static partial class Scenes
     static void BuildWorld()
     {
         var online = Obj("OnlineModeData").AddComponent<InstantiateOnlineModeData>();
-        Obj("MultiplayerSetting", null, null, typeof(MultiplayerSetting));
+        online.ragdollPrefabs = Many(5, i => Prefab("Ragdolls/GoatRagdoll" + i));
+        // Kept across loads by MultiplayerSetting; the room and player info go with it.
+        Obj("MultiplayerSetting", null, null, typeof(MultiplayerSetting), typeof(PhotonRoom), typeof(PlayerInfo));
         At(Obj("Ground", null, "ground"), 0, -0.5f, 0).AddComponent<BoxCollider>().size = new Vector3(1000, 1, 1000);
 
         for (int i = 0; i < PropRow.GetLength(0); i++)

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using Photon.Pun;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -188,11 +189,15 @@ public class Host
         ParameterInfo[] ps = method.GetParameters();
         object[] values = ps.Select((p, k) => k < args.Length ? Convert(args[k], p.ParameterType) : p.DefaultValue).ToArray();
         object result = method.Invoke(target, values);
+        foreach (PhotonStream written in values.OfType<PhotonStream>().Where(x => x.IsWriting))
+            Output.WriteLine("stream = " + Show(written.ToArray()));
         if (result is IEnumerator routine && target is MonoBehaviour behaviour)
             behaviour.StartCoroutine(routine);
         else if (method.ReturnType != typeof(void))
             Output.WriteLine(name + " = " + Show(result));
     }
+
+    static PhotonStream lastStream;
 
     static object Convert(string text, Type type)
     {
@@ -202,6 +207,11 @@ public class Host
             return type == typeof(GameObject) || type == typeof(object) ? obj : obj.GetComponent(type);
         }
         if (text == "null") return null;
+        // A network stream: "write" makes a writing one (printed after the call), "read" reads back the last written.
+        if (type == typeof(PhotonStream)) return text == "write" ? lastStream = new PhotonStream(true) : new PhotonStream(false, lastStream?.ToArray());
+        if (type == typeof(PhotonMessageInfo)) return new PhotonMessageInfo();
+        // An RPC's arguments (PhotonView.RPC's params), comma-separated: whole numbers, else text.
+        if (type == typeof(object[])) return text.Split(',').Select(w => int.TryParse(w, out int n) ? (object)n : w).ToArray();
         if (type == typeof(string)) return text;
         if (type.IsEnum) return Enum.Parse(type, text);
         if (type == typeof(bool)) return bool.Parse(text);

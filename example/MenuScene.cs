@@ -14,6 +14,8 @@ public static partial class Scenes
         Obj("Main Camera", null, "MainCamera", typeof(Camera));
         Obj("ParticleCamera", null, null, typeof(Camera));
         var menus = Obj("MenuManager").AddComponent<MenuManager>();
+        menus.transitionImage = Picture("Transition", menus.transform);
+        menus.transitionImage.color = new Color(0f, 0f, 0f, 0f);
         var sub = Obj("SubMenuManager").AddComponent<SubMenuManager>();
         sub.background = Obj("Background", sub.transform);
         sub.background.SetActive(false);
@@ -76,9 +78,9 @@ public static partial class Scenes
         video.SetActive(false);
 
         GameObject settings = Obj("LevelSettings", null, "LevelSettings");
+        Press("btn_Cancel", settings.transform);
         Press("SoundToggle", settings.transform).tag = "btnSound";
         Press("MusicToggle", settings.transform).tag = "btnMusic";
-        Press("btn_Cancel", settings.transform);
         Press("Privacy", settings.transform);
         foreach (Transform button in settings.transform)
             button.gameObject.AddComponent<LevelSettingsListener>();
@@ -86,6 +88,8 @@ public static partial class Scenes
 
         GameObject ads = Obj("TapdaqUIManager", null, "TapdaqUIManager");
         ads.AddComponent<TapdaqUIManager>().Overall = Obj("CPOverall", ads.transform);
+
+        Referrer();
 
         GameObject toast = Obj("Toast", null, null, typeof(Toast));
         GameObject panel = Obj("Panel", toast.transform, null, typeof(CanvasGroup));
@@ -111,13 +115,10 @@ public static partial class Scenes
         });
         foreach (string effect in new[] { "GrenadeExplosion", "Sparks", "Explosion", "Blood" })
             Resources.Register("Effects/" + effect, () => Obj(effect));
+        foreach (string ragdoll in Many(5, i => "GoatRagdoll" + i))
+            Resources.Register("Ragdolls/" + ragdoll, () => Obj(ragdoll));
 
-        Resources.Register("Referrer", () =>
-        {
-            var referrer = Obj("Referrer", null, "Referrer").AddComponent<ReferenceScript>();
-            referrer.sprites = new[] { new Sprite("sound-on"), new Sprite("sound-off"), new Sprite("music-on"), new Sprite("music-off") };
-            return referrer.gameObject;
-        });
+        Resources.Register("Referrer", Referrer);
         Resources.Register("DGPRRevokePanel", () => Obj("DGPRRevokePanel"));
 
         Resources.Register("uGUIMenus/LevelExit", () =>
@@ -138,6 +139,13 @@ public static partial class Scenes
             Press("btnSound", m).tag = "btnSound";
             Press("btnMusic", m).tag = "btnMusic";
             Obj("TiltSensitivity", m, null, typeof(Scrollbar));
+            // The listener sits on the buttons too (Start and BtnOnClick branch on the name), wired as the root's.
+            foreach (GameObject button in new[] { exit.btn_Home.gameObject, exit.btn_resume.gameObject, exit.btn_restart.gameObject, Press("btnCancel", m).gameObject })
+            {
+                var on = button.AddComponent<LevelExitListener>();
+                (on.btn_Home, on.btn_resume, on.btn_restart, on.ObjectiveText) = (exit.btn_Home, exit.btn_resume, exit.btn_restart, exit.ObjectiveText);
+                (on.MainPanel, on.DefaultPanel, on.disconnectedPanel) = (exit.MainPanel, exit.DefaultPanel, exit.disconnectedPanel);
+            }
             return menu;
         });
         Resources.Register("uGUIMenus/LevelFail", () =>
@@ -180,6 +188,14 @@ public static partial class Scenes
                 Press(name, m).gameObject.AddComponent<LevelRateUsListener>();
             return menu;
         });
+    }
+
+    /// <summary>The "Referrer" prefab; the menu scene holds one, which the purchase confirmation finds by tag.</summary>
+    static GameObject Referrer()
+    {
+        var referrer = Obj("Referrer", null, "Referrer").AddComponent<ReferenceScript>();
+        referrer.sprites = new[] { new Sprite("sound-on"), new Sprite("sound-off"), new Sprite("music-on"), new Sprite("music-off") };
+        return referrer.gameObject;
     }
 
     /// <summary>An inspector value of a [SerializeField] private field.</summary>

@@ -123,6 +123,7 @@ public class TutorialManager : MonoBehaviour
 	{
 		if (!UserPrefs.attackTutorial)
 		{
+			AttackTutorial.SetActive(true);
 			StartCoroutine(AutoDisableTutorial(AttackTutorial));
 		}
 	}

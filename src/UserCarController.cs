@@ -28,6 +28,11 @@ public class UserCarController : MonoBehaviour
 
         ETCJoystick joyStick = SingeltonBase<EventHandler>.Instance.joyStick;
         transform.Rotate(0, joyStick.axisX.axisValue * turnSpeed * Time.deltaTime, 0);
-        transform.position += transform.forward * joyStick.axisY.axisValue * speed * Time.deltaTime;
+        // The velocity is kept on the Rigidbody, so CarController.CurrentSpeed (the stopped-car
+        // popup) reads how fast the car goes.
+        Vector3 velocity = transform.forward * joyStick.axisY.axisValue * speed;
+        if (GetComponent<Rigidbody>())
+            GetComponent<Rigidbody>().velocity = velocity;
+        transform.position += velocity * Time.deltaTime;
     }
 }

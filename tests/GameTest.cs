@@ -39,6 +39,8 @@ public abstract class GameTest
         PlayerPrefs.DeleteAll();
         UserPrefs.Load();
         UnityEngine.Random.InitState(1);
+        AdNetwork.RewardedVideoReady = true;
+        SystemInfo.systemMemorySize = 4096;
         host = new Host { Output = Printed };
     }
 

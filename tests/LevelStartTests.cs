@@ -80,7 +80,6 @@ public class LevelStartTests : GameTest
     [Fact]
     public void QualityIsPickedOnlyOnce()
     {
-        SystemInfo.systemMemorySize = 4096;
         Play(Variables.ModeType.CAREERMODE);
         SystemInfo.systemMemorySize = 1000;
         Run("load " + Constants.SCENE_EPISODE1 + "\nstep 0.1");

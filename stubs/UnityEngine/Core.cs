@@ -508,7 +508,7 @@ namespace UnityEngine
                 time += Time.deltaTime; unscaledTime += FrameTime;
 
                 foreach (var mb in Snapshot()) if (!mb.started) { mb.started = true; Send(mb, "Start"); }
-                if (Time.timeScale > 0) Phase("FixedUpdate");
+                if (Time.timeScale > 0) { Phase("FixedUpdate"); Physics.BreakJoints(); }
                 Phase("Update");
                 foreach (var c in routines.ToArray())
                 {

@@ -3,6 +3,7 @@
 // MovePosition moves at once. Raycast/OverlapSphere work on the colliders' world bounds
 // (axis-aligned: transform position + center and size scaled by lossyScale, rotation ignored;
 // spheres are true spheres). Collision and trigger messages come from the host (PhysicsMessages).
+// A joint with breakForce 0 breaks (is destroyed) at the next physics step.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -241,6 +242,13 @@ namespace UnityEngine
             if (ignore) { ignored.Add((a, b)); ignored.Add((b, a)); } else { ignored.Remove((a, b)); ignored.Remove((b, a)); }
         }
         public static bool GetIgnoreCollision(Collider a, Collider b) => ignored.Contains((a, b));
+
+        /// <summary>Each physics step: a joint whose breakForce is 0 gives way to any load, so it breaks and is destroyed.</summary>
+        internal static void BreakJoints()
+        {
+            foreach (var joint in Object.FindObjectsOfType<Joint>())
+                if (joint.breakForce <= 0) Object.Destroy(joint);
+        }
     }
 
     /// <summary>Stand-in only: the host's way to deliver trigger and collision messages.</summary>

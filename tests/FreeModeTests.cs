@@ -1,0 +1,109 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs 5, 6 and 7: killer mode, free-mode gifts and quests, through the ad network stand-in.</summary>
+public class FreeModeTests : GameTest
+{
+    EventHandler Hud => Get<EventHandler>("Hud");
+
+    // The stand-in's setting and counters are not the game's statics GameTest resets.
+    public FreeModeTests()
+    {
+        AdNetwork.RewardedVideoReady = true;
+        AdNetwork.InterstitialsShown = AdNetwork.AdRequests = 0;
+    }
+
+    [Fact]
+    public void KillerCountdownStartsWithFirstMoveAndCompletesOnce()
+    {
+        UserPrefs.KillerModeTime = 5;
+        Play(Variables.ModeType.KILLERMODE);
+        Run("step 3");
+        Assert.Equal("5", Hud.timeToCompleteLevelText.text);
+        Run("set Hud/Joystick ETCJoystick.axisY.axisValue 1\nstep 0.1\nset Hud/Joystick ETCJoystick.axisY.axisValue 0\nstep 8");
+        Assert.Equal(" 0", Hud.timeToCompleteLevelText.text);
+        Assert.Equal(GameManager.GameState.LEVELCOMPLETE, GameManager.Instance.GetCurrentGameState());
+        Run("step 5");
+        Assert.Equal(1, Variables.rateCount);
+    }
+
+    [Theory]
+    [InlineData(4)]
+    [InlineData(0)]
+    public void GiftOfferedAndAppliedAfterRewardedVideo(int gift)
+    {
+        Play(Variables.ModeType.FREEMODE);
+        Run("step 8.5");
+        Assert.True(Hud.giftButton.activeSelf);
+        Variables.currentGift = gift;
+        Run("call Hud EventHandler.GiftMenu");
+        Assert.Equal(0f, Time.timeScale);
+        Run("call Hud EventHandler.WatchGiftAd");
+        Assert.False(Hud.giftButton.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+        if (gift == 0)
+        {
+            Assert.True(Hud.boosterActive && Find("Goat/JetpackGoat").activeSelf);
+            return;
+        }
+        Assert.True(Hud.propertiesPanelButtons[2].interactable);
+        Assert.Equal("Skin2", Find("Goat/Body").GetComponent<SkinnedMeshRenderer>().material.name);
+        UserPrefs.playerTextures[2] = false;
+        UserPrefs.Load();
+        Assert.True(UserPrefs.playerTextures[2]);
+    }
+
+    [Fact]
+    public void NoGiftWhileBoosterRunsOrWithoutReadyAd()
+    {
+        Play(Variables.ModeType.FREEMODE);
+        Run("call Hud EventHandler.JetPackButtonPress\nstep 8.5");
+        Assert.False(Hud.giftButton.activeSelf);
+        AdNetwork.RewardedVideoReady = false;
+        Play(Variables.ModeType.FREEMODE);
+        Run("step 8.5");
+        Assert.False(Hud.giftButton.activeSelf);
+        Variables.currentGift = 5;
+        Run("call Hud EventHandler.WatchGiftAd");
+        Assert.False(UserPrefs.playerTextures[3] || Variables.isGiftBtnSource);
+        AdNetwork.RewardedVideoReady = true;
+        Run("step 20");
+        Assert.True(Hud.giftButton.activeSelf);
+    }
+
+    [Fact]
+    public void QuestCompletesPaysAndResumesWithAdEveryOtherTime()
+    {
+        UserPrefs.totalCoins = 0;
+        Play(Variables.ModeType.FREEMODE);
+        Run("call Hud EventHandler.On_GunBooster_Capture\nset Goat Transform.position -10,0,0\ncall Hud EventHandler.OnFireBtnDown\nstep 0.3\ncall Hud EventHandler.OnFireBtnUp");
+        Assert.Equal("Hit a Human +100", Hud.questCompletedPopup.GetComponentInChildren<UnityEngine.UI.Text>().text);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.False(Get<PlayerController>("Goat").isControl);
+        Assert.Equal(100, PlayerPrefs.GetInt("totalCoins"));
+        Run("call Hud EventHandler.QuestCompletedOK\nstep 5.1");
+        Assert.True(Time.timeScale == 1f && Get<PlayerController>("Goat").isControl);
+        Assert.Equal(1, AdNetwork.InterstitialsShown);
+        Assert.Equal(1, AdNetwork.AdRequests);
+        Run("touch Goat/GoatFace Car(Clone)\ncall Hud EventHandler.QuestCompletedOK");
+        Assert.Equal(300, UserPrefs.totalCoins);
+        Assert.Equal(1, AdNetwork.InterstitialsShown);
+        Assert.Equal(2, QuestSystem.Instance.currentQuest);
+    }
+
+    [Fact]
+    public void OnlyTheCurrentQuestsKeyCounts()
+    {
+        UserPrefs.totalCoins = 0;
+        Play(Variables.ModeType.FREEMODE);
+        QuestSystem.Instance.currentQuest = 11;
+        QuestSystem.Instance.CheckQuest("Fence");
+        QuestSystem.Instance.CheckQuest("Dumpster");
+        Assert.Equal(1, QuestSystem.Instance.progress);
+        Assert.False(Hud.questCompletedPopup.activeSelf);
+        QuestSystem.Instance.CheckQuest("Dumpster");
+        Assert.True(Hud.questCompletedPopup.activeSelf);
+        Assert.Equal(12, QuestSystem.Instance.currentQuest);
+        Assert.Equal(65, UserPrefs.totalCoins);
+    }
+}

@@ -1,0 +1,145 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Jobs 24-28: mode unlock by video, level objective, settings, rate us, toast.</summary>
+public class MenuPopupTests : GameTest
+{
+    static bool Active(string path) => Find(path).activeSelf;
+
+    static bool Gone(string path) => Record.Exception(() => Find(path)) != null;
+
+    void Open(string popup) => Run("load MenuScene\nstep 0.1\ncall " + popup + " GameObject.SetActive true\nstep 0.1");
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void VideoUnlocksTheOfferedMode(bool free)
+    {
+        Run("load MenuScene\nstep 0.1\nset MainMenu ModeSelectionListner.isFree " + free + "\ncall VideoAd GameObject.SetActive true\nstep 0.1");
+        Assert.Equal(free, Get<Image>("VideoAd/FreeModeText").enabled);
+        Assert.Equal(!free, Get<Image>("VideoAd/KillerModeText").enabled);
+        Run("call VideoAd VideoAdConfirmation.onVideoBtnClick\nstep 0.1");
+        UserPrefs.Load();
+        Assert.Equal(free, Variables.freeModeEnabled);
+        Assert.Equal(!free, Variables.killerModeEnabled);
+        Assert.True(Gone("VideoAd"));
+    }
+
+    [Fact]
+    public void NoVideoReadyUnlocksNothingAndCancelAndStoreClose()
+    {
+        AdNetwork.RewardedVideoReady = false;
+        Open("VideoAd");
+        Run("call VideoAd VideoAdConfirmation.onVideoBtnClick");
+        Assert.False(Variables.killerModeEnabled || Variables.isKillerModeBtnSource);
+        Open("VideoAd");
+        Run("call VideoAd/btn_Cancel VideoAdConfirmation.BtnOnClick\nstep 0.1");
+        Assert.True(Gone("VideoAd"));
+        Open("VideoAd");
+        Run("call VideoAd VideoAdConfirmation.onStoreBtnClick\nstep 0.1");
+        Assert.True(Gone("VideoAd"));
+        Assert.Equal(GameManager.GameState.STORE, GameManager.Instance.GetCurrentGameState());
+    }
+
+    [Theory]
+    [InlineData(1, "Tutorial Level")]
+    [InlineData(4, "Kill Fast To Earn 3 Stars")]
+    public void ObjectiveBeginGoesOnInCareerMode(int level, string text)
+    {
+        Variables.currentModeType = Variables.ModeType.FREEMODE;
+        UserPrefs.currentLevel = level;
+        Run("load MenuScene\nstep 0.1\ncall MenuManager MenuManager.SwitchNextMenu\ncall MenuManager MenuManager.SwitchPreviousMenu");
+        Run("call LevelObjective GameObject.SetActive true");
+        Assert.Equal(text, Get<Text>("LevelObjective/MissionText2").text);
+        Assert.False(MenuManager.Avaliable);
+        Run("call LevelObjective LevelObjectiveListener.onBeginBtnClick");
+        Assert.Equal(Variables.ModeType.CAREERMODE, Variables.currentModeType);
+        Assert.False(Get<Image>("LevelSelectionMenu/Glow").enabled);
+        Assert.True(Active("PlayerSelectionMenu"));
+        Run("step 1.1");
+        Assert.True(MenuManager.Avaliable && Gone("LevelObjective"));
+    }
+
+    [Fact]
+    public void ObjectiveCancelSlidesOutAndCloses()
+    {
+        Variables.currentModeType = Variables.ModeType.CAREERMODE;
+        Run("load MenuScene\nstep 0.1\ncall MenuManager MenuManager.SwitchNextMenu\ncall LevelObjective GameObject.SetActive true");
+        Run("call LevelObjective LevelObjectiveListener.onCancelBtnClick");
+        Assert.True(Get<Animator>("LevelObjective").GetBool("SlideOut"));
+        Run("step 0.5");
+        Assert.True(MenuManager.Avaliable && Gone("LevelObjective"));
+    }
+
+    [Fact]
+    public void SettingsToggleSaveAndCloseShowsTheOverlayAgain()
+    {
+        Open("LevelSettings");
+        Assert.False(Active("TapdaqUIManager/CPOverall"));
+        Run("call LevelSettings/SoundToggle LevelSettingsListener.BtnOnClick\ncall LevelSettings/MusicToggle LevelSettingsListener.BtnOnClick");
+        Assert.Equal("sound-off", Get<Image>("LevelSettings/SoundToggle").sprite.name);
+        Assert.Equal("music-off", Get<Image>("LevelSettings/MusicToggle").sprite.name);
+        Assert.True(SoundManager.Instance.effectSource.mute && SoundManager.Instance.musicSource.mute);
+        UserPrefs.Load();
+        Assert.False(UserPrefs.isSound || UserPrefs.isMusic);
+        Run("call LevelSettings/Privacy LevelSettingsListener.PrivacyPolicy\ncall LevelSettings/Privacy LevelSettingsListener.RevokeGDPR");
+        Assert.Contains("privacy", Application.LastOpenedURL);
+        Assert.True(Active("DGPRRevokePanel(Clone)"));
+        Run("call LevelSettings/btn_Cancel LevelSettingsListener.BtnOnClick\nstep 0.1");
+        Assert.True(Active("TapdaqUIManager/CPOverall"));
+        Assert.True(Gone("LevelSettings"));
+        Open("LevelSettings");
+        Assert.Equal("sound-off", Get<Image>("LevelSettings/SoundToggle").sprite.name);
+    }
+
+    [Theory]
+    [InlineData(2, false)]
+    [InlineData(4, true)]
+    public void StarsFromThreeOpenTheStore(int stars, bool link)
+    {
+        Open("RateUsConfirmation");
+        Run("call RateUsConfirmation RateUsConfirmationListener.onBtnYes\nstep 0.1\ncall LevelRateUs(Clone) LevelRateUsListener.onStarBtnClick " + stars + "\nstep 1.1");
+        Assert.Equal(link, Application.LastOpenedURL != null && Application.LastOpenedURL.StartsWith("market://"));
+        Assert.True(UserPrefs.isRatesUS && Gone("LevelRateUs(Clone)"));
+    }
+
+    [Theory]
+    [InlineData("Star3", true)]
+    [InlineData("StarX", false)]
+    public void StarButtonFillsByTheDigitOfItsName(string name, bool filled)
+    {
+        UserPrefs.isAmazonBuild = true;
+        Open("RateUsConfirmation");
+        Run("call RateUsConfirmation RateUsConfirmationListener.onBtnYes\nstep 0.1\nset LevelRateUs(Clone)/Star3 GameObject.name " + name);
+        Run("call LevelRateUs(Clone)/" + name + " RateUsContoller.BtnOnClick");
+        Assert.Equal(filled, Active("LevelRateUs(Clone)/FilledStars/Image1"));
+        Assert.Equal(!filled, Active("LevelRateUs(Clone)/EmptyStars/Image3"));
+        Run("step 0.6");
+        Assert.StartsWith("amzn://", Application.LastOpenedURL);
+    }
+
+    [Fact]
+    public void NoAndNeverMarkTheRatingAnswered()
+    {
+        Open("RateUsConfirmation");
+        Run("call RateUsConfirmation RateUsConfirmationListener.onBtnNo");
+        UserPrefs.Load();
+        Assert.True(UserPrefs.isRatesUS);
+        UserPrefs.isRatesUS = false;
+        Run("load MenuScene\nstep 0.1\ncall RateUsConfirmation RateUsConfirmationListener.onBtnYes\nstep 0.1\ncall LevelRateUs(Clone)/btn_Never LevelRateUsListener.BtnOnClick\nstep 0.1");
+        Assert.True(Variables.neverRateUs && UserPrefs.isRatesUS && Gone("LevelRateUs(Clone)"));
+        Assert.Null(Application.LastOpenedURL);
+    }
+
+    [Fact]
+    public void ToastShowsAndHidesAfterTheLatestDelay()
+    {
+        Run("load MenuScene\nstep 0.1\ncall Toast Toast.Show \"Coins added\" 2\nstep 1\ncall Toast Toast.Show Again");
+        Assert.Equal("Again", Get<Text>("Toast/Panel/Message").text);
+        Run("step 1.2");
+        Assert.Equal(1f, Get<CanvasGroup>("Toast/Panel").alpha);
+        Run("step 0.4");
+        Assert.Equal(0f, Get<CanvasGroup>("Toast/Panel").alpha);
+    }
+}

@@ -1,0 +1,141 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs 2, 3, 4, 8 and 18: move, shoot props, career level complete, XP and score, tutorial.</summary>
+public class PlayTests : GameTest
+{
+    const string Fire = "call Hud EventHandler.OnFireBtnDown\ncall Hud EventHandler.OnFireBtnUp";
+
+    string Target => Get<Refrences>("Refrences").targetCountText.text;
+
+    [Fact]
+    public void JoystickMovesWaterRefusesJumpAndSlideHandsControlBack()
+    {
+        Play(Variables.ModeType.FREEMODE);
+        var goat = Get<PlayerController>("Goat");
+        Animator animator = goat.GetComponent<Animator>();
+        Run("set Hud/Joystick ETCJoystick.axisY.axisValue 1\nstep 1\nset Hud/Joystick ETCJoystick.axisY.axisValue 0");
+        Assert.InRange(goat.transform.position.z, 8, 11);
+        Run("call Hud EventHandler.OnJumpButtonPress\ncall Goat PlayerController.PlayJumpEffect");
+        Assert.Contains("Jump", animator.Triggers);
+        animator.ResetTrigger("Jump");
+        Run("touch Goat water\nstep 0.1\ncall Hud EventHandler.OnJumpButtonPress\ncall Hud EventHandler.OnAttackButtonPress");
+        Assert.Empty(animator.Triggers);
+        Assert.Equal(0, animator.GetInteger("Attack"));
+        Assert.Equal(1f, animator.GetFloat("Water"));
+        Run("leave Goat water\nset Goat Transform.position -30,0,0\ntouch Goat SlideTrigger");
+        Assert.False(goat.isControl);
+        Run("step 4");
+        Assert.True(goat.transform.position.z > 9);
+        Assert.True(goat.isControl && !goat.slide);
+    }
+
+    [Fact]
+    public void GunShotScoresPropAndRespawnsIt()
+    {
+        Play(Variables.ModeType.CAREERMODE);
+        Run("call Hud EventHandler.On_GunBooster_Capture\nstep 0.1\n" + Fire);
+        Assert.Equal("0/400", Target);
+        Run("set Goat Transform.position 20,0,0\n" + Fire);
+        Assert.Equal("10/400", Target);
+        Assert.Equal("Untagged", Find("TrafficCone").tag);
+        Run("step 31");
+        Assert.Equal("VLC", Find("TrafficCone(Clone)").tag);
+    }
+
+    [Theory]
+    [InlineData("SignalPole", 17)]
+    [InlineData("LightPole", 16)]
+    public void PoleNameChoosesQuestAndRespawn(string pole, int quest)
+    {
+        Play(Variables.ModeType.FREEMODE);
+        QuestSystem.Instance.currentQuest = quest;
+        Get<PlayerShootingBehaviour>("Goat").HitEffects(Get<Collider>(pole), Vector3.zero, false);
+        Assert.Equal(1, QuestSystem.Instance.progress);
+        Run("step 31.1");
+        Assert.Equal("Pole", Find(pole + "(Clone)").tag);
+    }
+
+    [Fact]
+    public void RetaggedPropScoresOnceAndTextCapsAtTarget()
+    {
+        Constants.targetsPerLevel[0, 3] = 10;
+        Play(Variables.ModeType.CAREERMODE);
+        var shooter = Get<PlayerShootingBehaviour>("Goat");
+        shooter.HitEffects(Get<Collider>("Bench"), Vector3.zero, false);
+        shooter.HitEffects(Get<Collider>("Bench"), Vector3.zero, false);
+        Assert.Equal(10, Variables.currentMissionCount);
+        Get<Refrences>("Refrences").LevelCompleteCheckUp(5);
+        Assert.Equal("10/10", Target);
+    }
+
+    [Fact]
+    public void TargetReachedCompletesLevelThenNextLevelCountsFromZero()
+    {
+        Play(Variables.ModeType.CAREERMODE, 0);
+        Run("call Refrences Refrences.LevelCompleteCheckUp 100\nstep 2.5");
+        Assert.False(Find("Hud").GetComponent<CanvasGroup>().interactable);
+        Assert.Equal(GameManager.GameState.LEVELCOMPLETE, GameManager.Instance.GetCurrentGameState());
+        Assert.Equal("LEVELCOMPLETIONSOUND", SoundManager.Instance.effectSource.clip.name);
+        Play(Variables.ModeType.CAREERMODE, 1);
+        Assert.Equal("0/150", Target);
+    }
+
+    [Theory]
+    [InlineData(false, true)]
+    [InlineData(true, false)]
+    public void ThirdCompletionAsksForRatingUnlessRated(bool rated, bool asked)
+    {
+        UserPrefs.isRatesUS = rated;
+        Variables.rateCount = 2;
+        Play(Variables.ModeType.CAREERMODE, 0);
+        Run("call Refrences Refrences.LevelCompleteCheckUp 100\nstep 2.5");
+        Assert.Equal(asked, Object.FindObjectOfType<RateUsConfirmationListener>() != null);
+        Assert.Equal(!asked, GameManager.Instance.GetCurrentGameState() == GameManager.GameState.LEVELCOMPLETE);
+    }
+
+    [Theory]
+    [InlineData(Variables.ModeType.FREEMODE, 130, 139)]
+    [InlineData(Variables.ModeType.CAREERMODE, 120, 120)]
+    public void XpRewardSavesScoreOutsideCareer(Variables.ModeType mode, int low, int high)
+    {
+        UserPrefs.totalScore = 120;
+        Play(mode);
+        Run("call Hud EventHandler.XpBarReward 10\nstep 4.5");
+        int saved = PlayerPrefs.GetInt("totalScore", 120);
+        Assert.InRange(saved, low, high);
+        Assert.Equal(" " + saved, Get<EventHandler>("Hud").scoreText.text);
+    }
+
+    [Fact]
+    public void LevelZeroTutorialChainShowsHidesAndSavesEachPrompt()
+    {
+        Play(Variables.ModeType.CAREERMODE, 0);
+        Assert.True(Find("Hud/Tutorial/JoystickTip").activeSelf);
+        Run("set Hud/Joystick ETCJoystick.axisY.axisValue 1\nstep 0.1\nset Hud/Joystick ETCJoystick.axisY.axisValue 0\nstep 1");
+        Assert.False(Find("Hud/Tutorial/JoystickTip").activeSelf);
+        Assert.True(Find("Hud/Tutorial/JumpTip").activeSelf);
+        Run("call Hud EventHandler.OnJumpButtonPress\nstep 0.6");
+        Assert.True(Find("Hud/Tutorial/AttackTip").activeSelf);
+        Run("call Hud EventHandler.OnAttackButtonPress\ntouch Goat GunBooster\ncall Hud EventHandler.OnFireBtnDown\nstep 1.1");
+        Assert.False(Find("Hud/Tutorial/AttackTip").activeSelf || Find("Hud/Tutorial/FireTip").activeSelf);
+        UserPrefs.Load();
+        Assert.True(UserPrefs.joysticktutorial && UserPrefs.jumptutorial && UserPrefs.attackTutorial && UserPrefs.fireTutorial);
+    }
+
+    [Fact]
+    public void LevelOneTutorialGoesCameraAimGrapple()
+    {
+        Play(Variables.ModeType.CAREERMODE, 1);
+        Assert.True(Find("Hud/Tutorial/CameraTip").activeSelf);
+        Run("step 5");
+        Assert.False(Find("Hud/Tutorial/CameraTip").activeSelf);
+        Assert.True(Find("Hud/Tutorial/AimTip").activeSelf);
+        Run("call Hud TutorialManager.DisableAim\nstep 2.6");
+        Assert.True(Find("Hud/Tutorial/GrappleTip").activeSelf);
+        Run("call Hud EventHandler.onHookBtnClick");
+        Assert.False(Find("Hud/Tutorial/GrappleTip").activeSelf);
+        UserPrefs.Load();
+        Assert.True(UserPrefs.AimTutorial && UserPrefs.GrappleTutorial);
+    }
+}
