@@ -39,7 +39,6 @@ public class AdsManager : SingletonForScripts<AdsManager>
         }
         else
         {
-            SingeltonBase<GAManager>.Instance.LogDesignEvent("Rewarded Ad:NotAvailable");
             // The request is dropped, so its flag must not pay a later video.
             SingeltonBase<GameManager>.Instance.SetVideoAdVariables();
             LockedLevelSkip popup = FindObjectOfType<LockedLevelSkip>();
@@ -52,8 +51,6 @@ public class AdsManager : SingletonForScripts<AdsManager>
 
     private void OnRewardedVideoWatched()
     {
-        SingeltonBase<GAManager>.Instance.LogDesignEvent("Rewarded Ad:Watched");
-
         if (Variables.isGiftBtnSource)
         {
             Variables.isGiftBtnSource = false;

@@ -56,7 +56,6 @@ public class QuestSystem : SingletonForScripts<QuestSystem>
 
         UserPrefs.totalCoins += reward;
         UserPrefs.Save();
-        SingeltonBase<GAManager>.Instance.LogDesignEvent("FreeMode:QuestCompleted" + (currentQuest + 1));
 
         GameObject popup = SingeltonBase<EventHandler>.Instance.questCompletedPopup;
         popup.SetActive(true);

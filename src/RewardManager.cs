@@ -14,7 +14,6 @@ public class RewardManager : SingletonForScripts<RewardManager>
         if (UserPrefs.totalCoins >= Constants.COINS_TO_SKIP_LEVEL)
         {
             UserPrefs.totalCoins -= Constants.COINS_TO_SKIP_LEVEL;
-            SingeltonBase<GAManager>.Instance.LogDesignEvent("Levels:UnlockWithCoins" + (UserPrefs.currentLevel + 2));
             UnlockAndPlayNextLevel();
         }
         else if (!GameObject.FindWithTag(Tags.LevelOutOfCoins))

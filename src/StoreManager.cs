@@ -32,7 +32,6 @@ public class StoreManager : SingeltonBase<StoreManager>
 
     public void Purchase(string sku)
     {
-        SingeltonBase<GAManager>.Instance.LogDesignEvent("Store:Purchase:" + sku);
         GoogleIAB.purchaseProduct(sku);
     }
 
@@ -52,7 +51,6 @@ public class StoreManager : SingeltonBase<StoreManager>
             UserPrefs.Save();
         }
 
-        SingeltonBase<GAManager>.Instance.LogDesignEvent("Store:Purchased:" + purchase.productId);
         if (onPurchaseSucceededEvent != null)
         {
             onPurchaseSucceededEvent(purchase);

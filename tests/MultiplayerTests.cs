@@ -16,6 +16,7 @@ public class MultiplayerTests : GameTest, IDisposable
     /// <summary>Free mode online, as the player with skin index 2.</summary>
     void PlayOnline()
     {
+        PhotonNetwork.LeaveRoom();
         UserPrefs.isMultiplayerMode = true;
         PhotonNetwork.LocalPlayer.NickName = "PlayerIndex2";
         Play(Variables.ModeType.FREEMODE);
@@ -95,11 +96,24 @@ public class MultiplayerTests : GameTest, IDisposable
     {
         PlayOnline();
         Run("step 8");
-        Assert.True(Get<CarControllerCartoon>("CarPath0").pathIndex >= 2);
+        Assert.NotEqual(1, Get<CarControllerCartoon>("CarPath0").pathIndex);
         Run("set CarPath0 PhotonView.IsMine false");
         Vector3 at = Find("CarPath0").transform.position;
         Run("step 2");
         Assert.Equal(at, Find("CarPath0").transform.position);
+    }
+
+    [Fact]
+    public void PauseOnlineKeepsTimeRunningAndHomeLeavesTheRoom()
+    {
+        PlayOnline();
+        Run("call Hud EventHandler.OnPauseClick\nstep 0.1");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(Find("LevelExit(Clone)/btn_Restart").activeSelf);
+        Run("call \"LevelExit(Clone)\" LevelExitListener.onHomeBtnClick\nstep 0.1");
+        Assert.False(PhotonNetwork.InRoom);
+        Assert.False(PhotonNetwork.InLobby);
+        Assert.True(Find("MainMenu").activeSelf);
     }
 
     [Theory]

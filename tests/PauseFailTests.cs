@@ -8,6 +8,8 @@ public class PauseFailTests : GameTest, IDisposable
 {
     const string Exit = "\"LevelExit(Clone)", Fail = "\"LevelFail(Clone)\"", Skip = "\"LockedLevelSkip(Clone)\"";
 
+    public PauseFailTests() => AdNetwork.RewardedVideoReady = true;
+
     public void Dispose() => AdNetwork.RewardedVideoReady = true;
 
     static GameManager.GameState State => GameManager.Instance.GetCurrentGameState();
@@ -77,6 +79,20 @@ public class PauseFailTests : GameTest, IDisposable
         Assert.Equal(1, UserPrefs.megaKillCount);
         Assert.Equal(Vector3.zero, Find("Goat").transform.position);
         Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void RetryInCareerSetsTheMissionAndReloadsAfterOneSecond()
+    {
+        Play(Variables.ModeType.CAREERMODE, 2);
+        Variables.currentLevelType = Variables.LevelType.PropsDestruction;
+        Run("set Goat Transform.position 5,0,5");
+        Pause();
+        Run($"call {Exit}\" LevelExitListener.onRetryBtnClick\nstep 0.9");
+        Assert.Equal(Variables.LevelType.Jetpack, Variables.currentLevelType);
+        Assert.NotEqual(Vector3.zero, Find("Goat").transform.position);
+        Run("step 0.2");
+        Assert.Equal(Vector3.zero, Find("Goat").transform.position);
     }
 
     [Fact]
