@@ -179,10 +179,10 @@ public class Host
             first = 3;
         }
         string[] args = words.Skip(first).ToArray();
-        // Public methods only, as a button's onClick reaches them; static ones of the game's own
-        // classes only, so no stand-in's test hook (a paid purchase) can be called from here.
-        if (target == null && type.Assembly != typeof(EventHandler).Assembly)
-            throw new ArgumentException("static calls reach the game's own classes only");
+        // Public methods only, as a button's onClick reaches them; the billing stand-in answers
+        // unpaid, and its test hook (a paid purchase) is not reachable from here.
+        if (type.Namespace == typeof(Prime31.GoogleIAB).Namespace)
+            throw new ArgumentException("the billing stand-in is not reachable from commands");
         MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy).FirstOrDefault(x => x.Name == name && x.GetParameters().Length >= args.Length
             && x.GetParameters().Skip(args.Length).All(p => p.HasDefaultValue))
             ?? throw new ArgumentException(type.Name + " has no " + name + " taking " + args.Length);

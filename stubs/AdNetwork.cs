@@ -11,7 +11,6 @@ public static class AdNetwork
     /// </summary>
     public static bool RewardedVideoReady = true;
 
-    public static int RewardedVideosShown;
     public static int InterstitialsShown;
     public static int AdRequests;
 
@@ -30,7 +29,6 @@ public static class AdNetwork
             Debug.Log("Ads: no rewarded video ready");
             return;
         }
-        RewardedVideosShown++;
         Debug.Log("Ads: rewarded video watched");
         if (onWatched != null)
         {

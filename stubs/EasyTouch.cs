@@ -1,5 +1,5 @@
 // Stands in for the touch controls package (joystick and named input axes). Touch input is not
-// rebuilt: the joystick's axis values and the named axes are what the host sets.
+// rebuilt: the joystick's axis values and the named axes are what the host sets (0 until set).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -18,22 +18,12 @@ public class ETCJoystick : MonoBehaviour
 
 public static class ETCInput
 {
-    private static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-
     /// <summary>
-    /// The value set for that axis, 0 unless set.
+    /// The named axes (the free-look ones), as the host sets them with `call ETCInput.SetAxis`.
     /// </summary>
-    public static float GetAxis(string axisName)
-    {
-        float value;
-        return axes.TryGetValue(axisName, out value) ? value : 0f;
-    }
+    static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
-    /// <summary>
-    /// Host side: the value the named axis reads from now on.
-    /// </summary>
-    public static void SetAxis(string axisName, float value)
-    {
-        axes[axisName] = value;
-    }
+    public static void SetAxis(string axisName, float value) => axes[axisName] = value;
+
+    public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float value) ? value : 0f;
 }

@@ -62,7 +62,6 @@ namespace Photon.Pun
 
     public struct PhotonMessageInfo
     {
-        public Player Sender;
     }
 
     /// <summary>
@@ -74,16 +73,6 @@ namespace Photon.Pun
         private readonly Queue<object> data = new Queue<object>();
 
         public bool IsWriting { get; private set; }
-
-        public bool IsReading
-        {
-            get { return !IsWriting; }
-        }
-
-        public int Count
-        {
-            get { return data.Count; }
-        }
 
         public PhotonStream(bool write, object[] incomingData = null)
         {
@@ -128,15 +117,12 @@ namespace Photon.Pun
         /// </summary>
         public bool IsMine = true;
 
-        private Player owner;
-
         /// <summary>
-        /// The local player unless set.
+        /// The local player.
         /// </summary>
         public Player Owner
         {
-            get { return owner ?? PhotonNetwork.LocalPlayer; }
-            set { owner = value; }
+            get { return PhotonNetwork.LocalPlayer; }
         }
 
         /// <summary>
@@ -208,11 +194,6 @@ namespace Photon.Pun
         /// How many times LeaveRoom was called while in the room.
         /// </summary>
         public static int RoomsLeft { get; private set; }
-
-        public static Player[] PlayerList
-        {
-            get { return CurrentRoom != null ? CurrentRoom.Players.ToArray() : new Player[0]; }
-        }
 
         /// <summary>
         /// Host side: puts the local player, under that nickname, in a new offline room.

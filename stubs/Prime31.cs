@@ -9,18 +9,9 @@ using UnityEngine;
 
 namespace Prime31
 {
-    public enum GooglePurchaseState
-    {
-        Purchased,
-        Canceled,
-        Refunded
-    }
-
     public class GooglePurchase
     {
         public string productId;
-        public string orderId;
-        public GooglePurchaseState purchaseState;
     }
 
     public static class GoogleIABManager
@@ -61,8 +52,6 @@ namespace Prime31
         /// </summary>
         public static readonly List<string> RequestedProducts = new List<string>();
 
-        private static int orders;
-
         public static void purchaseProduct(string sku)
         {
             RequestedProducts.Add(sku);
@@ -76,11 +65,8 @@ namespace Prime31
         /// </summary>
         public static void SimulatePaidPurchaseForTest(string sku)
         {
-            orders++;
             GooglePurchase purchase = new GooglePurchase();
             purchase.productId = sku;
-            purchase.orderId = "TEST-ORDER-" + orders;
-            purchase.purchaseState = GooglePurchaseState.Purchased;
             GoogleIABManager.RaisePurchaseSucceeded(purchase);
         }
     }

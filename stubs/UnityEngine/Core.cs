@@ -7,8 +7,7 @@
 //   SceneManagement.SceneManager.Register(name, build)      - scene builders (LoadScene runs them)
 //   Resources.Register(path, build)                         - prefab builders (Resources.Load)
 //   PhysicsMessages.Trigger(a, b, enter), Collide(a, b)     - trigger / collision messages
-//   Input.SetAxis(name, v), PlayerPrefs.Reload(), Application.LastOpenedURL / QuitCalled,
-//   settable SystemInfo values, Animator.Triggers.
+//   PlayerPrefs.Reload(), Application.LastOpenedURL, settable SystemInfo values, Animator.Triggers.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -25,7 +24,6 @@ namespace UnityEngine
         string _name = "";
 
         public virtual string name { get => _name; set => _name = value; }
-        public int GetInstanceID() => id;
 
         static bool Dead(Object o) => o is null || o.destroyed;
         public static bool operator ==(Object a, Object b) => Dead(a) ? Dead(b) : !Dead(b) && ReferenceEquals(a, b);
@@ -43,22 +41,15 @@ namespace UnityEngine
         }
 
         public static Object Instantiate(Object original) => Cloner.Instantiate(original, null, false, null, null);
-        public static Object Instantiate(Object original, Transform parent) => Cloner.Instantiate(original, parent, false, null, null);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Cloner.Instantiate(original, parent, instantiateInWorldSpace, null, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Instantiate(original, null, false, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Cloner.Instantiate(original, parent, false, position, rotation);
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Instantiate((Object)original, parent, worldPositionStays);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Instantiate((Object)original, position, rotation, parent);
 
         /// <summary>Takes effect at the end of the frame (or after t seconds of scaled time).</summary>
         public static void Destroy(Object obj, float t = 0f)
         {
             if (!Dead(obj)) EngineLoop.destroys.Add((obj, EngineLoop.time + t));
         }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets = false) => EngineLoop.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object target)
         {
             var g = target as GameObject ?? (target as Component)?.gameObject;
@@ -68,7 +59,6 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static Object FindObjectOfType(Type type) => Live(type).FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => Live(typeof(T)).Cast<T>().ToArray();
-        public static Object[] FindObjectsOfType(Type type) => Live(type).ToArray();
 
         // On active scene objects (never assets), in hierarchy order.
         static IEnumerable<Object> Live(Type type)
@@ -82,8 +72,7 @@ namespace UnityEngine
         }
     }
 
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum Space { World, Self }
+    public enum Space { Self = 1 }
 
     public sealed class GameObject : Object
     {
@@ -91,7 +80,6 @@ namespace UnityEngine
         [NonSerialized] internal Transform tr;
         [NonSerialized] internal bool selfActive = true, isAsset, keep;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, Type.EmptyTypes) { }
         public GameObject(string name, params Type[] components)
         {
@@ -129,9 +117,6 @@ namespace UnityEngine
                 if (type == typeof(RectTransform) && !(tr is RectTransform)) SwapTransform(new RectTransform());
                 return tr;
             }
-            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var need in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                    if (need != null && GetComponent(need) is null) AddComponent(need);
             var c = (Component)Activator.CreateInstance(type, true);
             c.go = this;
             comps.Add(c);
@@ -154,18 +139,15 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => comps.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         public Component[] GetComponents(Type type) => comps.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
         public T[] GetComponents<T>() => GetComponents(typeof(T)).Cast<T>().ToArray();
 
         public Component GetComponentInChildren(Type type, bool includeInactive = false) => InChildren(type, includeInactive).FirstOrDefault();
         public T GetComponentInChildren<T>(bool includeInactive = false) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => InChildren(type, includeInactive).ToArray();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => InChildren(typeof(T), includeInactive).Cast<T>().ToArray();
 
         public Component GetComponentInParent(Type type, bool includeInactive = false) => InParents(type, includeInactive).FirstOrDefault();
         public T GetComponentInParent<T>(bool includeInactive = false) => (T)(object)GetComponentInParent(typeof(T), includeInactive);
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => InParents(typeof(T), includeInactive).Cast<T>().ToArray();
 
         IEnumerable<Component> InChildren(Type type, bool includeInactive)
         {
@@ -180,16 +162,6 @@ namespace UnityEngine
                 if (includeInactive || t.go.activeInHierarchy)
                     foreach (var c in t.go.comps.ToArray()) if (!c.destroyed && type.IsInstanceOfType(c)) yield return c;
         }
-
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool any = false;
-            foreach (var c in comps.ToArray())
-                if (c is MonoBehaviour mb && !mb.destroyed) any |= EngineLoop.Send(mb, methodName, value, true);
-            if (!any && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError($"SendMessage {methodName} has no receiver!");
-        }
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 
         /// <summary>Active scene object by name anywhere, or by path "a/b" (a: any active object, "/a": a root).</summary>
         public static GameObject Find(string name)
@@ -209,7 +181,6 @@ namespace UnityEngine
         }
         public static GameObject FindWithTag(string tag) => EngineLoop.SceneObjects(true).FirstOrDefault(g => g.tag == tag);
         public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => EngineLoop.SceneObjects(true).Where(g => g.tag == tag).ToArray();
     }
 
     public class Component : Object
@@ -223,20 +194,11 @@ namespace UnityEngine
         public string tag { get => go.tag; set => go.tag = value; }
         public bool CompareTag(string t) => go.tag == t;
 
-        public Component GetComponent(Type type) => go.GetComponent(type);
         public T GetComponent<T>() => go.GetComponent<T>();
-        public bool TryGetComponent<T>(out T component) => go.TryGetComponent(out component);
-        public Component[] GetComponents(Type type) => go.GetComponents(type);
         public T[] GetComponents<T>() => go.GetComponents<T>();
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) => go.GetComponentInChildren(type, includeInactive);
         public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => go.GetComponentsInChildren(type, includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>(bool includeInactive = false) => go.GetComponentInParent<T>(includeInactive);
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => go.GetComponentsInParent<T>(includeInactive);
-
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessage(methodName, value, options);
-        public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName, options);
     }
 
     public class Behaviour : Component
@@ -253,74 +215,20 @@ namespace UnityEngine
     /// <summary>Script base. Messages (Awake, Start, Update, ...) are found by reflection, private ones too.</summary>
     public class MonoBehaviour : Behaviour
     {
-        public static void print(object message) => Debug.Log(message);
-
-        public Coroutine StartCoroutine(IEnumerator routine) => EngineLoop.StartRoutine(this, routine, null);
-        public Coroutine StartCoroutine(string methodName, object value = null)
-        {
-            var m = EngineLoop.FindMethod(GetType(), methodName, value is null ? 0 : 1);
-            if (m is null) { Debug.LogError($"Coroutine '{methodName}' couldn't be started!"); return null; }
-            return EngineLoop.StartRoutine(this, (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }), methodName);
-        }
-        public void StopCoroutine(IEnumerator routine) { foreach (var c in Mine()) if (c.root == routine) c.Finish(); }
-        public void StopCoroutine(Coroutine routine) { if (routine is not null && routine.owner == this) routine.Finish(); }
-        public void StopCoroutine(string methodName) { foreach (var c in Mine()) if (c.method == methodName) c.Finish(); }
-        public void StopAllCoroutines() { foreach (var c in Mine()) c.Finish(); }
-        Coroutine[] Mine() => EngineLoop.routines.Where(c => c.owner == (object)this).ToArray();
+        public Coroutine StartCoroutine(IEnumerator routine) => EngineLoop.StartRoutine(this, routine);
 
         public void Invoke(string methodName, float time) => EngineLoop.invokes.Add(new EngineLoop.Inv { owner = this, method = methodName, due = EngineLoop.time + time, rate = -1 });
-        public void InvokeRepeating(string methodName, float time, float repeatRate) =>
-            EngineLoop.invokes.Add(new EngineLoop.Inv { owner = this, method = methodName, due = EngineLoop.time + time, rate = repeatRate });
-        public void CancelInvoke() => EngineLoop.invokes.RemoveAll(i => i.owner == (object)this);
         public void CancelInvoke(string methodName) => EngineLoop.invokes.RemoveAll(i => i.owner == (object)this && i.method == methodName);
-        public bool IsInvoking() => EngineLoop.invokes.Any(i => i.owner == (object)this);
-        public bool IsInvoking(string methodName) => EngineLoop.invokes.Any(i => i.owner == (object)this && i.method == methodName);
     }
 
     public class YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) => this.seconds = seconds; }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        double until = -1;
-        public float waitTime { get; set; }
-        public WaitForSecondsRealtime(float time) => waitTime = time;
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (until < 0) until = EngineLoop.unscaledTime + waitTime;
-                if (EngineLoop.unscaledTime + EngineLoop.Eps < until) return true;
-                until = -1; return false;
-            }
-        }
-    }
-    /// <summary>As Unity's: an IEnumerator that keeps the coroutine waiting while keepWaiting is true.</summary>
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public virtual void Reset() { }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> p; public WaitUntil(Func<bool> predicate) => p = predicate;
-        public override bool keepWaiting => !p();
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> p; public WaitWhile(Func<bool> predicate) => p = predicate;
-        public override bool keepWaiting => p();
-    }
 
     /// <summary>A running coroutine: a stack of enumerators (a yielded IEnumerator runs nested) and what it waits for.</summary>
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator root;
-        internal string method;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object wait;
         internal double until;
@@ -368,7 +276,6 @@ namespace UnityEngine
         public Vector3 localPosition { get => localPos; set => localPos = value; }
         public Quaternion localRotation { get => localRot; set => localRot = value; }
         public Vector3 localScale { get => localScl; set => localScl = value; }
-        public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRot = Quaternion.Euler(value); }
 
         public Vector3 position
         {
@@ -382,22 +289,18 @@ namespace UnityEngine
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => parent_ is null ? localScl : Vector3.Scale(parent_.lossyScale, localScl);
-        public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-        public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
-        public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
+        public Vector3 forward => rotation * Vector3.forward;
+        public Vector3 up => rotation * Vector3.up;
 
         // Points scale then rotate then move (exact for uniform scale; shear is not modelled).
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
         public Vector3 InverseTransformPoint(Vector3 p) => Vector3.Scale(Inv(lossyScale), Quaternion.Inverse(rotation) * (p - position));
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
         static Vector3 Inv(Vector3 s) => new Vector3(s.x == 0 ? 0 : 1 / s.x, s.y == 0 ? 0 : 1 / s.y, s.z == 0 ? 0 : 1 / s.z);
 
         public Transform parent { get => parent_; set => SetParent(value, true); }
         public Transform root { get { var t = this; while (t.parent_ is not null) t = t.parent_; return t; } }
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public int GetSiblingIndex() => parent_ is null ? Math.Max(0, EngineLoop.roots.IndexOf(go)) : parent_.children.IndexOf(this);
         public void SetSiblingIndex(int index)
         {
             if (parent_ is null) return;
@@ -442,21 +345,13 @@ namespace UnityEngine
             return Walk(this, 0);
         }
 
-        public void Translate(Vector3 t, Space relativeTo = Space.Self) => position += relativeTo == Space.Self ? rotation * t : t;
-        public void Translate(float x, float y, float z, Space relativeTo = Space.Self) => Translate(new Vector3(x, y, z), relativeTo);
         public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
         {
             var q = Quaternion.Euler(eulers);
             if (relativeTo == Space.Self) localRot = localRot * q; else rotation = q * rotation;
         }
         public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => Rotate(new Vector3(x, y, z), relativeTo);
-        public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
-        {
-            if (relativeTo == Space.Self) localRot = localRot * Quaternion.AngleAxis(angle, axis);
-            else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-        }
         public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
-        public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
         public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)
         {
@@ -503,7 +398,6 @@ namespace UnityEngine
             try
             {
                 Time.frameCount++;
-                Time.unscaledDeltaTime = FrameTime;
                 Time.deltaTime = FrameTime * Time.timeScale;
                 time += Time.deltaTime; unscaledTime += FrameTime;
 
@@ -531,9 +425,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Destroys every object (DontDestroyOnLoad ones too, with OnDisable/OnDestroy), clears pending
-        /// invokes, coroutines, destroys, scene load, prefab cache, fades, Input axes, ignored collision
-        /// pairs and Application.LastOpenedURL/QuitCalled; Time back to 0 with timeScale 1. Registered
-        /// scene and prefab builders stay.
+        /// invokes, coroutines, destroys, scene load, prefab cache, fades and Application.LastOpenedURL;
+        /// Time back to 0 with timeScale 1. Registered scene and prefab builders stay.
         /// </summary>
         public static void Reset()
         {
@@ -543,13 +436,11 @@ namespace UnityEngine
             pendingScene = null;
             Resources.ClearCache();
             UI.Graphic.fades.Clear();
-            Physics.ignored.Clear();
             SceneManagement.SceneManager.active = new SceneManagement.Scene("");
             time = unscaledTime = 0;
-            Time.timeScale = 1; Time.frameCount = 0; Time.deltaTime = FrameTime; Time.unscaledDeltaTime = FrameTime;
-            Time.fixedDeltaTime = FrameTime; Time.levelLoadTime = 0;
-            Input.axes.Clear();
-            Application.LastOpenedURL = null; Application.QuitCalled = false;
+            Time.timeScale = 1; Time.frameCount = 0; Time.deltaTime = FrameTime;
+            Time.fixedDeltaTime = FrameTime;
+            Application.LastOpenedURL = null;
         }
 
         static MonoBehaviour[] Snapshot() => scripts.Where(s => !s.destroyed && s.live).ToArray();
@@ -675,7 +566,7 @@ namespace UnityEngine
         }
 
         // ---- coroutines and messages ----
-        internal static Coroutine StartRoutine(MonoBehaviour mb, IEnumerator routine, string method)
+        internal static Coroutine StartRoutine(MonoBehaviour mb, IEnumerator routine)
         {
             if (routine is null) { Debug.LogError("StartCoroutine: routine is null"); return null; }
             if (!mb.go.activeInHierarchy)
@@ -683,7 +574,7 @@ namespace UnityEngine
                 Debug.LogWarning($"Coroutine couldn't be started because the game object '{mb.name}' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = mb, root = routine, method = method };
+            var c = new Coroutine { owner = mb };
             c.stack.Push(routine);
             routines.Add(c);
             c.Advance();   // synchronously up to the first yield, as Unity does
@@ -712,7 +603,7 @@ namespace UnityEngine
             try
             {
                 var r = m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { arg });
-                if (r is IEnumerator e && mb.go.activeInHierarchy) StartRoutine(mb, e, name);
+                if (r is IEnumerator e && mb.go.activeInHierarchy) StartRoutine(mb, e);
             }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
             catch (ArgumentException e) { Debug.LogException(e); }

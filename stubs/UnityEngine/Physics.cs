@@ -1,8 +1,8 @@
 // Stand-in for the Unity engine (not the engine itself): colliders, Rigidbody, joints and queries.
 // There is no simulation: Rigidbody keeps velocity (forces change it, nothing integrates it),
 // MovePosition moves at once. Raycast/OverlapSphere work on the colliders' world bounds
-// (axis-aligned: transform position + center and size scaled by lossyScale, rotation ignored;
-// spheres are true spheres). Collision and trigger messages come from the host (PhysicsMessages).
+// (axis-aligned: transform position + center and size scaled by lossyScale, rotation ignored).
+// Collision and trigger messages come from the host (PhysicsMessages).
 // A joint with breakForce 0 breaks (is destroyed) at the next physics step.
 using System;
 using System.Collections.Generic;
@@ -10,20 +10,13 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
-    [Flags]
-    public enum RigidbodyConstraints
-    {
-        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezePosition = 14,
-        FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112, FreezeAll = 126
-    }
+    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2 }
+    public enum QueryTriggerInteraction { UseGlobal, Ignore }
 
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
-        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>(true);
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.Scale(Vector3.one, Abs(transform.lossyScale)));
         internal static Vector3 Abs(Vector3 v) => new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z));
         internal Bounds Local(Vector3 center, Vector3 size) =>
@@ -56,27 +49,6 @@ namespace UnityEngine
         public override Bounds bounds => Local(center, size);
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-        Vector3 C => transform.position + Vector3.Scale(center, transform.lossyScale);
-        float R { get { var s = Abs(transform.lossyScale); return radius * Math.Max(s.x, Math.Max(s.y, s.z)); } }
-        public override Bounds bounds => new Bounds(C, Vector3.one * (2 * R));
-        internal override bool Overlaps(Vector3 c, float r) => (c - C).magnitude <= r + R;
-        internal override bool RayHit(Ray ray, out float distance, out Vector3 normal)
-        {
-            distance = 0; normal = Vector3.zero;
-            var oc = ray.origin - C; float b = Vector3.Dot(oc, ray.direction), c = oc.sqrMagnitude - R * R;
-            if (c <= 0) return false;   // origin inside
-            float disc = b * b - c;
-            if (disc < 0 || -b < 0) return false;
-            distance = -b - (float)Math.Sqrt(disc);
-            normal = (ray.GetPoint(distance) - C).normalized;
-            return true;
-        }
-    }
-
     public class CapsuleCollider : Collider
     {
         public Vector3 center { get; set; }
@@ -90,12 +62,6 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>No mesh here: the bounds are a unit box scaled by the transform.</summary>
-    public class MeshCollider : Collider
-    {
-        public bool convex { get; set; }
-    }
-
     public struct RaycastHit
     {
         public Vector3 point { get; set; }
@@ -103,15 +69,6 @@ namespace UnityEngine
         public float distance { get; set; }
         public Collider collider { get; set; }
         public Transform transform => collider ? collider.transform : null;
-        public Rigidbody rigidbody => collider ? collider.attachedRigidbody : null;
-    }
-
-    public struct ContactPoint
-    {
-        public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
-        public Collider thisCollider { get; set; }
-        public Collider otherCollider { get; set; }
     }
 
     /// <summary>A collision as the receiving object sees it: everything here is about the other collider.</summary>
@@ -120,54 +77,31 @@ namespace UnityEngine
         public Collision(Collider other) { collider = other; }
         public Collider collider { get; }
         public GameObject gameObject => collider ? collider.gameObject : null;
-        public Transform transform => collider ? collider.transform : null;
-        public Rigidbody rigidbody => collider ? collider.attachedRigidbody : null;
-        public Vector3 relativeVelocity { get; set; }
-        public ContactPoint[] contacts { get; set; } = new ContactPoint[0];
     }
 
     public class Rigidbody : Component
     {
         public Vector3 velocity { get; set; }
-        public Vector3 angularVelocity { get; set; }
         public float mass { get; set; } = 1f;
         public float drag { get; set; }
-        public float angularDrag { get; set; } = 0.05f;
         public bool useGravity { get; set; } = true;
         public bool isKinematic { get; set; }
-        public RigidbodyConstraints constraints { get; set; }
-        public Vector3 position { get => transform.position; set => transform.position = value; }
         public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
 
         Vector3 Delta(Vector3 f, ForceMode mode) => mode switch
         {
             ForceMode.Impulse => f / mass,
             ForceMode.VelocityChange => f,
-            ForceMode.Acceleration => f * Time.fixedDeltaTime,
             _ => f * Time.fixedDeltaTime / mass,
         };
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { if (!isKinematic) velocity += Delta(force, mode); }
-        public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) => AddForce(new Vector3(x, y, z), mode);
-        public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) => AddForce(transform.rotation * force, mode);
         public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force) => AddForce(force, mode);
-        public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { if (!isKinematic) angularVelocity += Delta(torque, mode); }
-        public void AddTorque(float x, float y, float z, ForceMode mode = ForceMode.Force) => AddTorque(new Vector3(x, y, z), mode);
-        /// <summary>Force along the line from the (lowered) centre, falling off linearly to 0 at radius.</summary>
-        public void AddExplosionForce(float force, Vector3 explosionPosition, float radius, float upwardsModifier = 0f, ForceMode mode = ForceMode.Force)
-        {
-            var d = position - (explosionPosition - Vector3.up * upwardsModifier);
-            float dist = (position - explosionPosition).magnitude;
-            if (radius > 0 && dist > radius) return;
-            AddForce(d.normalized * (force * (radius > 0 ? 1 - dist / radius : 1)), mode);
-        }
         public void MovePosition(Vector3 p) => transform.position = p;
-        public void MoveRotation(Quaternion r) => transform.rotation = r;
     }
 
     public class ConstantForce : Behaviour
     {
         public Vector3 force { get; set; }
-        public Vector3 relativeForce { get; set; }
     }
 
     public struct SoftJointLimit
@@ -179,7 +113,6 @@ namespace UnityEngine
     {
         public Rigidbody connectedBody { get; set; }
         public float breakForce { get; set; } = float.PositiveInfinity;
-        public float breakTorque { get; set; } = float.PositiveInfinity;
     }
     public class CharacterJoint : Joint
     {
@@ -195,14 +128,12 @@ namespace UnityEngine
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
         public const int AllLayers = ~0;
-        public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
         public static bool queriesHitTriggers { get; set; } = true;
-        internal static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
 
         // Enabled colliders on active scene objects (assets excluded) in the mask.
         static IEnumerable<Collider> Candidates(int mask, QueryTriggerInteraction q) =>
             Object.FindObjectsOfType<Collider>().Where(c => c.enabled && (mask & (1 << c.gameObject.layer)) != 0
-                && (!c.isTrigger || (q == QueryTriggerInteraction.Collide || q == QueryTriggerInteraction.UseGlobal && queriesHitTriggers)));
+                && (!c.isTrigger || q == QueryTriggerInteraction.UseGlobal && queriesHitTriggers));
 
         /// <summary>Nearest hit; colliders the ray starts inside are not hit (as Unity).</summary>
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity,
@@ -214,12 +145,8 @@ namespace UnityEngine
             hitInfo = hits[0];
             return true;
         }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers,
-            QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => Raycast(origin, direction, out _, maxDistance, layerMask, q);
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers,
             QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask, q);
-        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers,
-            QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => Raycast(ray.origin, ray.direction, out _, maxDistance, layerMask, q);
 
         /// <summary>All hits, nearest first.</summary>
         public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers,
@@ -236,12 +163,8 @@ namespace UnityEngine
             QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
             => Candidates(layerMask, q).Where(c => c.Overlaps(position, radius)).ToArray();
 
-        /// <summary>Recorded only (nothing is simulated); GetIgnoreCollision reads it back.</summary>
-        public static void IgnoreCollision(Collider a, Collider b, bool ignore = true)
-        {
-            if (ignore) { ignored.Add((a, b)); ignored.Add((b, a)); } else { ignored.Remove((a, b)); ignored.Remove((b, a)); }
-        }
-        public static bool GetIgnoreCollision(Collider a, Collider b) => ignored.Contains((a, b));
+        /// <summary>No effect: nothing is simulated.</summary>
+        public static void IgnoreCollision(Collider a, Collider b, bool ignore = true) { }
 
         /// <summary>Each physics step: a joint whose breakForce is 0 gives way to any load, so it breaks and is destroyed.</summary>
         internal static void BreakJoints()

@@ -8,15 +8,12 @@ using System.Linq;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
-        internal Scene(string name) { this.name = name; buildIndex = SceneManager.IndexOf(name); }
+        internal Scene(string name) { this.name = name; }
         public string name { get; }
-        public int buildIndex { get; }
-        public bool isLoaded => !string.IsNullOrEmpty(name);
-        public bool IsValid() => isLoaded;
         /// <summary>Roots of the loaded scene, inactive ones included; DontDestroyOnLoad roots are listed too.</summary>
         public GameObject[] GetRootGameObjects() => EngineLoop.roots.Where(r => !r.destroyed).ToArray();
     }
@@ -49,7 +46,6 @@ namespace UnityEngine.SceneManagement
             var build = scenes[IndexOf(name)].build;
             foreach (var r in EngineLoop.roots.ToArray()) if (!r.keep) EngineLoop.DestroyNow(r);
             active = new Scene(name);
-            Time.levelLoadTime = EngineLoop.time;
             EngineLoop.Build(build, false);
         }
     }
