@@ -25,12 +25,10 @@ public static partial class Scenes
         // (set PhotonNetwork.LocalPlayer.NickName PlayerIndex<n>), which the player's view owns.
         if (UserPrefs.isMultiplayerMode && !PhotonNetwork.InRoom)
             PhotonNetwork.JoinOfflineRoom(PhotonNetwork.LocalPlayer.NickName);
-        GameObject player = BuildPlayer();
+        BuildPlayer();
         BuildCamera();
         Obj("Manager", null, "Manager", typeof(GameOverManager), typeof(PauseResume));
-        var sub = Obj("SubMenuManager").AddComponent<SubMenuManager>();
-        sub.background = Obj("Background", sub.transform);
-        sub.background.SetActive(false);
+        SubMenu();
         var device = Obj("DeviceCheck").AddComponent<DeviceSpecificationCheck>();
         device.memorySize = new[] { 1024, 2048, 3072, 4096, 6144 };
         EventHandler hud = BuildHud();
@@ -38,7 +36,7 @@ public static partial class Scenes
         BuildWorld();
     }
 
-    static GameObject BuildPlayer()
+    static void BuildPlayer()
     {
         GameObject player = Obj("Goat", null, "Player", typeof(PhotonView), typeof(Rigidbody), typeof(Animator),
             typeof(AudioSource), typeof(LineRenderer), typeof(FS_ShadowSimple));
@@ -108,7 +106,6 @@ public static partial class Scenes
         face.layer = 2;
         Box(face, 1, 1, 1, true).center = new Vector3(0, 1, 0.8f);
         face.AddComponent<GoatFaceTrigger>();
-        return player;
     }
 
     static void BuildCamera()
@@ -262,7 +259,7 @@ public static partial class Scenes
         At(Obj("Ground", null, "ground"), 0, -0.5f, 0).AddComponent<BoxCollider>().size = new Vector3(1000, 1, 1000);
 
         for (int i = 0; i < PropRow.GetLength(0); i++)
-            Place(Prop(PropRow[i, 0], PropRow[i, 1]), 10 + 5 * i, 0, 10);
+            At(Prop(PropRow[i, 0], PropRow[i, 1]), 10 + 5 * i, 0, 10);
 
         // A slide: its trigger at x = -30, three points ahead of it.
         At(Obj("SlideTrigger", null, "TriggerToSlide"), -30, 0, 0).AddComponent<BoxCollider>().isTrigger = true;
@@ -286,7 +283,7 @@ public static partial class Scenes
         Box(building, 10, 20, 10);
 
         // Parked car, moving car on its path, the jeep and the tractor.
-        Place(Instantiate("Props/Car"), -80, 0, 10);
+        At(Instantiate("Props/Car"), -80, 0, 10);
         Transform paths = Obj("MovingCarsPaths").transform;
         online.MovingCarsPathParent = paths;
         Transform path = Obj("Path0", paths).transform;
@@ -309,8 +306,6 @@ public static partial class Scenes
         var rails = train.AddComponent<TrainController>();
         rails.points = Many(2, i => At(Obj("TrainPoint" + i), 200, 0, 100 * i).transform);
     }
-
-    static GameObject Place(GameObject obj, float x, float y, float z) => At(obj, x, y, z);
 
     static GameObject Instantiate(string path) => Object.Instantiate(Prefab(path));
 

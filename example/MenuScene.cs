@@ -16,9 +16,7 @@ public static partial class Scenes
         var menus = Obj("MenuManager").AddComponent<MenuManager>();
         menus.transitionImage = Picture("Transition", menus.transform);
         menus.transitionImage.color = new Color(0f, 0f, 0f, 0f);
-        var sub = Obj("SubMenuManager").AddComponent<SubMenuManager>();
-        sub.background = Obj("Background", sub.transform);
-        sub.background.SetActive(false);
+        SubMenu();
 
         GameObject main = Obj("MainMenu", null, "MainMenu", typeof(ModeSelectionListner));
         GameObject levels = Obj("LevelSelectionMenu", null, "LevelSelectionMenu");

@@ -78,4 +78,12 @@ public static partial class Scenes
     }
 
     static GameObject Prefab(string path) => (GameObject)Resources.Load(path);
+
+    /// <summary>The sub-menu manager with its dimmed background, hidden until a popup asks for it.</summary>
+    static void SubMenu()
+    {
+        var sub = Obj("SubMenuManager").AddComponent<SubMenuManager>();
+        sub.background = Obj("Background", sub.transform);
+        sub.background.SetActive(false);
+    }
 }
