@@ -137,6 +137,7 @@ public static partial class Scenes
         events.GunName.gameObject.AddComponent<Animator>();
         events.GunTimer = Obj("GunTimer", h);
         Label("Seconds", events.GunTimer.transform);
+        events.GunTimer.SetActive(false);
         events.MiniMap = Obj("MiniMap", h);
         events.LoadingImage = Obj("LoadingImage", h);
         Picture("Background", events.LoadingImage.transform);

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Shows the ad network's ads. A watched rewarded video pays the reward of the source flag in
 /// Variables that the button set before asking; with no video ready, the locked-level popup (if

@@ -478,6 +478,7 @@ public class EventHandler : SingeltonBase<EventHandler>
     private void CarExit()
     {
         JumpButton.SetActive(true);
+        AttackButton.SetActive(true);
         SingeltonBase<SoundManager>.Instance.StopPlayingVehicleSource();
         EnableCarControls(false);
         Camera.main.GetComponent<VehicleCameraController>().enabled = false;
@@ -936,13 +937,12 @@ public class EventHandler : SingeltonBase<EventHandler>
 
     public void AttachObject()
     {
-        boosterActive = true;
-        // The joint is added and set up before the range check.
-        player.AddComponent<CharacterJoint>();
-        CharacterJointSetup(player.GetComponent<CharacterJoint>());
         Rigidbody body = CheckHumanInRange();
         if (body)
         {
+            boosterActive = true;
+            player.AddComponent<CharacterJoint>();
+            CharacterJointSetup(player.GetComponent<CharacterJoint>());
             player.GetComponent<CharacterJoint>().connectedBody = body;
             AttachHumanButton.SetActive(false);
             DeattachHumanButton.SetActive(true);
@@ -995,6 +995,7 @@ public class EventHandler : SingeltonBase<EventHandler>
         // A break force of zero makes physics break the joint, and Unity destroys a broken joint.
         player.GetComponent<CharacterJoint>().breakForce = 0;
         DeattachHumanButton.SetActive(false);
+        AttachHumanButton.SetActive(true);
         boosterActive = false;
     }
 

@@ -1,5 +1,4 @@
 using GameAnalyticsSDK;
-using UnityEngine;
 
 /// <summary>
 /// Sends the game's design events to the analytics service.

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Keeps the game state across scenes and plays the sound of each state change. A state whose
@@ -103,7 +104,11 @@ public class GameManager : SingeltonBase<GameManager>
                 break;
             case GameState.CRASHED:
             case GameState.TIMEOVER:
-                OpenPopup("uGUIMenus/LevelFail", Tags.LevelFail);
+                // The fail screen belongs to the gameplay scene, not to a menu returning to this state.
+                if (SceneManager.GetActiveScene().name != Constants.SCENE_MENU)
+                {
+                    OpenPopup("uGUIMenus/LevelFail", Tags.LevelFail);
+                }
                 break;
             case GameState.MAINMENU:
             case GameState.LEVELSELECTIONMENU:

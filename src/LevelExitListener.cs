@@ -378,6 +378,7 @@ public class LevelExitListener : MonoBehaviour
 				// Every restart outside career mode adds one to megaKillCount.
 				UserPrefs.megaKillCount += 1;
 			}
+			Constants.isMegaKillContinue = false;
 			Time.timeScale = 1;
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND);
 			Variables.isPaused = false;

@@ -99,7 +99,7 @@ public class LevelFailListener : MonoBehaviour
 			SoundManager.Instance.UnMuteMusic();
 		}
 		Time.timeScale = 1;
-		Destroy(GameObject.FindWithTag("LevelComplete"));
+		Destroy(GameObject.FindWithTag("LevelFail"));
 	}
 
 	private void ShowSkipMenu()
@@ -107,7 +107,7 @@ public class LevelFailListener : MonoBehaviour
 		// currentEpisode is one-based here. unlockLevelsArrays[currentEpisode - 1] is this episode
 		// and episodeUnlockArray[currentEpisode] is the next one. With currentEpisode 2, index 1
 		// is its own unlock count and index 2 is episode 3.
-		if (UserPrefs.currentLevel + 1 > 18)
+		if (UserPrefs.currentLevel + 1 >= Constants.NUMBER_OF_LEVELS)
 		{
 			if (UserPrefs.currentEpisode < UserPrefs.unlockLevelsArrays.Length && !UserPrefs.episodeUnlockArray[UserPrefs.currentEpisode])
 			{
@@ -130,12 +130,12 @@ public class LevelFailListener : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Past currentLevel 18 this unlocks and saves the next episode before loading. Otherwise it
+	/// Past the last level this unlocks and saves the next episode before loading. Otherwise it
 	/// moves one level on.
 	/// </summary>
 	public void NextLevel()
 	{
-		if (UserPrefs.currentLevel + 1 > 18)
+		if (UserPrefs.currentLevel + 1 >= Constants.NUMBER_OF_LEVELS)
 		{
 			if (UserPrefs.currentEpisode < UserPrefs.unlockLevelsArrays.Length)
 			{

@@ -860,13 +860,21 @@ public class PlayerController : MonoBehaviour, IPunObservable
     void OnTriggerEnter(Collider collide)
     {
         if (collide.CompareTag("water"))
+        {
             isOnWater = true;
+        }
         else if (collide.CompareTag("Ladder"))
+        {
             isClimbing = true;
+        }
         else if (collide.CompareTag("LadderTop"))
+        {
             isClimbing = false;
+        }
         else if (collide.CompareTag("Trampoline"))
+        {
             trampolineMode = true;
+        }
         else if (collide.CompareTag("TriggerToSlide"))
         {
             slide = true;
@@ -875,11 +883,17 @@ public class PlayerController : MonoBehaviour, IPunObservable
             _animController.Enable_RollUp();
         }
         else if (collide.CompareTag("JetpackBooster"))
+        {
             SingeltonBase<EventHandler>.Instance.jetPackPickUpButton.SetActive(true);
+        }
         else if (collide.CompareTag("RocketBooster"))
+        {
             SingeltonBase<EventHandler>.Instance.rocketPickupButton.SetActive(true);
+        }
         else if (collide.CompareTag("SucideBooster"))
+        {
             SingeltonBase<EventHandler>.Instance.sucidePickupButton.SetActive(true);
+        }
         else if (collide.CompareTag("GunBooster"))
         {
             SingeltonBase<EventHandler>.Instance.On_GunBooster_Capture();
@@ -913,11 +927,17 @@ public class PlayerController : MonoBehaviour, IPunObservable
             SingeltonBase<EventHandler>.Instance.sucidePickupButton.SetActive(false);
         }
         else if (collide.CompareTag("water"))
+        {
             isOnWater = false;
+        }
         else if (collide.CompareTag("Ladder"))
+        {
             isClimbing = false;
+        }
         else if (collide.CompareTag("Trampoline"))
+        {
             trampolineMode = false;
+        }
     }
     #endregion
 

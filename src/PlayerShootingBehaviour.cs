@@ -306,6 +306,7 @@ public class PlayerShootingBehaviour : MonoBehaviour
                     {
                         EventHandler.Instance.XpBarReward(Constants.Rewards.container);
                     }
+                    QuestSystem.Instance.CheckQuest("Container");
                     _collider.gameObject.GetComponent<MeshRenderer>().material = plyrController.Fullblack;
                     _collider.gameObject.GetComponent<Rigidbody>().AddForce(this.transform.forward * 0.03f, ForceMode.Impulse);
                     _collider.gameObject.GetComponent<Rigidbody>().AddForce(this.transform.up * 0.03f, ForceMode.Impulse);

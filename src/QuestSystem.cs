@@ -2,20 +2,15 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Free mode's quests, in the order of Constants.questCounter (rows {title, key, count, reward}).
-/// Only the current quest counts: a hit with its key adds one, and at its count the quest is done.
+/// Free mode's quests, the rows of Constants.questCounter ({title, key, count, reward}). Every
+/// unfinished quest counts the hits of its own key, and at its count the quest is done, once.
 /// </summary>
 public class QuestSystem : SingletonForScripts<QuestSystem>
 {
     /// <summary>
-    /// Row of Constants.questCounter being played.
+    /// Hits counted toward each quest, by row of Constants.questCounter.
     /// </summary>
-    public int currentQuest = 0;
-
-    /// <summary>
-    /// Hits counted toward the current quest.
-    /// </summary>
-    public int progress = 0;
+    public int[] progress = new int[Constants.questCounter.GetLength(0)];
 
     private const int TITLE = 0;
     private const int KEY = 1;
@@ -23,8 +18,8 @@ public class QuestSystem : SingletonForScripts<QuestSystem>
     private const int REWARD = 3;
 
     /// <summary>
-    /// Counts a hit of that key for the current quest. Outside free mode, in online play, or for
-    /// the key of another quest nothing changes.
+    /// Counts a hit of that key for each unfinished quest of that key. Outside free mode or in
+    /// online play nothing changes.
     /// </summary>
     public void CheckQuest(string key)
     {
@@ -33,26 +28,24 @@ public class QuestSystem : SingletonForScripts<QuestSystem>
             return;
         }
 
-        if (Constants.questCounter[currentQuest, KEY] != key)
+        for (int quest = 0; quest < progress.Length; quest++)
         {
-            return;
-        }
-
-        progress++;
-        if (progress >= int.Parse(Constants.questCounter[currentQuest, COUNT]))
-        {
-            QuestCompleted();
+            int count = int.Parse(Constants.questCounter[quest, COUNT]);
+            if (Constants.questCounter[quest, KEY] == key && progress[quest] < count && ++progress[quest] == count)
+            {
+                QuestCompleted(quest);
+            }
         }
     }
 
     /// <summary>
-    /// Pays the reward in coins, stops the game behind the quest-completed popup (closed by
-    /// EventHandler.QuestCompletedOK) and moves to the next quest, after the last back to the first.
+    /// Pays the reward in coins and stops the game behind the quest-completed popup (closed by
+    /// EventHandler.QuestCompletedOK).
     /// </summary>
-    private void QuestCompleted()
+    private void QuestCompleted(int quest)
     {
-        string title = Constants.questCounter[currentQuest, TITLE];
-        int reward = int.Parse(Constants.questCounter[currentQuest, REWARD]);
+        string title = Constants.questCounter[quest, TITLE];
+        int reward = int.Parse(Constants.questCounter[quest, REWARD]);
 
         UserPrefs.totalCoins += reward;
         UserPrefs.Save();
@@ -70,8 +63,5 @@ public class QuestSystem : SingletonForScripts<QuestSystem>
         {
             SingletonForScripts<Refrences>.Instance.playerBody.isControl = false;
         }
-
-        currentQuest = (currentQuest + 1) % Constants.questCounter.GetLength(0);
-        progress = 0;
     }
 }

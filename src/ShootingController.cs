@@ -76,7 +76,8 @@ public class ShootingController : MonoBehaviour
     public void OnFireButtonDown()
     {
         Variables.isFireBtnPressed = true;
-        if (is_Gun_Available())
+        // Not on water, where EventHandler.OnFireBtnUp ignores the release.
+        if (is_Gun_Available() && !GetComponent<PlayerController>().isPlayerOnWater())
         {
             if (!UserPrefs.fireTutorial)
                 GameObject.FindWithTag("Hud").GetComponent<TutorialManager>().FireTutorialCallDisable();

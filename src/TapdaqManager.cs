@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Asks the ad network whether a rewarded video can be shown.
 /// </summary>

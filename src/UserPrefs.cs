@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -74,7 +73,7 @@ public static class UserPrefs
     #endregion
 
     private const int SKIN_COUNT = 5;
-    private const int EPISODE_COUNT = 3;
+    private static readonly int EPISODE_COUNT = Constants.targetsPerLevel.GetLength(0);
     private const int DEFAULT_UNLOCK_FREE_AFTER_LEVEL = 3;
     private const int DEFAULT_UNLOCK_MEGA_AFTER_LEVEL = 5;
 

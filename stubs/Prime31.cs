@@ -5,7 +5,10 @@
 // raises GoogleIABManager.purchaseSucceededEvent.
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using UnityEngine;
+
+[assembly: InternalsVisibleTo("Tests")]
 
 namespace Prime31
 {
@@ -61,9 +64,9 @@ namespace Prime31
 
         /// <summary>
         /// TEST HOOK ONLY: a test's own call marks this product paid and raises the success event.
-        /// Nothing in the game or the host calls it.
+        /// Internal, visible to the tests project only: nothing in the game or the host can call it.
         /// </summary>
-        public static void SimulatePaidPurchaseForTest(string sku)
+        internal static void SimulatePaidPurchaseForTest(string sku)
         {
             GooglePurchase purchase = new GooglePurchase();
             purchase.productId = sku;

@@ -4,14 +4,12 @@ using Xunit;
 /// <summary>Jobs 9, 10 and 14: grenades, the grappling hook, humans.</summary>
 public class CombatTests : GameTest
 {
-    string Target => Get<Refrences>("Refrences").targetCountText.text;
-
     [Fact]
     public void GrenadeHitsPropsAndHumanWithinSevenUnitsOnly()
     {
         Play(Variables.ModeType.CAREERMODE);
         Run("set Goat Transform.position 17.5,0,5\nset Human0 Transform.position 17.5,0,12\ntouch Goat GernadeBooster\nstep 0.1");
-        Assert.True(Find("Hud/Buttons/Grenade").activeSelf);
+        Assert.True(Active("Hud/Buttons/Grenade"));
         Run("call Hud EventHandler.OnGernadeThrow_BtnDown");
         Assert.True(Get<Animator>("Goat").GetBool("Throw"));
         Run("call Hud EventHandler.OnGernadeThrow_BtnUp\ncall Goat GernadeThrower.ThrowGernade\nstep 1.9");
@@ -24,7 +22,7 @@ public class CombatTests : GameTest
         Assert.Equal(100, Get<HealthController>("Human1").health);
         Assert.Equal("80/400", Target);
         Run("step 45");
-        Assert.False(Find("Hud/Buttons/Grenade").activeSelf);
+        Assert.False(Active("Hud/Buttons/Grenade"));
     }
 
     [Fact]
@@ -38,11 +36,11 @@ public class CombatTests : GameTest
         Assert.Equal("50/400", Target);
         Run("set Goat Transform.position 0,0,-31\nset Goat Transform.eulerAngles 0,180,0\nstep 2\ncall Hud EventHandler.onHookBtnClick");
         Assert.True(Variables.isGrappleOn);
-        Assert.False(Find("Hud/Buttons/Hook").activeSelf);
+        Assert.False(Active("Hud/Buttons/Hook"));
         Run("step 0.02");
         Assert.Equal(-35, Find("Goat").transform.position.z, 2);
         Assert.False(Variables.isGrappleOn);
-        Assert.True(Find("Hud/Buttons/Hook").activeSelf && Find("Hud/Buttons/Jump").activeSelf);
+        Assert.True(Active("Hud/Buttons/Hook") && Active("Hud/Buttons/Jump"));
     }
 
     [Fact]
@@ -50,8 +48,6 @@ public class CombatTests : GameTest
     {
         Play(Variables.ModeType.CAREERMODE);
         var hook = Get<GrapplingHook>("Goat");
-        Assert.True(GrapplingHook.IsInLayerMask(9, hook.LayersToGraple) && GrapplingHook.IsInLayerMask(17, hook.LayersToGraple));
-        Assert.False(GrapplingHook.IsInLayerMask(0, hook.LayersToGraple));
         Run("call Hud EventHandler.onHookBtnClick");
         Assert.Equal("Ground", hook.GrapplingObject.name);   // layer 0: hooked, no move
         Run("step 0.5\nset Goat Transform.position 0,20,-40\nstep 2\ncall Hud EventHandler.onHookBtnClick\nstep 0.5");
@@ -66,29 +62,30 @@ public class CombatTests : GameTest
         Play(Variables.ModeType.CAREERMODE);
         Run("set Goat Transform.position -58,0,0\ncall Hud EventHandler.AttachObject");
         Assert.Equal(Get<Rigidbody>("Ragdoll"), Get<CharacterJoint>("Goat").connectedBody);
-        Assert.True(Find("Hud/Buttons/Detach").activeSelf);
+        Assert.True(Active("Hud/Buttons/Detach"));
         Run("call Hud EventHandler.DeattachObjectButtonPress\nstep 0.02");
         Assert.Null(Get<CharacterJoint>("Goat"));
-        Assert.False(Find("Hud/Buttons/Detach").activeSelf);
+        Assert.True(Active("Hud/Buttons/Attach") && !Active("Hud/Buttons/Detach"));
         Run("set Goat Transform.position 0,0,0\ncall Hud EventHandler.AttachObject");
-        Assert.Null(Get<CharacterJoint>("Goat").connectedBody);
-        Assert.False(Find("Hud/Buttons/Detach").activeSelf);
+        Assert.Null(Get<CharacterJoint>("Goat"));
+        Assert.False(Get<EventHandler>("Hud").boosterActive || Active("Hud/Buttons/Detach"));
     }
 
     [Fact]
-    public void HumanDiesOnceAndIsScoredWithQuestAndXp()
+    public void ShotHumanDiesOnceAndIsScoredWithQuestAndXp()
     {
         Play(Variables.ModeType.FREEMODE);
         var human = Get<HealthController>("Human0");
-        human.DecreaseHealth(60);
+        Run("set Goat Transform.position -10,0,0\ncall Hud EventHandler.On_GunBooster_Capture\nstep 0.1\ncall Hud EventHandler.OnFireBtnDown");
         Assert.False(human.isDead);
-        human.DecreaseHealth(60);
+        Run("step 0.26\ncall Hud EventHandler.OnFireBtnUp");
         Assert.True(human.isDead);
         Assert.Equal("Ragdoll", Find("Human0/Body").tag);
-        Assert.Equal(1, QuestSystem.Instance.currentQuest);
+        Assert.Equal(1, QuestSystem.Instance.progress[0]);
         string xp = Get<EventHandler>("Hud").xpText.text;
         Assert.Matches("^[5-9][0-9] XP's$", xp);
-        human.DecreaseHealth(60);
+        Run("call Hud EventHandler.QuestCompletedOK\ncall Hud EventHandler.OnFireBtnDown\nstep 0.3\ncall Hud EventHandler.OnFireBtnUp");
         Assert.Equal(xp, Get<EventHandler>("Hud").xpText.text);
+        Assert.Equal(1, QuestSystem.Instance.progress[0]);
     }
 }

@@ -6,21 +6,20 @@ public class FreeModeTests : GameTest
 {
     EventHandler Hud => Get<EventHandler>("Hud");
 
-    // The stand-in's setting and counters are not the game's statics GameTest resets.
-    public FreeModeTests()
-    {
-        AdNetwork.RewardedVideoReady = true;
-        AdNetwork.InterstitialsShown = AdNetwork.AdRequests = 0;
-    }
+    // The stand-in's counters are not the game's statics GameTest resets.
+    public FreeModeTests() => AdNetwork.InterstitialsShown = AdNetwork.AdRequests = 0;
 
     [Fact]
     public void KillerCountdownStartsWithFirstMoveAndCompletesOnce()
     {
         UserPrefs.KillerModeTime = 5;
         Play(Variables.ModeType.KILLERMODE);
+        const string move = "set Hud/Joystick ETCJoystick.axisY.axisValue 1\nstep 0.1\nset Hud/Joystick ETCJoystick.axisY.axisValue 0\n";
         Run("step 3");
         Assert.Equal("5", Hud.timeToCompleteLevelText.text);
-        Run("set Hud/Joystick ETCJoystick.axisY.axisValue 1\nstep 0.1\nset Hud/Joystick ETCJoystick.axisY.axisValue 0\nstep 8");
+        Run(move + "step 1.1\ncall Hud EventHandler.OnPauseClick\nstep 0.1\ncall \"LevelExit(Clone)/btn_Restart\" LevelExitListener.BtnOnClick\nstep 3\ncall Goat PlayerController.EnableControl\nstep 0.2");
+        Assert.Equal("5", Hud.timeToCompleteLevelText.text);   // a restarted round waits for the first move
+        Run(move + "step 8");
         Assert.Equal(" 0", Hud.timeToCompleteLevelText.text);
         Assert.Equal(GameManager.GameState.LEVELCOMPLETE, GameManager.Instance.GetCurrentGameState());
         Run("step 5");
@@ -40,12 +39,12 @@ public class FreeModeTests : GameTest
         Assert.Equal(0f, Time.timeScale);
         Run("call Hud EventHandler.WatchGiftAd");
         Assert.False(Hud.giftButton.activeSelf);
-        Assert.Equal(1f, Time.timeScale);
         if (gift == 0)
         {
-            Assert.True(Hud.boosterActive && Find("Goat/JetpackGoat").activeSelf);
+            Assert.True(Hud.boosterActive && Active("Goat/JetpackGoat"));
             return;
         }
+        Assert.Equal(1f, Time.timeScale);
         Assert.True(Hud.propertiesPanelButtons[2].interactable);
         Assert.Equal("Skin2", Find("Goat/Body").GetComponent<SkinnedMeshRenderer>().material.name);
         UserPrefs.playerTextures[2] = false;
@@ -88,22 +87,21 @@ public class FreeModeTests : GameTest
         Run("touch Goat/GoatFace Car(Clone)\ncall Hud EventHandler.QuestCompletedOK");
         Assert.Equal(300, UserPrefs.totalCoins);
         Assert.Equal(1, AdNetwork.InterstitialsShown);
-        Assert.Equal(2, QuestSystem.Instance.currentQuest);
     }
 
     [Fact]
-    public void OnlyTheCurrentQuestsKeyCounts()
+    public void EachUnfinishedQuestCountsItsOwnKeyOnce()
     {
         UserPrefs.totalCoins = 0;
         Play(Variables.ModeType.FREEMODE);
-        QuestSystem.Instance.currentQuest = 11;
-        QuestSystem.Instance.CheckQuest("Fence");
+        Run("call Hud EventHandler.On_GunBooster_Capture\nset Goat Transform.position 50,0,0\ncall Hud EventHandler.OnFireBtnDown\ncall Hud EventHandler.OnFireBtnUp");
+        Assert.Equal("Container Destruction +75", Hud.questCompletedPopup.GetComponentInChildren<UnityEngine.UI.Text>().text);
+        Run("call Hud EventHandler.QuestCompletedOK");
         QuestSystem.Instance.CheckQuest("Dumpster");
-        Assert.Equal(1, QuestSystem.Instance.progress);
         Assert.False(Hud.questCompletedPopup.activeSelf);
         QuestSystem.Instance.CheckQuest("Dumpster");
+        QuestSystem.Instance.CheckQuest("Dumpster");
         Assert.True(Hud.questCompletedPopup.activeSelf);
-        Assert.Equal(12, QuestSystem.Instance.currentQuest);
-        Assert.Equal(65, UserPrefs.totalCoins);
+        Assert.Equal(140, UserPrefs.totalCoins);
     }
 }

@@ -57,6 +57,11 @@ public abstract class GameTest
 
     protected static T Get<T>(string path) where T : Component => Find(path).GetComponent<T>();
 
+    protected static bool Active(string path) => Find(path).activeSelf;
+
+    /// <summary>The career points text, "points/target".</summary>
+    protected static string Target => Get<Refrences>("Refrences").targetCountText.text;
+
     /// <summary>Loads the gameplay scene in a mode and level, past the intro, with control given.</summary>
     protected void Play(Variables.ModeType mode, int level = 3)
     {

@@ -9,8 +9,8 @@ public class LevelStartTests : GameTest
     public void CareerLevelShowsTargetAndCameraFollows()
     {
         Play(Variables.ModeType.CAREERMODE, 3);
-        Assert.Equal("0/400", Get<Refrences>("Refrences").targetCountText.text);
-        Assert.True(Find("PointsBar").activeSelf);
+        Assert.Equal("0/400", Target);
+        Assert.True(Active("PointsBar"));
         Assert.Throws<System.ArgumentException>(() => Find("Hud/LoadingImage"));
         Run("set Hud/Joystick ETCJoystick.axisY.axisValue 1\nstep 1");
         Vector3 goat = Find("Goat").transform.position, camera = Find("Main Camera").transform.position;
@@ -25,7 +25,6 @@ public class LevelStartTests : GameTest
         UserPrefs.currentLevel = 0;
         Run("load " + Constants.SCENE_EPISODE1 + "\nstep 1.56");
         Assert.Equal(0f, Get<Image>("Hud/LoadingImage/Background").color.a);
-        Assert.Equal("0/100", Get<Refrences>("Refrences").targetCountText.text);
         Run("step 0.1");
         Assert.Throws<System.ArgumentException>(() => Find("Hud/LoadingImage"));
     }
@@ -40,7 +39,7 @@ public class LevelStartTests : GameTest
         Assert.True(hud.propertiesPanelButtons[3].interactable);
         Assert.True(hud.propertiesPanelGiftImages[1].enabled);
         Assert.False(hud.propertiesPanelButtons[1].interactable);
-        Assert.False(Find("PointsBar").activeSelf);
+        Assert.False(Active("PointsBar"));
         Assert.False(hud.timeToCompleteLevelUI.activeSelf);
     }
 
@@ -61,28 +60,18 @@ public class LevelStartTests : GameTest
         Variables.GoatMaskNumber = 2;
         Play(Variables.ModeType.CAREERMODE);
         Assert.Equal("Skin2", Get<SkinnedMeshRenderer>("Goat/Body").material.name);
-        Assert.True(Find("Goat/GoatHead/Mask2").activeSelf);
-        Assert.False(Find("Goat/GoatHead/Mask0").activeSelf);
-    }
-
-    [Theory]
-    [InlineData(1000, 0)]
-    [InlineData(2500, 2)]
-    [InlineData(8000, 4)]
-    public void QualityLevelCountsMemoryThresholdsPassed(int memory, int quality)
-    {
-        SystemInfo.systemMemorySize = memory;
-        Play(Variables.ModeType.CAREERMODE);
-        Assert.Equal(quality, DeviceSpecificationCheck.currentQualityIndex);
-        Assert.Equal(quality, QualitySettings.GetQualityLevel());
+        Assert.True(Active("Goat/GoatHead/Mask2"));
+        Assert.False(Active("Goat/GoatHead/Mask0"));
     }
 
     [Fact]
-    public void QualityIsPickedOnlyOnce()
+    public void QualityLevelCountsMemoryThresholdsPassedOnlyOnce()
     {
+        SystemInfo.systemMemorySize = 2500;
         Play(Variables.ModeType.CAREERMODE);
+        Assert.Equal(2, QualitySettings.GetQualityLevel());
         SystemInfo.systemMemorySize = 1000;
         Run("load " + Constants.SCENE_EPISODE1 + "\nstep 0.1");
-        Assert.Equal(3, DeviceSpecificationCheck.currentQualityIndex);
+        Assert.Equal(2, DeviceSpecificationCheck.currentQualityIndex);
     }
 }

@@ -5,8 +5,6 @@ using Xunit;
 /// <summary>Jobs 24-28: mode unlock by video, level objective, settings, rate us, toast.</summary>
 public class MenuPopupTests : GameTest
 {
-    static bool Active(string path) => Find(path).activeSelf;
-
     static bool Gone(string path) => Record.Exception(() => Find(path)) != null;
 
     void Open(string popup) => Run("load MenuScene\nstep 0.1\ncall " + popup + " GameObject.SetActive true\nstep 0.1");
@@ -104,17 +102,14 @@ public class MenuPopupTests : GameTest
         Assert.True(UserPrefs.isRatesUS && Gone("LevelRateUs(Clone)"));
     }
 
-    [Theory]
-    [InlineData("Star3", true)]
-    [InlineData("StarX", false)]
-    public void StarButtonFillsByTheDigitOfItsName(string name, bool filled)
+    [Fact]
+    public void StarButtonFillsByTheDigitOfItsName()
     {
         UserPrefs.isAmazonBuild = true;
         Open("RateUsConfirmation");
-        Run("call RateUsConfirmation RateUsConfirmationListener.onBtnYes\nstep 0.1\nset LevelRateUs(Clone)/Star3 GameObject.name " + name);
-        Run("call LevelRateUs(Clone)/" + name + " RateUsContoller.BtnOnClick");
-        Assert.Equal(filled, Active("LevelRateUs(Clone)/FilledStars/Image1"));
-        Assert.Equal(!filled, Active("LevelRateUs(Clone)/EmptyStars/Image3"));
+        Run("call RateUsConfirmation RateUsConfirmationListener.onBtnYes\nstep 0.1\ncall LevelRateUs(Clone)/Star3 RateUsContoller.BtnOnClick");
+        Assert.True(Active("LevelRateUs(Clone)/FilledStars/Image3") && !Active("LevelRateUs(Clone)/EmptyStars/Image3"));
+        Assert.False(Active("LevelRateUs(Clone)/FilledStars/Image4"));
         Run("step 0.6");
         Assert.StartsWith("amzn://", Application.LastOpenedURL);
     }

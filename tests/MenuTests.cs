@@ -10,8 +10,6 @@ public class MenuTests : GameTest
     void OpenPlayerSelection() =>
         Run("load MenuScene\nstep 0.1\nset Variables.currentModeType FREEMODE\ncall MenuManager MenuManager.SwitchNextMenu\nstep 0.1");
 
-    static bool Active(string path) => Find(path).activeSelf;
-
     [Fact]
     public void LockedSkinIsPreviewedThenUnlockedByTheVideo()
     {

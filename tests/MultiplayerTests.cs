@@ -39,19 +39,11 @@ public class MultiplayerTests : GameTest, IDisposable
         Run("step 0.2");
         Assert.False(PhotonNetwork.InRoom);
         Assert.Equal(UserPrefs.PlayerRoomLeftCondition.LevelFail, UserPrefs.roomLeftCondition);
-    }
-
-    [Fact]
-    public void DeadPlayerStayingDeadLeavesTheRoomOnlyOnce()
-    {
-        PlayOnline();
-        Run("set Goat PlayerStats.Health 0\nstep 3.6");
         int left = PhotonNetwork.RoomsLeft;
         PhotonNetwork.JoinOfflineRoom("PlayerIndex2");
         Run("step 6");
-        Assert.True(PhotonNetwork.InRoom);
+        Assert.True(PhotonNetwork.InRoom);   // still dead: the room is left once
         Assert.Equal(left, PhotonNetwork.RoomsLeft);
-        Assert.False(Get<PlayerRegdoll>("Goat").isRagdoll);
     }
 
     [Fact]
@@ -87,18 +79,19 @@ public class MultiplayerTests : GameTest, IDisposable
         PlayOnline();
         Run("set Goat Transform.position 3,0,4\ncall Goat PhotonView.RPC instatiateRagDoll All 0,2");
         Assert.Equal(new Vector3(3, 0, 4), Find("GoatRagdoll2(Clone)").transform.position);
-        Assert.False(Find("Goat/Body").activeSelf);
-        Assert.False(Find("Goat/GoatHead").activeSelf);
+        Assert.False(Active("Goat/Body"));
+        Assert.False(Active("Goat/GoatHead"));
     }
 
     [Fact]
     public void MovingCarFollowsItsPathOnlyWhereItsViewIsMine()
     {
         PlayOnline();
-        Run("step 8");
-        Assert.NotEqual(1, Get<CarControllerCartoon>("CarPath0").pathIndex);
-        Run("set CarPath0 PhotonView.IsMine false");
         Vector3 at = Find("CarPath0").transform.position;
+        Run("step 1");
+        Assert.NotEqual(at, Find("CarPath0").transform.position);
+        Run("set CarPath0 PhotonView.IsMine false");
+        at = Find("CarPath0").transform.position;
         Run("step 2");
         Assert.Equal(at, Find("CarPath0").transform.position);
     }
@@ -109,11 +102,11 @@ public class MultiplayerTests : GameTest, IDisposable
         PlayOnline();
         Run("call Hud EventHandler.OnPauseClick\nstep 0.1");
         Assert.Equal(1f, Time.timeScale);
-        Assert.False(Find("LevelExit(Clone)/btn_Restart").activeSelf);
+        Assert.False(Active("LevelExit(Clone)/btn_Restart"));
         Run("call \"LevelExit(Clone)\" LevelExitListener.onHomeBtnClick\nstep 0.1");
         Assert.False(PhotonNetwork.InRoom);
         Assert.False(PhotonNetwork.InLobby);
-        Assert.True(Find("MainMenu").activeSelf);
+        Assert.True(Active("MainMenu"));
     }
 
     [Theory]

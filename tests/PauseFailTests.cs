@@ -1,16 +1,11 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Jobs 15, 16 and 17: the pause menu, the level fail screen and the locked-level popup.</summary>
-public class PauseFailTests : GameTest, IDisposable
+public class PauseFailTests : GameTest
 {
     const string Exit = "\"LevelExit(Clone)", Fail = "\"LevelFail(Clone)\"", Skip = "\"LockedLevelSkip(Clone)\"";
-
-    public PauseFailTests() => AdNetwork.RewardedVideoReady = true;
-
-    public void Dispose() => AdNetwork.RewardedVideoReady = true;
 
     static GameManager.GameState State => GameManager.Instance.GetCurrentGameState();
 
@@ -32,7 +27,7 @@ public class PauseFailTests : GameTest, IDisposable
         Assert.True(Variables.isPaused);
         Assert.True(SoundManager.Instance.musicSource.mute);
         Assert.True(SoundManager.Instance.effectSource.mute);
-        Assert.True(Find("SubMenuManager/Background").activeSelf);
+        Assert.True(Active("SubMenuManager/Background"));
         Run($"call {Exit}/btn_Resume\" LevelExitListener.BtnOnClick\nstep 0.1");
         Assert.Equal(1f, Time.timeScale);
         Assert.False(SoundManager.Instance.musicSource.mute);
@@ -66,7 +61,7 @@ public class PauseFailTests : GameTest, IDisposable
         Run($"call {Exit}/btn_Home\" LevelExitListener.BtnOnClick\nstep 0.1");
         Assert.Equal(1f, Time.timeScale);
         Assert.False(Variables.isPaused);
-        Assert.True(Find("MainMenu").activeSelf);
+        Assert.True(Active("MainMenu"));
     }
 
     [Fact]
@@ -101,9 +96,11 @@ public class PauseFailTests : GameTest, IDisposable
         FailLevel3();
         Assert.Equal(GameManager.GameState.CRASHED, State);
         Assert.True(Variables.isLevelFail);
-        Assert.False(Find("Hud/Joystick").activeSelf);
-        Run($"call {Fail} LevelFailListener.onHomeBtnClick\nstep 0.1");
-        Assert.True(Find("MainMenu").activeSelf);
+        Assert.False(Active("Hud/Joystick"));
+        Run($"call {Fail} LevelFailListener.onCloseBtnClick\nstep 0.1");
+        Assert.Null(GameObject.FindWithTag("LevelFail"));
+        Run($"call Manager GameOverManager.LevelFail\nstep 0.1\ncall {Fail} LevelFailListener.onHomeBtnClick\nstep 0.1");
+        Assert.True(Active("MainMenu"));
     }
 
     [Fact]
@@ -115,25 +112,21 @@ public class PauseFailTests : GameTest, IDisposable
         Run("step 0.2");
         Assert.False(Variables.isLevelFail);
         Run($"call Manager GameOverManager.LevelFail\nstep 0.1\ncall {Fail} LevelFailListener.onUpgradeBtnClick\nstep 0.1");
-        Assert.True(Find("PlayerSelectionMenu").activeSelf);
+        Assert.True(Active("PlayerSelectionMenu"));
     }
 
-    /// <summary>Skip: the next level when unlocked, else the locked popup; past the episode's last level the
-    /// next episode's popup while it is locked, else the menu.</summary>
+    /// <summary>Skip: the next level when unlocked; past the last level (17) the menu. The locked popup: below.</summary>
     [Theory]
-    [InlineData(3, 5, false, "0/470")]
-    [InlineData(3, 4, false, "popup")]
-    [InlineData(18, 18, false, "popup")]
-    [InlineData(18, 18, true, "menu")]
-    public void SkipDecidesBetweenNextLevelLockedPopupAndEpisodeEnd(int level, int unlocked, bool nextEpisode, string result)
+    [InlineData(3, 5, "0/470")]
+    [InlineData(17, 18, "menu")]
+    public void SkipDecidesBetweenNextLevelLockedPopupAndMenu(int level, int unlocked, string result)
     {
         FailLevel3();
         UserPrefs.currentLevel = level;
         UserPrefs.unlockLevelsArrays[0] = unlocked;
-        UserPrefs.episodeUnlockArray[1] = nextEpisode;
         Run($"call {Fail} LevelFailListener.onSkipBtnClick\nstep 0.1");
         string seen = GameObject.FindWithTag("LockedLevelSkip") ? "popup"
-            : GameObject.FindWithTag("MainMenu") ? "menu" : Get<Refrences>("Refrences").targetCountText.text;
+            : GameObject.FindWithTag("MainMenu") ? "menu" : Target;
         Assert.Equal(result, seen);
     }
 
@@ -144,7 +137,7 @@ public class PauseFailTests : GameTest, IDisposable
         Run($"call {Fail} LevelFailListener.onSkipBtnClick\ncall {Skip} LockedLevelSkip.OnBtnWatchVideo\nstep 0.1");
         Assert.Equal(5, UserPrefs.unlockLevelsArrays[0]);
         Assert.Equal(4, UserPrefs.currentLevel);
-        Assert.Equal("0/470", Get<Refrences>("Refrences").targetCountText.text);
+        Assert.Equal("0/470", Target);
         UserPrefs.Load();
         Assert.Equal(5, UserPrefs.unlockLevelsArrays[0]);
     }
@@ -155,11 +148,11 @@ public class PauseFailTests : GameTest, IDisposable
         FailLevel3();
         AdNetwork.RewardedVideoReady = false;
         Run($"call {Fail} LevelFailListener.onSkipBtnClick\ncall {Skip} LockedLevelSkip.OnBtnWatchVideo");
-        Assert.True(Find("LockedLevelSkip(Clone)/AdFailPanel").activeSelf);
-        Assert.False(Find("LockedLevelSkip(Clone)/UnlockPanel").activeSelf);
+        Assert.True(Active("LockedLevelSkip(Clone)/AdFailPanel"));
+        Assert.False(Active("LockedLevelSkip(Clone)/UnlockPanel"));
         Assert.False(Variables.isLevelUnlockBtnFreeSource);
         Run($"call {Skip} LockedLevelSkip.OnAdFailBtnOk");
-        Assert.True(Find("LockedLevelSkip(Clone)/UnlockPanel").activeSelf);
+        Assert.True(Active("LockedLevelSkip(Clone)/UnlockPanel"));
         Run($"call {Skip} LockedLevelSkip.OnBtnCancel\nstep 0.1");
         Assert.Null(GameObject.FindWithTag("LockedLevelSkip"));
         Assert.Equal(1, UserPrefs.unlockLevelsArrays[0]);

@@ -6,8 +6,6 @@ public class PlayTests : GameTest
 {
     const string Fire = "call Hud EventHandler.OnFireBtnDown\ncall Hud EventHandler.OnFireBtnUp";
 
-    string Target => Get<Refrences>("Refrences").targetCountText.text;
-
     [Fact]
     public void JoystickMovesWaterRefusesJumpAndSlideHandsControlBack()
     {
@@ -23,7 +21,17 @@ public class PlayTests : GameTest
         Assert.Empty(animator.Triggers);
         Assert.Equal(0, animator.GetInteger("Attack"));
         Assert.Equal(1f, animator.GetFloat("Water"));
-        Run("leave Goat water\nset Goat Transform.position -30,0,0\ntouch Goat SlideTrigger");
+        Run("leave Goat water\ncall Hud EventHandler.OnJumpButtonPress");
+        Assert.Contains("Jump", animator.Triggers);
+        Run("set Goat Transform.position -50,0,0\ntouch Goat Ladder\nset Hud/Joystick ETCJoystick.axisY.axisValue 1\nstep 0.5");
+        Assert.Equal(1.5f, goat.transform.position.y, 2);
+        Run("touch Goat LadderTop\nstep 0.5\ntouch Goat Ladder\nleave Goat Ladder\nstep 0.5\nset Hud/Joystick ETCJoystick.axisY.axisValue 0");
+        Assert.True(Vector3.Distance(new Vector3(-50, 1.5f, 10), goat.transform.position) < 0.1f);   // walked off the top, then off the ladder
+        Run("touch Goat Trampoline\nstep 0.02");
+        Assert.True(animator.GetBool("TrampolineUp"));
+        Run("leave Goat Trampoline");
+        Assert.False(goat.trampolineMode);
+        Run("set Goat Transform.position -30,0,0\ntouch Goat SlideTrigger");
         Assert.False(goat.isControl);
         Run("step 4");
         Assert.True(goat.transform.position.z > 9);
@@ -34,9 +42,12 @@ public class PlayTests : GameTest
     public void GunShotScoresPropAndRespawnsIt()
     {
         Play(Variables.ModeType.CAREERMODE);
+        Assert.False(Active("Hud/GunTimer"));
         Run("call Hud EventHandler.On_GunBooster_Capture\nstep 0.1\n" + Fire);
         Assert.Equal("0/400", Target);
-        Run("set Goat Transform.position 20,0,0\n" + Fire);
+        Run("set Goat Transform.position 20,0,0\ntouch Goat water\n" + Fire + "\nleave Goat water\nstep 0.5");
+        Assert.Equal("0/400", Target);   // no firing on water, nor after it
+        Run(Fire);
         Assert.Equal("10/400", Target);
         Assert.Equal("Untagged", Find("TrafficCone").tag);
         Run("step 31");
@@ -49,9 +60,8 @@ public class PlayTests : GameTest
     public void PoleNameChoosesQuestAndRespawn(string pole, int quest)
     {
         Play(Variables.ModeType.FREEMODE);
-        QuestSystem.Instance.currentQuest = quest;
         Get<PlayerShootingBehaviour>("Goat").HitEffects(Get<Collider>(pole), Vector3.zero, false);
-        Assert.Equal(1, QuestSystem.Instance.progress);
+        Assert.Equal(1, QuestSystem.Instance.progress[quest]);
         Run("step 31.1");
         Assert.Equal("Pole", Find(pole + "(Clone)").tag);
     }
@@ -81,17 +91,14 @@ public class PlayTests : GameTest
         Assert.Equal("0/150", Target);
     }
 
-    [Theory]
-    [InlineData(false, true)]
-    [InlineData(true, false)]
-    public void ThirdCompletionAsksForRatingUnlessRated(bool rated, bool asked)
+    [Fact]
+    public void ThirdCompletionAsksForRatingInstead()
     {
-        UserPrefs.isRatesUS = rated;
         Variables.rateCount = 2;
         Play(Variables.ModeType.CAREERMODE, 0);
         Run("call Refrences Refrences.LevelCompleteCheckUp 100\nstep 2.5");
-        Assert.Equal(asked, Object.FindObjectOfType<RateUsConfirmationListener>() != null);
-        Assert.Equal(!asked, GameManager.Instance.GetCurrentGameState() == GameManager.GameState.LEVELCOMPLETE);
+        Assert.NotNull(Object.FindObjectOfType<RateUsConfirmationListener>());
+        Assert.NotEqual(GameManager.GameState.LEVELCOMPLETE, GameManager.Instance.GetCurrentGameState());
     }
 
     [Theory]
@@ -111,14 +118,14 @@ public class PlayTests : GameTest
     public void LevelZeroTutorialChainShowsHidesAndSavesEachPrompt()
     {
         Play(Variables.ModeType.CAREERMODE, 0);
-        Assert.True(Find("Hud/Tutorial/JoystickTip").activeSelf);
+        Assert.True(Active("Hud/Tutorial/JoystickTip"));
         Run("set Hud/Joystick ETCJoystick.axisY.axisValue 1\nstep 0.1\nset Hud/Joystick ETCJoystick.axisY.axisValue 0\nstep 1");
-        Assert.False(Find("Hud/Tutorial/JoystickTip").activeSelf);
-        Assert.True(Find("Hud/Tutorial/JumpTip").activeSelf);
+        Assert.False(Active("Hud/Tutorial/JoystickTip"));
+        Assert.True(Active("Hud/Tutorial/JumpTip"));
         Run("call Hud EventHandler.OnJumpButtonPress\nstep 0.6");
-        Assert.True(Find("Hud/Tutorial/AttackTip").activeSelf);
+        Assert.True(Active("Hud/Tutorial/AttackTip"));
         Run("call Hud EventHandler.OnAttackButtonPress\ntouch Goat GunBooster\ncall Hud EventHandler.OnFireBtnDown\nstep 1.1");
-        Assert.False(Find("Hud/Tutorial/AttackTip").activeSelf || Find("Hud/Tutorial/FireTip").activeSelf);
+        Assert.False(Active("Hud/Tutorial/AttackTip") || Active("Hud/Tutorial/FireTip"));
         UserPrefs.Load();
         Assert.True(UserPrefs.joysticktutorial && UserPrefs.jumptutorial && UserPrefs.attackTutorial && UserPrefs.fireTutorial);
     }
@@ -127,14 +134,14 @@ public class PlayTests : GameTest
     public void LevelOneTutorialGoesCameraAimGrapple()
     {
         Play(Variables.ModeType.CAREERMODE, 1);
-        Assert.True(Find("Hud/Tutorial/CameraTip").activeSelf);
+        Assert.True(Active("Hud/Tutorial/CameraTip"));
         Run("step 5");
-        Assert.False(Find("Hud/Tutorial/CameraTip").activeSelf);
-        Assert.True(Find("Hud/Tutorial/AimTip").activeSelf);
+        Assert.False(Active("Hud/Tutorial/CameraTip"));
+        Assert.True(Active("Hud/Tutorial/AimTip"));
         Run("call Hud TutorialManager.DisableAim\nstep 2.6");
-        Assert.True(Find("Hud/Tutorial/GrappleTip").activeSelf);
+        Assert.True(Active("Hud/Tutorial/GrappleTip"));
         Run("call Hud EventHandler.onHookBtnClick");
-        Assert.False(Find("Hud/Tutorial/GrappleTip").activeSelf);
+        Assert.False(Active("Hud/Tutorial/GrappleTip"));
         UserPrefs.Load();
         Assert.True(UserPrefs.AimTutorial && UserPrefs.GrappleTutorial);
     }

@@ -179,7 +179,8 @@ namespace UnityEngine
     {
         static System.Random rng = new System.Random();
         public static void InitState(int seed) => rng = new System.Random(seed);
-        public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
+        /// <summary>From the lower bound up to, not including, the higher one, in either order; the bound itself when both are equal.</summary>
+        public static int Range(int min, int max) => min == max ? min : rng.Next(Math.Min(min, max), Math.Max(min, max));
     }
 
     public struct Color

@@ -177,20 +177,20 @@ namespace UnityEngine
     /// <summary>Stand-in only: the host's way to deliver trigger and collision messages.</summary>
     public static class PhysicsMessages
     {
-        /// <summary>OnTriggerEnter (or OnTriggerExit) to each active, enabled script on either object, with the other's collider.</summary>
+        /// <summary>OnTriggerEnter (or OnTriggerExit) to each active, enabled script on either object, with the other's collider; only between two active objects.</summary>
         public static void Trigger(Collider a, Collider b, bool enter)
         {
             string m = enter ? "OnTriggerEnter" : "OnTriggerExit";
-            Deliver(a, m, b); Deliver(b, m, a);
+            if (Active(a) && Active(b)) { Deliver(a, m, b); Deliver(b, m, a); }
         }
-        /// <summary>OnCollisionEnter to each active, enabled script on either object, with a Collision about the other.</summary>
+        /// <summary>OnCollisionEnter to each active, enabled script on either object, with a Collision about the other; only between two active objects.</summary>
         public static void Collide(Collider a, Collider b)
         {
-            Deliver(a, "OnCollisionEnter", new Collision(b)); Deliver(b, "OnCollisionEnter", new Collision(a));
+            if (Active(a) && Active(b)) { Deliver(a, "OnCollisionEnter", new Collision(b)); Deliver(b, "OnCollisionEnter", new Collision(a)); }
         }
+        static bool Active(Collider c) => c && c.gameObject.activeInHierarchy;
         static void Deliver(Collider to, string message, object arg)
         {
-            if (!to || !to.gameObject.activeInHierarchy) return;
             foreach (var mb in to.GetComponents<MonoBehaviour>())
                 if (mb && mb.isActiveAndEnabled) EngineLoop.Send(mb, message, arg, true);
         }
