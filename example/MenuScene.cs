@@ -19,11 +19,14 @@ public static partial class Scenes
         SubMenu();
 
         GameObject main = Obj("MainMenu", null, "MainMenu", typeof(ModeSelectionListner));
+        foreach (string name in new[] { "btn_Career", "btn_Free", "btn_Killer", "btn_Settings" })
+            Press(name, main.transform);
         GameObject levels = Obj("LevelSelectionMenu", null, "LevelSelectionMenu");
         var levelList = levels.AddComponent<MainMenuListener>();
         levelList.Text = new[] { Label("Title", levels.transform, "Levels") };
         levelList.Images = new[] { Picture("Panel", levels.transform) };
         levels.AddComponent<LevelSelectionMenuListener>().glowImage = Picture("Glow", levels.transform);
+        Many(Constants.NUMBER_OF_LEVELS, i => Press("Level" + i, levels.transform));
 
         GameObject players = Obj("PlayerSelectionMenu", null, "PlayerSelectionMenu");
         Transform p = players.transform;
@@ -31,6 +34,8 @@ public static partial class Scenes
         buy.buyPanel = Obj("BuyPanel", p);
         buy.upgradePanel = Obj("UpgradePanel", p);
         buy.totalCoinsText = Label("TotalCoins", p);
+        Press("btn_Buy", buy.buyPanel.transform);
+        Many(Constants.PLAYER_PRICES.Length, i => Press("Player" + i, p));
         players.AddComponent<SelectionMenuButtonHandler>();
         foreach (string name in new[] { "btn_Back", "btn_Play", "btn_Restore", "btn_FreeCoins", "btn_UnlockAll" })
             Press(name, p);
@@ -41,11 +46,6 @@ public static partial class Scenes
         choice.textureVideoAdMenu = Obj("TextureVideoAdMenu", p);
         choice.PlayButton = Obj("PlayButton", p);
         choice.PurchaseAll = Obj("PurchaseAll", p);
-        GameObject popup = Obj("BuyPopup", p, "BuyPopup", typeof(Canvas));
-        var buyPopup = popup.AddComponent<BuyPopUpController>();
-        buyPopup.buyText = Label("BuyText", popup.transform);
-        Press("btn_Yes", popup.transform);
-        Press("btn_No", popup.transform);
         menus.menus = new[] { main, levels, players };
         levels.SetActive(false);
         players.SetActive(false);
@@ -56,33 +56,6 @@ public static partial class Scenes
         Transform head = Head(goat.transform);
         goat.AddComponent<MenuPlayerController>().Goathead = head;
         choice.goatHead = head;
-
-        GameObject objective = Obj("LevelObjective", null, null, typeof(Animator));
-        var objectiveListener = objective.AddComponent<LevelObjectiveListener>();
-        objectiveListener.MissionText = Label("MissionText", objective.transform);
-        objectiveListener.MissionText2 = Label("MissionText2", objective.transform);
-        objectiveListener.PanelAnimator = objective.GetComponent<Animator>();
-        objective.SetActive(false);
-
-        GameObject video = Obj("VideoAd", null, "VideoAd");
-        Image freeText = Picture("FreeModeText", video.transform), killerText = Picture("KillerModeText", video.transform);
-        freeText.enabled = killerText.enabled = false;
-        foreach (GameObject holder in new[] { video, Press("btn_Cancel", video.transform).gameObject })
-        {
-            var confirmation = holder.AddComponent<VideoAdConfirmation>();
-            confirmation.FreeModeText = freeText;
-            confirmation.KillerModeText = killerText;
-        }
-        video.SetActive(false);
-
-        GameObject settings = Obj("LevelSettings", null, "LevelSettings");
-        Press("btn_Cancel", settings.transform);
-        Press("SoundToggle", settings.transform).tag = "btnSound";
-        Press("MusicToggle", settings.transform).tag = "btnMusic";
-        Press("Privacy", settings.transform);
-        foreach (Transform button in settings.transform)
-            button.gameObject.AddComponent<LevelSettingsListener>();
-        settings.SetActive(false);
 
         GameObject ads = Obj("TapdaqUIManager", null, "TapdaqUIManager");
         ads.AddComponent<TapdaqUIManager>().Overall = Obj("CPOverall", ads.transform);
@@ -167,6 +140,47 @@ public static partial class Scenes
             GameObject menu = Obj("LevelOutOfCoins", null, "LevelOutOfCoins");
             menu.AddComponent<LevelOutofCoinsListener>().buy_price = Label("Price", menu.transform);
             return menu;
+        });
+        Resources.Register("uGUIMenus/BuyPopup", () =>
+        {
+            GameObject popup = Obj("BuyPopup", null, "BuyPopup", typeof(Canvas));
+            popup.AddComponent<BuyPopUpController>().buyText = Label("BuyText", popup.transform);
+            Press("btn_Yes", popup.transform);
+            Press("btn_No", popup.transform);
+            return popup;
+        });
+        Resources.Register("uGUIMenus/LevelObjective", () =>
+        {
+            GameObject objective = Obj("LevelObjective", null, null, typeof(Animator));
+            var objectiveListener = objective.AddComponent<LevelObjectiveListener>();
+            objectiveListener.MissionText = Label("MissionText", objective.transform);
+            objectiveListener.MissionText2 = Label("MissionText2", objective.transform);
+            objectiveListener.PanelAnimator = objective.GetComponent<Animator>();
+            return objective;
+        });
+        Resources.Register("uGUIMenus/VideoAd", () =>
+        {
+            GameObject video = Obj("VideoAd", null, "VideoAd");
+            Image freeText = Picture("FreeModeText", video.transform), killerText = Picture("KillerModeText", video.transform);
+            freeText.enabled = killerText.enabled = false;
+            foreach (GameObject holder in new[] { video, Press("btn_Cancel", video.transform).gameObject })
+            {
+                var confirmation = holder.AddComponent<VideoAdConfirmation>();
+                confirmation.FreeModeText = freeText;
+                confirmation.KillerModeText = killerText;
+            }
+            return video;
+        });
+        Resources.Register("uGUIMenus/LevelSettings", () =>
+        {
+            GameObject settings = Obj("LevelSettings", null, "LevelSettings");
+            Press("btn_Cancel", settings.transform);
+            Press("SoundToggle", settings.transform).tag = "btnSound";
+            Press("MusicToggle", settings.transform).tag = "btnMusic";
+            Press("Privacy", settings.transform);
+            foreach (Transform button in settings.transform)
+                button.gameObject.AddComponent<LevelSettingsListener>();
+            return settings;
         });
         Resources.Register("uGUIMenus/RateUsConfirmation", () =>
             Obj("RateUsConfirmation", null, null, typeof(RateUsConfirmationListener)));

@@ -4,7 +4,8 @@ using UnityEngine.UI;
 /// <summary>
 /// On the player selection menu (tag PlayerSelectionMenu): the buy panel shows while the chosen
 /// player (UserPrefs.playerID) is locked, the upgrade panel once it is unlocked, and the coin
-/// balance is written to totalCoinsText. Each refreshes when the menu is shown.
+/// balance is written to totalCoinsText. Each refreshes when the menu is shown. A player button
+/// chooses the player on offer; the buy panel's button opens the BuyPopup.
 /// </summary>
 public class PlayerBuyController : MonoBehaviour
 {
@@ -40,6 +41,21 @@ public class PlayerBuyController : MonoBehaviour
         if (upgradePanel)
         {
             upgradePanel.SetActive(IsPlayerUnlocked());
+        }
+    }
+
+    public void onPlayerBtnClick(int id)
+    {
+        UserPrefs.playerID = id;
+        setBuyPanel();
+        setUpgradePanel();
+    }
+
+    public void onBuyBtnClick()
+    {
+        if (!GameObject.FindWithTag("BuyPopup"))
+        {
+            Instantiate(Resources.Load("uGUIMenus/BuyPopup"));
         }
     }
 

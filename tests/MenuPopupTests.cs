@@ -11,86 +11,89 @@ public class MenuPopupTests : GameTest
 
     void Open(string popup) => Run("load MenuScene\nstep 0.1\ncall " + popup + " GameObject.SetActive true\nstep 0.1");
 
+    const string Press = "call MainMenu ModeSelectionListner.onBtnClick @MainMenu/btn_";
+
     [Theory]
-    [InlineData(true)]
-    [InlineData(false)]
-    public void VideoUnlocksTheOfferedMode(bool free)
+    [InlineData(true, "Free")]
+    [InlineData(false, "Killer")]
+    public void VideoUnlocksTheOfferedMode(bool free, string mode)
     {
-        Run("load MenuScene\nstep 0.1\nset MainMenu ModeSelectionListner.isFree " + free + "\ncall VideoAd GameObject.SetActive true\nstep 0.1");
-        Assert.Equal(free, Get<Image>("VideoAd/FreeModeText").enabled);
-        Assert.Equal(!free, Get<Image>("VideoAd/KillerModeText").enabled);
-        Run("call VideoAd VideoAdConfirmation.onVideoBtnClick\nstep 0.1");
+        Run("load MenuScene\nstep 0.1\n" + Press + mode + "\nstep 0.1");
+        Assert.Equal(free, Get<Image>("VideoAd(Clone)/FreeModeText").enabled);
+        Assert.Equal(!free, Get<Image>("VideoAd(Clone)/KillerModeText").enabled);
+        Run("call VideoAd(Clone) VideoAdConfirmation.onVideoBtnClick\nstep 0.1");
         UserPrefs.Load();
         Assert.Equal(free, Variables.freeModeEnabled);
         Assert.Equal(!free, Variables.killerModeEnabled);
-        Assert.True(Gone("VideoAd"));
+        Assert.True(Gone("VideoAd(Clone)"));
+        Run(Press + mode);
+        Assert.Equal(mode.ToUpper() + "MODE", Variables.currentModeType.ToString());
+        Assert.True(Active("PlayerSelectionMenu"));
     }
 
     [Fact]
     public void NoVideoReadyUnlocksNothingAndCancelAndStoreClose()
     {
         AdNetwork.RewardedVideoReady = false;
-        Open("VideoAd");
-        Run("call VideoAd VideoAdConfirmation.onVideoBtnClick");
+        string killer = Press + "Killer\nstep 0.1\ncall VideoAd(Clone)";
+        Run("load MenuScene\nstep 0.1\n" + killer + " VideoAdConfirmation.onVideoBtnClick\nstep 0.1");
         Assert.False(Variables.killerModeEnabled || Variables.isKillerModeBtnSource);
-        Open("VideoAd");
-        Run("call VideoAd/btn_Cancel VideoAdConfirmation.BtnOnClick\nstep 0.1");
-        Assert.True(Gone("VideoAd"));
-        Open("VideoAd");
-        Run("call VideoAd VideoAdConfirmation.onStoreBtnClick\nstep 0.1");
-        Assert.True(Gone("VideoAd"));
+        Run(killer + "/btn_Cancel VideoAdConfirmation.BtnOnClick\nstep 0.1");
+        Assert.True(Gone("VideoAd(Clone)"));
+        Run(killer + " VideoAdConfirmation.onStoreBtnClick\nstep 0.1");
+        Assert.True(Gone("VideoAd(Clone)"));
         Assert.Equal(GameManager.GameState.STORE, GameManager.Instance.GetCurrentGameState());
     }
 
     [Theory]
-    [InlineData(1, "Tutorial Level")]
+    [InlineData(0, "Tutorial Level")]
     [InlineData(4, "Kill Fast To Earn 3 Stars")]
     public void ObjectiveBeginGoesOnInCareerMode(int level, string text)
     {
         Variables.currentModeType = Variables.ModeType.FREEMODE;
-        UserPrefs.currentLevel = level;
+        UserPrefs.unlockLevelsArrays[0] = 5;
         Run("load MenuScene\nstep 0.1\ncall MenuManager MenuManager.SwitchNextMenu\ncall MenuManager MenuManager.SwitchPreviousMenu");
-        Run("call LevelObjective GameObject.SetActive true");
-        Assert.Equal(text, Get<Text>("LevelObjective/MissionText2").text);
-        Assert.False(MenuManager.Avaliable);
-        Run("call LevelObjective LevelObjectiveListener.onBeginBtnClick");
+        Run("call LevelSelectionMenu LevelSelectionMenuListener.onLevelBtnClick " + level);
+        Assert.Equal(text, Get<Text>("LevelObjective(Clone)/MissionText2").text);
+        Assert.True(!MenuManager.Avaliable && Get<Image>("LevelSelectionMenu/Glow").enabled);
+        Run("call LevelObjective(Clone) LevelObjectiveListener.onBeginBtnClick");
         Assert.Equal(Variables.ModeType.CAREERMODE, Variables.currentModeType);
         Assert.False(Get<Image>("LevelSelectionMenu/Glow").enabled);
         Assert.True(Active("PlayerSelectionMenu"));
         Run("step 1.1");
-        Assert.True(MenuManager.Avaliable && Gone("LevelObjective"));
+        Assert.True(MenuManager.Avaliable && Gone("LevelObjective(Clone)"));
     }
 
     [Fact]
     public void ObjectiveCancelSlidesOutAndCloses()
     {
-        Variables.currentModeType = Variables.ModeType.CAREERMODE;
-        Run("load MenuScene\nstep 0.1\ncall MenuManager MenuManager.SwitchNextMenu\ncall LevelObjective GameObject.SetActive true");
-        Run("call LevelObjective LevelObjectiveListener.onCancelBtnClick");
-        Assert.True(Get<Animator>("LevelObjective").GetBool("SlideOut"));
+        Run("load MenuScene\nstep 0.1\n" + Press + "Career\ncall LevelSelectionMenu LevelSelectionMenuListener.onLevelBtnClick 1");
+        Assert.True(Gone("LevelObjective(Clone)"));
+        Run("call LevelSelectionMenu LevelSelectionMenuListener.onLevelBtnClick 0\ncall LevelObjective(Clone) LevelObjectiveListener.onCancelBtnClick");
+        Assert.True(Get<Animator>("LevelObjective(Clone)").GetBool("SlideOut"));
         Run("step 0.5");
-        Assert.True(MenuManager.Avaliable && Gone("LevelObjective"));
+        Assert.True(MenuManager.Avaliable && Gone("LevelObjective(Clone)"));
     }
 
     [Fact]
     public void SettingsToggleSaveAndCloseShowsTheOverlayAgain()
     {
-        Open("LevelSettings");
+        Run("load MenuScene\nstep 0.1\n" + Press + "Settings\nstep 0.1");
         Assert.False(Active("TapdaqUIManager/CPOverall"));
-        Run("call LevelSettings/SoundToggle LevelSettingsListener.BtnOnClick\ncall LevelSettings/MusicToggle LevelSettingsListener.BtnOnClick");
-        Assert.Equal("sound-off", Get<Image>("LevelSettings/SoundToggle").sprite.name);
-        Assert.Equal("music-off", Get<Image>("LevelSettings/MusicToggle").sprite.name);
+        Run("call LevelSettings(Clone)/SoundToggle LevelSettingsListener.BtnOnClick\ncall LevelSettings(Clone)/MusicToggle LevelSettingsListener.BtnOnClick");
+        Assert.Equal("sound-off", Get<Image>("LevelSettings(Clone)/SoundToggle").sprite.name);
+        Assert.Equal("music-off", Get<Image>("LevelSettings(Clone)/MusicToggle").sprite.name);
         Assert.True(SoundManager.Instance.effectSource.mute && SoundManager.Instance.musicSource.mute);
         UserPrefs.Load();
         Assert.False(UserPrefs.isSound || UserPrefs.isMusic);
-        Run("call LevelSettings/Privacy LevelSettingsListener.PrivacyPolicy\ncall LevelSettings/Privacy LevelSettingsListener.RevokeGDPR");
+        Run("call LevelSettings(Clone)/Privacy LevelSettingsListener.PrivacyPolicy\ncall LevelSettings(Clone)/Privacy LevelSettingsListener.RevokeGDPR");
         Assert.Contains("privacy", Application.LastOpenedURL);
         Assert.True(Active("DGPRRevokePanel(Clone)"));
-        Run("call LevelSettings/btn_Cancel LevelSettingsListener.BtnOnClick\nstep 0.1");
+        Run("call LevelSettings(Clone)/btn_Cancel LevelSettingsListener.BtnOnClick\nstep 0.1");
         Assert.True(Active("TapdaqUIManager/CPOverall"));
-        Assert.True(Gone("LevelSettings"));
-        Open("LevelSettings");
-        Assert.Equal("sound-off", Get<Image>("LevelSettings/SoundToggle").sprite.name);
+        Assert.True(Gone("LevelSettings(Clone)"));
+        Run(Press + "Settings\nstep 0.1");
+        Assert.Equal("sound-off", Get<Image>("LevelSettings(Clone)/SoundToggle").sprite.name);
     }
 
     [Theory]

@@ -5,7 +5,8 @@ using Xunit;
 /// <summary>Jobs 20-23: skins, buying a player, out of coins, the selection menu buttons.</summary>
 public class MenuTests : GameTest
 {
-    const string Yes = "call PlayerSelectionMenu/BuyPopup BuyPopUpController.onBtnClick @PlayerSelectionMenu/BuyPopup/btn_Yes";
+    const string Buy = "call PlayerSelectionMenu PlayerBuyController.onBuyBtnClick\ncall BuyPopup(Clone) BuyPopUpController.onBtnClick @BuyPopup(Clone)/btn_";
+    const string Yes = Buy + "Yes";
 
     void OpenPlayerSelection() =>
         Run("load MenuScene\nstep 0.1\nset Variables.currentModeType FREEMODE\ncall MenuManager MenuManager.SwitchNextMenu\nstep 0.1");
@@ -37,19 +38,17 @@ public class MenuTests : GameTest
     {
         OpenPlayerSelection();
         UserPrefs.totalCoins = 6000;
-        UserPrefs.playerID = 1;
+        Run("call PlayerSelectionMenu PlayerBuyController.onPlayerBtnClick 2\n" + Buy + "No\nstep 0.1\n" + Yes + "\nstep 0.1");
+        Assert.True(Active("LevelOutOfCoins(Clone)"));
+        UserPrefs.totalCoins = 9000;
         Run(Yes + "\n" + Yes + "\nstep 0.1");
         Assert.Single(GameObject.FindObjectsOfType<PurchaseConfirmationListener>());
         Run("call PurchaseConfirmation(Clone) PurchaseConfirmationListener.onBtnClickYes\nstep 0.1");
         UserPrefs.Load();
         Assert.Equal(1000, UserPrefs.totalCoins);
-        Assert.True(UserPrefs.playerUnlockArray[1]);
+        Assert.True(UserPrefs.playerUnlockArray[2]);
         Assert.Equal("1000", Get<UnityEngine.UI.Text>("PlayerSelectionMenu/TotalCoins").text);
         Assert.True(Active("PlayerSelectionMenu/UpgradePanel"));
-        UserPrefs.playerID = 2;
-        Run(Yes + "\nstep 0.1");
-        Assert.True(Active("LevelOutOfCoins(Clone)"));
-        Assert.Equal(1000, UserPrefs.totalCoins);
     }
 
     [Theory]
