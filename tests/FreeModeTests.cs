@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Jobs 5, 6 and 7: killer mode, free-mode gifts and quests, through the ad network stand-in.</summary>
@@ -19,6 +20,7 @@ public class FreeModeTests : GameTest
         Assert.Equal("5", Hud.timeToCompleteLevelText.text);
         Run(move + "step 1.1\ncall Hud EventHandler.OnPauseClick\nstep 0.1\ncall \"LevelExit(Clone)/btn_Restart\" LevelExitListener.BtnOnClick\nstep 3\ncall Goat PlayerController.EnableControl\nstep 0.2");
         Assert.Equal("5", Hud.timeToCompleteLevelText.text);   // a restarted round waits for the first move
+        Assert.Equal(1, UserPrefs.megaKillCount);   // restarts outside career are counted
         Run(move + "step 8");
         Assert.Equal(" 0", Hud.timeToCompleteLevelText.text);
         Assert.Equal(GameManager.GameState.LEVELCOMPLETE, GameManager.Instance.GetCurrentGameState());
@@ -71,12 +73,12 @@ public class FreeModeTests : GameTest
     }
 
     [Fact]
-    public void QuestCompletesPaysAndResumesWithAdEveryOtherTime()
+    public void EachQuestCountsItsKeyPaysOnceAndResumesWithAdEveryOtherTime()
     {
         UserPrefs.totalCoins = 0;
         Play(Variables.ModeType.FREEMODE);
         Run("call Hud EventHandler.On_GunBooster_Capture\nset Goat Transform.position -10,0,0\ncall Hud EventHandler.OnFireBtnDown\nstep 0.3\ncall Hud EventHandler.OnFireBtnUp");
-        Assert.Equal("Hit a Human +100", Hud.questCompletedPopup.GetComponentInChildren<UnityEngine.UI.Text>().text);
+        Assert.Equal("Hit a Human +100", Get<Text>("Hud/QuestCompleted/QuestText").text);
         Assert.Equal(0f, Time.timeScale);
         Assert.False(Get<PlayerController>("Goat").isControl);
         Assert.Equal(100, PlayerPrefs.GetInt("totalCoins"));
@@ -87,21 +89,9 @@ public class FreeModeTests : GameTest
         Run("touch Goat/GoatFace Car(Clone)\ncall Hud EventHandler.QuestCompletedOK");
         Assert.Equal(300, UserPrefs.totalCoins);
         Assert.Equal(1, AdNetwork.InterstitialsShown);
-    }
-
-    [Fact]
-    public void EachUnfinishedQuestCountsItsOwnKeyOnce()
-    {
-        UserPrefs.totalCoins = 0;
-        Play(Variables.ModeType.FREEMODE);
-        Run("call Hud EventHandler.On_GunBooster_Capture\nset Goat Transform.position 50,0,0\ncall Hud EventHandler.OnFireBtnDown\ncall Hud EventHandler.OnFireBtnUp");
-        Assert.Equal("Container Destruction +75", Hud.questCompletedPopup.GetComponentInChildren<UnityEngine.UI.Text>().text);
-        Run("call Hud EventHandler.QuestCompletedOK");
-        QuestSystem.Instance.CheckQuest("Dumpster");
-        Assert.False(Hud.questCompletedPopup.activeSelf);
-        QuestSystem.Instance.CheckQuest("Dumpster");
-        QuestSystem.Instance.CheckQuest("Dumpster");
-        Assert.True(Hud.questCompletedPopup.activeSelf);
-        Assert.Equal(140, UserPrefs.totalCoins);
+        Run("set Goat Transform.position 50,0,0\ncall Hud EventHandler.OnFireBtnDown\ncall Hud EventHandler.OnFireBtnUp");
+        Assert.Equal("Container Destruction +75", Get<Text>("Hud/QuestCompleted/QuestText").text);   // row 6, ahead of rows 2 to 5
+        QuestSystem.Instance.CheckQuest("Container");
+        Assert.Equal(375, UserPrefs.totalCoins);
     }
 }

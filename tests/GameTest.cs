@@ -59,7 +59,6 @@ public abstract class GameTest
 
     protected static bool Active(string path) => Find(path).activeSelf;
 
-    /// <summary>The career points text, "points/target".</summary>
     protected static string Target => Get<Refrences>("Refrences").targetCountText.text;
 
     /// <summary>Loads the gameplay scene in a mode and level, past the intro, with control given.</summary>

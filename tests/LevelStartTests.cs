@@ -6,27 +6,19 @@ using Xunit;
 public class LevelStartTests : GameTest
 {
     [Fact]
-    public void CareerLevelShowsTargetAndCameraFollows()
+    public void CareerLevelShowsTargetLoadingFadesAndCameraFollows()
     {
-        Play(Variables.ModeType.CAREERMODE, 3);
+        Variables.currentModeType = Variables.ModeType.CAREERMODE;
+        UserPrefs.currentLevel = 3;
+        Run("load " + Constants.SCENE_EPISODE1 + "\nstep 1.56");
+        Assert.Equal(0f, Get<Image>("Hud/LoadingImage/Background").color.a);
         Assert.Equal("0/400", Target);
         Assert.True(Active("PointsBar"));
+        Run("step 0.14\ncall Goat PlayerController.EnableControl\nstep 0.2\nset Hud/Joystick ETCJoystick.axisY.axisValue 1\nstep 1");
         Assert.Throws<System.ArgumentException>(() => Find("Hud/LoadingImage"));
-        Run("set Hud/Joystick ETCJoystick.axisY.axisValue 1\nstep 1");
         Vector3 goat = Find("Goat").transform.position, camera = Find("Main Camera").transform.position;
         Assert.True(goat.z > 5);
         Assert.InRange(goat.z - camera.z, 7, 10);
-    }
-
-    [Fact]
-    public void LoadingImageFadesBeforeItGoes()
-    {
-        Variables.currentModeType = Variables.ModeType.CAREERMODE;
-        UserPrefs.currentLevel = 0;
-        Run("load " + Constants.SCENE_EPISODE1 + "\nstep 1.56");
-        Assert.Equal(0f, Get<Image>("Hud/LoadingImage/Background").color.a);
-        Run("step 0.1");
-        Assert.Throws<System.ArgumentException>(() => Find("Hud/LoadingImage"));
     }
 
     [Fact]

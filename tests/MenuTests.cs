@@ -71,11 +71,13 @@ public class MenuTests : GameTest
     [Fact]
     public void OutOfCoinsGetMoreGoesToStoreAndHomeToTheMainMenu()
     {
-        OpenPlayerSelection();
+        Play(Variables.ModeType.CAREERMODE);
+        Run("call Manager GameOverManager.LevelFail\nstep 0.1\ncall LevelFail(Clone) LevelFailListener.onUpgradeBtnClick\nstep 0.1");
         UserPrefs.playerID = 1;
         Run(Yes + "\ncall LevelOutOfCoins(Clone) LevelOutofCoinsListener.OnGetMoreBtnClick\nstep 0.1");
         Assert.Equal(GameManager.GameState.STORE, GameManager.Instance.GetCurrentGameState());
         Assert.Empty(GameObject.FindObjectsOfType<LevelOutofCoinsListener>());
+        Assert.Null(GameObject.FindWithTag("LevelFail"));   // the fail screen is the gameplay scene's
         Run(Yes + "\ncall LevelOutOfCoins(Clone) LevelOutofCoinsListener.OnHomeBtnClick\nstep 0.1");
         Assert.True(Active("MainMenu"));
         Assert.False(Active("PlayerSelectionMenu"));

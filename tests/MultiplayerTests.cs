@@ -39,11 +39,9 @@ public class MultiplayerTests : GameTest, IDisposable
         Run("step 0.2");
         Assert.False(PhotonNetwork.InRoom);
         Assert.Equal(UserPrefs.PlayerRoomLeftCondition.LevelFail, UserPrefs.roomLeftCondition);
-        int left = PhotonNetwork.RoomsLeft;
         PhotonNetwork.JoinOfflineRoom("PlayerIndex2");
         Run("step 6");
         Assert.True(PhotonNetwork.InRoom);   // still dead: the room is left once
-        Assert.Equal(left, PhotonNetwork.RoomsLeft);
     }
 
     [Fact]

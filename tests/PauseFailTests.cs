@@ -65,18 +65,6 @@ public class PauseFailTests : GameTest
     }
 
     [Fact]
-    public void RestartOutsideCareerCountsAndReloads()
-    {
-        Play(Variables.ModeType.KILLERMODE);
-        Run("set Goat Transform.position 5,0,5");
-        Pause();
-        Run($"call {Exit}/btn_Restart\" LevelExitListener.BtnOnClick\nstep 0.1");
-        Assert.Equal(1, UserPrefs.megaKillCount);
-        Assert.Equal(Vector3.zero, Find("Goat").transform.position);
-        Assert.Equal(1f, Time.timeScale);
-    }
-
-    [Fact]
     public void RetryInCareerSetsTheMissionAndReloadsAfterOneSecond()
     {
         Play(Variables.ModeType.CAREERMODE, 2);
