@@ -3,9 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The menu scene and the prefabs the scripts load with Resources.Load. Popups that no script of
-/// the first commit opens stand inactive in the menu scene; the host shows them with
-/// `call <name> GameObject.SetActive true`.
+/// The menu scene and the prefabs the scripts load with Resources.Load.
 /// </summary>
 public static partial class Scenes
 {
@@ -65,8 +63,6 @@ public static partial class Scenes
         GameObject toast = Obj("Toast", null, null, typeof(Toast));
         GameObject panel = Obj("Panel", toast.transform, null, typeof(CanvasGroup));
         Label("Message", panel.transform);
-
-        Obj("RateUsConfirmation", null, null, typeof(RateUsConfirmationListener)).SetActive(false);
     }
 
     static void RegisterPrefabs()

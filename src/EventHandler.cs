@@ -374,8 +374,8 @@ public class EventHandler : SingeltonBase<EventHandler>
 
     bool isUpdatingScore;
     /// <summary>
-    /// If a count-up is already running, only the target is raised. The running coroutine reads
-    /// targetScore on every step.
+    /// If a count-up is already running, the target is raised and saved at once. The running
+    /// coroutine reads targetScore on every step.
     /// </summary>
     public void UpdateScore()
     {
@@ -386,7 +386,11 @@ public class EventHandler : SingeltonBase<EventHandler>
             StartCoroutine(ScoreUpdationCoroutine());
         }
         else 
+        {
             targetScore = UserPrefs.totalScore + xpRewardAmount;
+            UserPrefs.totalScore = targetScore;
+            UserPrefs.Save();
+        }
     }
 
     public int targetScore;

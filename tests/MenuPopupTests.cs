@@ -7,7 +7,14 @@ public class MenuPopupTests : GameTest
 {
     static bool Gone(string path) => Record.Exception(() => Find(path)) != null;
 
-    void Open(string popup) => Run("load MenuScene\nstep 0.1\ncall " + popup + " GameObject.SetActive true\nstep 0.1");
+    /// <summary>The third career completion without a rating, which opens the rate-us prompt.</summary>
+    void ThirdCompletion()
+    {
+        Variables.rateCount = 2;
+        UserPrefs.isRatesUS = false;
+        Play(Variables.ModeType.CAREERMODE);
+        Run("call Refrences Refrences.LevelCompleteCheckUp 400\nstep 2.5");
+    }
 
     const string Press = "call MainMenu ModeSelectionListner.onBtnClick @MainMenu/btn_";
 
@@ -99,8 +106,8 @@ public class MenuPopupTests : GameTest
     [InlineData(4, true)]
     public void StarsFromThreeOpenTheStore(int stars, bool link)
     {
-        Open("RateUsConfirmation");
-        Run("call RateUsConfirmation RateUsConfirmationListener.onBtnYes\nstep 0.1\ncall LevelRateUs(Clone) LevelRateUsListener.onStarBtnClick " + stars + "\nstep 1.1");
+        ThirdCompletion();
+        Run("call RateUsConfirmation(Clone) RateUsConfirmationListener.onBtnYes\nstep 0.1\ncall LevelRateUs(Clone) LevelRateUsListener.onStarBtnClick " + stars + "\nstep 1.1");
         Assert.Equal(link, Application.LastOpenedURL != null && Application.LastOpenedURL.StartsWith("market://"));
         Assert.True(UserPrefs.isRatesUS && Gone("LevelRateUs(Clone)"));
     }
@@ -109,8 +116,8 @@ public class MenuPopupTests : GameTest
     public void StarButtonFillsByTheDigitOfItsName()
     {
         UserPrefs.isAmazonBuild = true;
-        Open("RateUsConfirmation");
-        Run("call RateUsConfirmation RateUsConfirmationListener.onBtnYes\nstep 0.1\ncall LevelRateUs(Clone)/Star3 RateUsContoller.BtnOnClick");
+        ThirdCompletion();
+        Run("call RateUsConfirmation(Clone) RateUsConfirmationListener.onBtnYes\nstep 0.1\ncall LevelRateUs(Clone)/Star3 RateUsContoller.BtnOnClick");
         Assert.True(Active("LevelRateUs(Clone)/FilledStars/Image3") && !Active("LevelRateUs(Clone)/EmptyStars/Image3"));
         Assert.False(Active("LevelRateUs(Clone)/FilledStars/Image4"));
         Run("step 0.6");
@@ -120,12 +127,12 @@ public class MenuPopupTests : GameTest
     [Fact]
     public void NoAndNeverMarkTheRatingAnswered()
     {
-        Open("RateUsConfirmation");
-        Run("call RateUsConfirmation RateUsConfirmationListener.onBtnNo");
+        ThirdCompletion();
+        Run("call RateUsConfirmation(Clone) RateUsConfirmationListener.onBtnNo");
         UserPrefs.Load();
         Assert.True(UserPrefs.isRatesUS);
-        UserPrefs.isRatesUS = false;
-        Run("load MenuScene\nstep 0.1\ncall RateUsConfirmation RateUsConfirmationListener.onBtnYes\nstep 0.1\ncall LevelRateUs(Clone)/btn_Never LevelRateUsListener.BtnOnClick\nstep 0.1");
+        ThirdCompletion();
+        Run("call RateUsConfirmation(Clone) RateUsConfirmationListener.onBtnYes\nstep 0.1\ncall LevelRateUs(Clone)/btn_Never LevelRateUsListener.BtnOnClick\nstep 0.1");
         Assert.True(Variables.neverRateUs && UserPrefs.isRatesUS && Gone("LevelRateUs(Clone)"));
         Assert.Null(Application.LastOpenedURL);
     }

@@ -102,13 +102,14 @@ public class PlayTests : GameTest
     }
 
     [Theory]
-    [InlineData(Variables.ModeType.FREEMODE, 130, 139)]
+    [InlineData(Variables.ModeType.FREEMODE, 330, 538)]
     [InlineData(Variables.ModeType.CAREERMODE, 120, 120)]
     public void XpRewardSavesScoreOutsideCareer(Variables.ModeType mode, int low, int high)
     {
         UserPrefs.totalScore = 120;
         Play(mode);
-        Run("call Hud EventHandler.XpBarReward 10\nstep 4.5");
+        // The second bar ends while the first reward still counts up.
+        Run("call Hud EventHandler.XpBarReward 200\nstep 3.6\ncall Hud EventHandler.XpBarReward 10\nstep 9");
         int saved = PlayerPrefs.GetInt("totalScore", 120);
         Assert.InRange(saved, low, high);
         Assert.Equal(" " + saved, Get<EventHandler>("Hud").scoreText.text);
