@@ -91,7 +91,7 @@ public class CarControllerCartoon : MonoBehaviour
         LookTowardNextPoint = Quaternion.LookRotation(DifferenceResult);
         LookTowardNextPoint.x = 0;
         LookTowardNextPoint.z = 0;
-        transform.rotation = Quaternion.Lerp(this.transform.rotation, LookTowardNextPoint, Time.fixedDeltaTime * turnSpeed);
+        transform.rotation = Quaternion.Lerp(this.transform.rotation, LookTowardNextPoint, Time.deltaTime * turnSpeed);
     }
 
     [PunRPC]

@@ -22,9 +22,9 @@ public class DeviceSpecificationCheck : MonoBehaviour {
 
 			currentQualityIndex = 0;
 			// Calculate the index of the hightest quality that fits into the current amount of system memory
-			for (int q = 0; q < Mathf.Min (qualityNames.Length,memorySize.Length)-1; q++) {
+			for (int q = 0; q < Mathf.Min (qualityNames.Length,memorySize.Length); q++) {
 				// Counts thresholds exceeded in order; e.g. thresholds {1024,2048,4096} with six
-				// levels checks only two, so 3000 MB gives level 2.
+				// levels: 3000 MB gives level 2, 5000 MB level 3.
 				if (StaticVariables.SystemMemorySize  > memorySize [q]) {
 					if (currentQualityIndex < qualityNames.Length-1) {
 						currentQualityIndex++;

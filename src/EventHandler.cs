@@ -148,7 +148,6 @@ public class EventHandler : SingeltonBase<EventHandler>
             PlayerCountObject.SetActive(false);
             PlayerHealthObj.SetActive(false);
         }
-        AudioClip clip = new AudioClip();
         // Invoke looks methods up by name, so renaming the target method makes this call fail
         // quietly at runtime.
         Invoke("RevertLoadingStrip", 5);

@@ -42,16 +42,12 @@ public class GernadeThrower : MonoBehaviour
     {
         if (Gernade_Timer > 0)
         {
-            // Only the first frame of a countdown shows the held grenade; every later frame with a
-            // positive timer hides it.
+            // The first frame of a countdown shows the held grenade; a throw hides it until
+            // checkGernadeStatus shows it again.
             if(firstTimeGrenadeCapture)
             {
                 firstTimeGrenadeCapture = false;
                 Gernade.SetActive(true);
-            }
-            else
-            {
-                Gernade.SetActive(false);
             }
 
 

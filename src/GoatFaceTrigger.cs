@@ -62,7 +62,7 @@ public class GoatFaceTrigger : MonoBehaviour
                     collide.gameObject.AddComponent<CarPhysics>().DestroyCar(collide, player.transform);
                 }
 
-                AddForceOnCarTrigger(collide.transform, "MovingCar".ToString());
+                AddForceOnCarTrigger(collide.transform, "StaticCar");
             }
             else if (collide.gameObject.CompareTag("Train"))
             {

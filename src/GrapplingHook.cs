@@ -398,6 +398,7 @@ public class GrapplingHook : MonoBehaviour
 
                         // Cancelling first restarts the timer on every building throw, so building
                         // collisions are ignored for ignoreTime after the latest throw.
+                        ignoreCollision = true;
                         CancelInvoke("ResetIgnoreCollision");
 
                         Invoke("ResetIgnoreCollision", ignoreTime);

@@ -294,6 +294,7 @@ public class LevelExitListener : MonoBehaviour
 		}
 
 		Time.timeScale = 1;
+		Variables.isFireButtonEnabled = true;
 		Variables.isPaused = false;
 		Refrences.Instance.ShowAndControls(true, 1f);
 		Destroy(GameObject.FindWithTag("LevelExit"));
@@ -363,6 +364,7 @@ public class LevelExitListener : MonoBehaviour
 		if (gameObject.name.Equals("btn_Resume") || gameObject.name.Equals("No_Btn"))
 		{
 			Time.timeScale = 1;
+			Variables.isFireButtonEnabled = true;
 			Variables.isPaused = false;
 			MainPanel.SetBool("GoBack", true);
 			Refrences.Instance.ShowAndControls(true, 1f);

@@ -61,7 +61,7 @@ public class LevelFailListener : MonoBehaviour
 		AdsManager.Instance.ShowAdOnLevelEnd();
 		Time.timeScale = 1;
 		Destroy(GameObject.FindWithTag("LevelFail"));
-		Destroy(GameObject.FindWithTag(""));
+		Destroy(GameObject.FindWithTag("LockedLevelSkip"));
 		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LOADING);
 		StartCoroutine(MenuManager.Instance.LoadScene(1f));
 	}
@@ -161,8 +161,6 @@ public class LevelFailListener : MonoBehaviour
 
 	void LevelOfNextEp()
 	{
-		UserPrefs.currentLevel += 1;
-
 		if (MenuManager.Instance.isVehicleMenuPresent)
 		{
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.VEHICLESELECTIONMENU);

@@ -66,6 +66,7 @@ public class LevelOutofCoinsListener : MonoBehaviour {
 
 	public void OnGetMoreBtnClick()
 	{
+		MenuManager.Avaliable = true;
 		// Each branch removes the screen the player came from and re-enters its state just before
 		// STORE, so that state is the one the store follows.
 		if (GameManager.Instance.GetPreviousGameState() == GameManager.GameState.CRASHED)
@@ -85,18 +86,21 @@ public class LevelOutofCoinsListener : MonoBehaviour {
 		else if (GameManager.Instance.GetPreviousGameState() == GameManager.GameState.VEHICLESELECTIONMENU)
 		{
 			Destroy(GameObject.FindWithTag("VehicleSelectionMenu"));
+			Destroy(GameObject.FindWithTag("LevelOutOfCoins"));
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.VEHICLESELECTIONMENU);
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
 		}
 		else if (GameManager.Instance.GetPreviousGameState() == GameManager.GameState.EPISODEMENU)
 		{
 			Destroy(GameObject.FindWithTag("EpisodeMenu"));
+			Destroy(GameObject.FindWithTag("LevelOutOfCoins"));
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.EPISODEMENU);
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
 		}
 		else if (GameManager.Instance.GetPreviousGameState() == GameManager.GameState.LEVELSELECTIONMENU)
 		{
 			Destroy(GameObject.FindWithTag("LevelSelectionMenu"));
+			Destroy(GameObject.FindWithTag("LevelOutOfCoins"));
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELSELECTIONMENU);
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
 		}

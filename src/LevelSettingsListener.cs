@@ -18,7 +18,7 @@ public class LevelSettingsListener : MonoBehaviour
     /// <summary>
     /// If True then showing the UI here else do not show the UI here.
     /// </summary>
-	private bool isCPOverallAvailable;
+	private static bool isCPOverallAvailable;
 	public GameObject gdprPanel;
     // Use this for initialization
     void Start()
@@ -150,9 +150,10 @@ public class LevelSettingsListener : MonoBehaviour
 
 	public void Close()
 	{
-		// Shows the panel again that Start hid.
+		// Shows the panel again that Start hid, on whichever button's copy hid it.
 		if (isCPOverallAvailable)
 		{
+			isCPOverallAvailable = false;
 
 			GameObject.FindObjectOfType<TapdaqUIManager>().Overall.SetActive(true);
 		}

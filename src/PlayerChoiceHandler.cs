@@ -26,8 +26,7 @@ public class PlayerChoiceHandler : MonoBehaviour
         player = GameObject.FindWithTag("MenuPlayers").transform;
         playerRenderer = player.GetComponentInChildren<SkinnedMeshRenderer>();
         mainCamera = Camera.main.transform;
-        // The unlock menu starts hidden and opens only when a locked skin is picked or a purchase
-        // succeeds.
+        // The unlock menu starts hidden and opens only when a locked skin is picked.
         textureVideoAdMenu.SetActive(false);
         UpdateTextureButtons();
     }
@@ -43,9 +42,9 @@ public class PlayerChoiceHandler : MonoBehaviour
     }
     void StoreManager_onPurchaseSucceededEvent(Prime31.GooglePurchase purchase)
     {
-        // Refresh the lock icons first, so the reopened menu reflects the newly bought skins.
+        // Refresh the lock icons and close the unlock menu: the bought skins need no unlocking.
         UpdateTextureButtons();
-        textureVideoAdMenu.SetActive(true);
+        textureVideoAdMenu.SetActive(false);
     }
 
     private void Start()

@@ -220,9 +220,9 @@ public class PlayerShootingBehaviour : MonoBehaviour
                     }
                     else if (_collider.gameObject.name.Contains("Wooden_Fence"))
                     {
-                        // This branch keeps the "Props" tag and starts no respawn, so each later
-                        // hit scores and gives XP again.
+                        // This branch starts no respawn; untagging makes the fence score once.
                         AddRigidbody(_collider);
+                        _collider.gameObject.tag = "Untagged";
                         Refrences.Instance.LevelCompleteCheckUp(Constants.Rewards.smallProps);
                         if (this.gameObject == UserPrefs.LocalPlayer)
                         {
@@ -307,6 +307,7 @@ public class PlayerShootingBehaviour : MonoBehaviour
                         EventHandler.Instance.XpBarReward(Constants.Rewards.container);
                     }
                     QuestSystem.Instance.CheckQuest("Container");
+                    _collider.gameObject.tag = "Untagged";
                     _collider.gameObject.GetComponent<MeshRenderer>().material = plyrController.Fullblack;
                     _collider.gameObject.GetComponent<Rigidbody>().AddForce(this.transform.forward * 0.03f, ForceMode.Impulse);
                     _collider.gameObject.GetComponent<Rigidbody>().AddForce(this.transform.up * 0.03f, ForceMode.Impulse);

@@ -55,7 +55,18 @@ public class RateUsContoller : MonoBehaviour {
 			Application.OpenURL	("market://details?id=com.ralvilia.scarygoat.hellgame");
 		}
 		UserPrefs.isRatesUS = true;
+		UserPrefs.Save ();
 		Destroy (GameObject.FindWithTag ("RateUs"));
+		if (UserPrefs.isSound) 
+		{
+			SingeltonBase<SoundManager>.Instance.UnMuteSound ();
+		}
+		if (UserPrefs.isMusic) 
+		{
+			SingeltonBase<SoundManager>.Instance.UnMuteMusic ();
+		}
+		if (SingeltonBase<GameManager>.Instance.GetCurrentGameState() != GameManager.GameState.LEVELCOMPLETE)
+			SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELCOMPLETE);
 	}
 
 	void sendRateUsCall()

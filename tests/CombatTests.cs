@@ -9,7 +9,7 @@ public class CombatTests : GameTest
     {
         Play(Variables.ModeType.CAREERMODE);
         Run("set Goat Transform.position 17.5,0,5\nset Human0 Transform.position 17.5,0,12\ntouch Goat GernadeBooster\nstep 0.1");
-        Assert.True(Active("Hud/Buttons/Grenade"));
+        Assert.True(Active("Hud/Buttons/Grenade") && Active("Goat/GernadeParent/Gernade"));
         Run("call Hud EventHandler.OnGernadeThrow_BtnDown");
         Assert.True(Get<Animator>("Goat").GetBool("Throw"));
         Run("call Hud EventHandler.OnGernadeThrow_BtnUp\ncall Goat GernadeThrower.ThrowGernade\nstep 1.9");
@@ -21,6 +21,7 @@ public class CombatTests : GameTest
         Assert.Equal("FireHydrant", Find("Hydrant").tag);   // 8 units away
         Assert.Equal(100, Get<HealthController>("Human1").health);
         Assert.Equal("80/400", Target);
+        Assert.True(Active("Goat/GernadeParent/Gernade"));   // held again while the countdown runs
         Run("step 45");
         Assert.False(Active("Hud/Buttons/Grenade"));
     }

@@ -122,6 +122,9 @@ public class MenuPopupTests : GameTest
         Assert.False(Active("LevelRateUs(Clone)/FilledStars/Image4"));
         Run("step 0.6");
         Assert.StartsWith("amzn://", Application.LastOpenedURL);
+        Assert.Equal(GameManager.GameState.LEVELCOMPLETE, GameManager.Instance.GetCurrentGameState());
+        UserPrefs.Load();
+        Assert.True(UserPrefs.isRatesUS);
     }
 
     [Fact]

@@ -77,6 +77,7 @@ public class MenuTests : GameTest
         Run(Yes + "\ncall LevelOutOfCoins(Clone) LevelOutofCoinsListener.OnGetMoreBtnClick\nstep 0.1");
         Assert.Equal(GameManager.GameState.STORE, GameManager.Instance.GetCurrentGameState());
         Assert.Empty(GameObject.FindObjectsOfType<LevelOutofCoinsListener>());
+        Assert.True(MenuManager.Avaliable);
         Assert.Null(GameObject.FindWithTag("LevelFail"));   // the fail screen is the gameplay scene's
         Run(Yes + "\ncall LevelOutOfCoins(Clone) LevelOutofCoinsListener.OnHomeBtnClick\nstep 0.1");
         Assert.True(Active("MainMenu"));
@@ -111,16 +112,16 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void UnlockAllGrantsOnlyOnBillingSuccessWhichReopensTheSkinMenu()
+    public void UnlockAllGrantsOnlyOnBillingSuccessWhichClosesTheSkinMenu()
     {
         OpenPlayerSelection();
-        Run("call PlayerSelectionMenu SelectionMenuButtonHandler.onBtnClick @PlayerSelectionMenu/btn_UnlockAll");
+        Run("call PlayerSelectionMenu PlayerChoiceHandler.Textures 2\ncall PlayerSelectionMenu SelectionMenuButtonHandler.onBtnClick @PlayerSelectionMenu/btn_UnlockAll");
         Assert.False(UserPrefs.playerUnlockArray[5]);
         Assert.False(UserPrefs.playerTextures[4]);
         GoogleIAB.SimulatePaidPurchaseForTest(Constants.PACKAGE_UNLOCK_ALL_PLAYERS_HIGH);
         UserPrefs.Load();
         Assert.True(UserPrefs.playerUnlockArray[5]);
         Assert.True(UserPrefs.playerTextures[4]);
-        Assert.True(Active("PlayerSelectionMenu/TextureVideoAdMenu"));
+        Assert.False(Active("PlayerSelectionMenu/TextureVideoAdMenu"));
     }
 }

@@ -30,9 +30,13 @@ public class PauseFailTests : GameTest
         Assert.True(Active("SubMenuManager/Background"));
         Run($"call {Exit}/btn_Resume\" LevelExitListener.BtnOnClick\nstep 0.1");
         Assert.Equal(1f, Time.timeScale);
+        Assert.True(Variables.isFireButtonEnabled);
         Assert.False(SoundManager.Instance.musicSource.mute);
         Assert.Null(GameObject.FindWithTag("LevelExit"));
         Assert.Equal(GameManager.GameState.GAMEPLAY, State);
+        Pause();
+        Run($"call {Exit}\" LevelExitListener.BtnOnClose");
+        Assert.True(Variables.isFireButtonEnabled && Time.timeScale == 1f);
     }
 
     [Fact]

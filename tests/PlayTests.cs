@@ -36,6 +36,8 @@ public class PlayTests : GameTest
         Run("step 4");
         Assert.True(goat.transform.position.z > 9);
         Assert.True(goat.isControl && !goat.slide);
+        Run("set Goat Transform.position -30,0,0\ntouch Goat SlideTrigger\nstep 4");   // a second slide starts at the first point
+        Assert.True(goat.transform.position.z > 9 && goat.isControl);
     }
 
     [Fact]
@@ -66,14 +68,18 @@ public class PlayTests : GameTest
         Assert.Equal("Pole", Find(pole + "(Clone)").tag);
     }
 
-    [Fact]
-    public void RetaggedPropScoresOnceAndTextCapsAtTarget()
+    [Theory]
+    [InlineData("Bench", "Bench")]
+    [InlineData("Container", "Container")]
+    [InlineData("RotaingJhoola", "Wooden_Fence")]
+    public void RetaggedPropScoresOnceAndTextCapsAtTarget(string prop, string name)
     {
         Constants.targetsPerLevel[0, 3] = 10;
         Play(Variables.ModeType.CAREERMODE);
+        Find(prop).name = name;
         var shooter = Get<PlayerShootingBehaviour>("Goat");
-        shooter.HitEffects(Get<Collider>("Bench"), Vector3.zero, false);
-        shooter.HitEffects(Get<Collider>("Bench"), Vector3.zero, false);
+        shooter.HitEffects(Get<Collider>(name), Vector3.zero, false);
+        shooter.HitEffects(Get<Collider>(name), Vector3.zero, false);
         Assert.Equal(10, Variables.currentMissionCount);
         Get<Refrences>("Refrences").LevelCompleteCheckUp(5);
         Assert.Equal("10/10", Target);

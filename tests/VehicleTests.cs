@@ -100,6 +100,8 @@ public class VehicleTests : GameTest
         Run("step 30");
         Assert.Equal("MovingCar", Find("CarPath0").tag);
         Assert.True(Vector3.Distance(Find("MovingCarsPaths/Path0/Point0").transform.position, Find("CarPath0").transform.position) < 2);
+        Run("set Goat Rigidbody.velocity 0,0,0\ntouch Goat/GoatFace Car(Clone)");
+        Assert.True(Get<Rigidbody>("Goat").velocity.x > 30);   // a parked car pushes the goat away from it (x -80)
     }
 
     [Fact]

@@ -179,7 +179,9 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) => EngineLoop.SceneObjects(true).FirstOrDefault(g => g.tag == tag);
+        /// <summary>An undefined tag throws, as Unity's does; no tag is defined under an empty name.</summary>
+        public static GameObject FindWithTag(string tag) => tag == "" ? throw new ArgumentException("Tag:  is not defined.")
+            : EngineLoop.SceneObjects(true).FirstOrDefault(g => g.tag == tag);
         public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
     }
 
