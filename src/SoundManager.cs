@@ -155,8 +155,7 @@ public class SoundManager : SingeltonBase<SoundManager>
         AudioClip clip;
         if (!clips.TryGetValue(clipName, out clip) || clip == null)
         {
-            clip = new AudioClip();
-            clip.name = clipName;
+            clip = AudioClip.Create(clipName, 1, 1, 44100, false);
             clips[clipName] = clip;
         }
         return clip;
