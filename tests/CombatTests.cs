@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 9, 10 and 14: grenades, the grappling hook, humans.</summary>
+/// <summary>Grenades, the grappling hook, humans.</summary>
 public class CombatTests : GameTest
 {
     [Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 5, 6 and 7: killer mode, free-mode gifts and quests, through the ad network stand-in.</summary>
+/// <summary>Killer mode, free-mode gifts and quests, through the ad network stand-in.</summary>
 public class FreeModeTests : GameTest
 {
     EventHandler Hud => Get<EventHandler>("Hud");

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 1: a level starts in career, free and killer mode.</summary>
+/// <summary>A level starts in career, free and killer mode.</summary>
 public class LevelStartTests : GameTest
 {
     [Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 24-28: mode unlock by video, level objective, settings, rate us, toast.</summary>
+/// <summary>Mode unlock by video, level objective, settings, rate us, toast.</summary>
 public class MenuPopupTests : GameTest
 {
     static bool Gone(string path) => Record.Exception(() => Find(path)) != null;

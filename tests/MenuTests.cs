@@ -2,7 +2,7 @@ using Prime31;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 20-23: skins, buying a player, out of coins, the selection menu buttons.</summary>
+/// <summary>Skins, buying a player, out of coins, the selection menu buttons.</summary>
 public class MenuTests : GameTest
 {
     const string Buy = "call PlayerSelectionMenu PlayerBuyController.onBuyBtnClick\ncall BuyPopup(Clone) BuyPopUpController.onBtnClick @BuyPopup(Clone)/btn_";

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 19: online mode in the Photon stand-in's offline room.</summary>
+/// <summary>Online mode in the Photon stand-in's offline room.</summary>
 public class MultiplayerTests : GameTest, IDisposable
 {
     public void Dispose()

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 15, 16 and 17: the pause menu, the level fail screen and the locked-level popup.</summary>
+/// <summary>The pause menu, the level fail screen and the locked-level popup.</summary>
 public class PauseFailTests : GameTest
 {
     const string Exit = "\"LevelExit(Clone)", Fail = "\"LevelFail(Clone)\"", Skip = "\"LockedLevelSkip(Clone)\"";

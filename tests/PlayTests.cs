@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 2, 3, 4, 8 and 18: move, shoot props, career level complete, XP and score, tutorial.</summary>
+/// <summary>Move, shoot props, career level complete, XP and score, tutorial.</summary>
 public class PlayTests : GameTest
 {
     const string Fire = "call Hud EventHandler.OnFireBtnDown\ncall Hud EventHandler.OnFireBtnUp";

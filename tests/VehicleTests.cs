@@ -3,7 +3,7 @@ using UnityStandardAssets.Utility;
 using UnityStandardAssets.Vehicles.Car;
 using Xunit;
 
-/// <summary>Jobs 11, 12 and 13: driving, boosters, cars and trains.</summary>
+/// <summary>Driving, boosters, cars and trains.</summary>
 public class VehicleTests : GameTest
 {
     [Fact]
