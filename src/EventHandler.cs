@@ -139,12 +139,12 @@ public class EventHandler : SingeltonBase<EventHandler>
     {
         if (UserPrefs.isMultiplayerMode)
         {
-            MiniMap.gameObject.SetActive(true);
+            MiniMap.SetActive(true);
             stats = UserPrefs.LocalPlayer.GetComponent<PlayerStats>();
         }
         else
         {
-            MiniMap.gameObject.SetActive(false);
+            MiniMap.SetActive(false);
             PlayerCountObject.SetActive(false);
             PlayerHealthObj.SetActive(false);
         }
@@ -328,10 +328,10 @@ public class EventHandler : SingeltonBase<EventHandler>
                 isXpBarAwarded = true;
                 // The integer Random.Range excludes its upper bound, so a reward of 10 gives 10 to
                 // 19.
-                xpRewardAmount = UnityEngine.Random.Range(rewardAmount, rewardAmount * 2);
+                xpRewardAmount = Random.Range(rewardAmount, rewardAmount * 2);
                 xpText.fontSize = 35;
                 xpText.CrossFadeAlpha(1, 0.0f, true);
-                xpText.text = (xpRewardAmount + " XP's").ToString();
+                xpText.text = xpRewardAmount + " XP's";
                 StartCoroutine(XpBarFilling());
 
             }
@@ -339,8 +339,8 @@ public class EventHandler : SingeltonBase<EventHandler>
             {
                 // While the bar animation is running, later rewards are added to the same pending
                 // amount instead of starting a second animation.
-                xpRewardAmount += UnityEngine.Random.Range(rewardAmount / 2, rewardAmount / 4);
-                xpText.text = (xpRewardAmount + " XP's").ToString();
+                xpRewardAmount += Random.Range(rewardAmount / 2, rewardAmount / 4);
+                xpText.text = xpRewardAmount + " XP's";
             }
         }
     }
@@ -423,7 +423,7 @@ public class EventHandler : SingeltonBase<EventHandler>
         else if (num < 1000)
             return " " + num.ToString();
         else
-            return string.Empty + num.ToString();
+            return num.ToString();
     }
 
     public void carDriveButtonAvaliability(bool value) => carDriveButton.SetActive(value);
@@ -958,8 +958,7 @@ public class EventHandler : SingeltonBase<EventHandler>
     /// </summary>
     private void CharacterJointSetup(CharacterJoint joint)
     {
-        SoftJointLimit jointLimit = new SoftJointLimit();
-        jointLimit = joint.lowTwistLimit;
+        SoftJointLimit jointLimit = joint.lowTwistLimit;
         jointLimit.limit = 0;
         joint.lowTwistLimit = jointLimit;
 
@@ -1055,8 +1054,8 @@ public class EventHandler : SingeltonBase<EventHandler>
         {
             FireBtn.gameObject.SetActive(false);
             OnFireBtnUp();
-            SingeltonBase<EventHandler>.Instance.HookBtn.gameObject.SetActive(true);
-            Camera.main.gameObject.transform.GetChild(0).gameObject.SetActive(true);
+            SingeltonBase<EventHandler>.Instance.HookBtn.SetActive(true);
+            Camera.main.transform.GetChild(0).gameObject.SetActive(true);
         }
         Disable_GrappleFunctionality();
         JumpButton.SetActive(false);
@@ -1089,7 +1088,7 @@ public class EventHandler : SingeltonBase<EventHandler>
         // Captures add up. Two pickups give twice Constants.GunBoosterTime.
         SingletonForScripts<Refrences>.Instance.Player.GetComponent<ShootingController>().Gun_Timer += Constants.GunBoosterTime;
         GunTimer.SetActive(true);
-        GunTimer.GetComponentInChildren<Text>().text = string.Empty + Mathf.Round(SingletonForScripts<Refrences>.Instance.Player.GetComponent<ShootingController>().Gun_Timer).ToString();
+        GunTimer.GetComponentInChildren<Text>().text = Mathf.Round(SingletonForScripts<Refrences>.Instance.Player.GetComponent<ShootingController>().Gun_Timer).ToString();
         SingletonForScripts<Refrences>.Instance.tutorial_Obj.FireTutorialCallEnable();
     }
 

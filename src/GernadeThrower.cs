@@ -27,7 +27,7 @@ public class GernadeThrower : MonoBehaviour
     void Start()
     {
         isNPC_Death_By_Gernade = false;
-        GernadeParent = Gernade.transform.parent.transform;
+        GernadeParent = Gernade.transform.parent;
 
         if (!eventhandlerOBJ)
         {
@@ -213,13 +213,12 @@ public class GernadeThrower : MonoBehaviour
             if (coll.CompareTag("HumanAI"))
             {
                 Debug.Log(coll.name);
-                GameObject tempOBJ = coll.gameObject;
                 // Only Start clears this flag.
                 isNPC_Death_By_Gernade = true;
                 if (this.GetComponent<PlayerShootingBehaviour>())
                 {
                     
-                    GetComponent<PlayerShootingBehaviour>().ShootingBehaviour(tempOBJ,100);
+                    GetComponent<PlayerShootingBehaviour>().ShootingBehaviour(coll.gameObject,100);
                 }
             }
                
@@ -227,10 +226,9 @@ public class GernadeThrower : MonoBehaviour
                     coll.CompareTag("WaterTank") || coll.CompareTag("Fuel_Machine") || coll.CompareTag("Fence") || coll.CompareTag("Container") || coll.CompareTag("BowlingPin") || coll.CompareTag("Dumpster")
                     || coll.CompareTag("Bench") || coll.CompareTag("Trashcan") || coll.CompareTag("Ball") || coll.CompareTag("BrilaroBoard") || coll.CompareTag("Goal") || coll.CompareTag("Car") || coll.CompareTag("MovingCar") || coll.CompareTag("Train")|| coll.CompareTag("Player"))
             {
-                GameObject tempOBJ = coll.gameObject;
                 if (this.GetComponent<PlayerShootingBehaviour>())
                 {
-                    GetComponent<PlayerShootingBehaviour>().HitEffects(coll, new Vector3(0.0f,0.0f,0.0f), true);
+                    GetComponent<PlayerShootingBehaviour>().HitEffects(coll, Vector3.zero, true);
                    
                 }
             }

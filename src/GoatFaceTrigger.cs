@@ -48,7 +48,7 @@ public class GoatFaceTrigger : MonoBehaviour
                 {
                     collide.gameObject.AddComponent<CarPhysics>().DestroyCar(collide, player.transform);
                 }
-                AddForceOnCarTrigger(collide.transform, "MovingCar".ToString());
+                AddForceOnCarTrigger(collide.transform, "MovingCar");
             }
 
             else if (collide.gameObject.CompareTag("Car"))
@@ -86,7 +86,7 @@ public class GoatFaceTrigger : MonoBehaviour
 
     private void AddForceOnCarTrigger(Transform collide, string carType)
     {
-        if (carType == "MovingCar".ToString())
+        if (carType == "MovingCar")
         {
             // Only the direction of this vector counts, because PlayerHitReaction normalizes it.
             // With forward (0,0,1) and up (0,1,0), dir is (0,3,-15), about (0,0.196,-0.981) after
@@ -109,7 +109,6 @@ public class GoatFaceTrigger : MonoBehaviour
     {
         var animator = player.GetComponent<Animator>();
         var rb = player.GetComponent<Rigidbody>();
-        var controller = player.GetComponent<PlayerController>();
 
         // The impulse size comes only from hitForce. A zero direction normalizes to zero and
         // applies no force.
@@ -126,18 +125,18 @@ public class GoatFaceTrigger : MonoBehaviour
     }
     IEnumerator CarStopAndStart(GameObject obj)
     {
-        obj.gameObject.tag = "Untagged";
-        obj.gameObject.GetComponent<CarControllerCartoon>().isDead = true;
-        obj.gameObject.GetComponent<CarControllerCartoon>().enabled = false;
-        foreach (var item in obj.gameObject.GetComponentsInChildren<WheelRotate>())
+        obj.tag = "Untagged";
+        obj.GetComponent<CarControllerCartoon>().isDead = true;
+        obj.GetComponent<CarControllerCartoon>().enabled = false;
+        foreach (var item in obj.GetComponentsInChildren<WheelRotate>())
         {
             item.enabled = false;
         }
         yield return new WaitForSeconds(8f);
-        obj.gameObject.tag = "MovingCar";
-        obj.gameObject.GetComponent<CarControllerCartoon>().isDead = false;
-        obj.gameObject.GetComponent<CarControllerCartoon>().enabled = true;
-        foreach (var item in obj.gameObject.GetComponentsInChildren<WheelRotate>())
+        obj.tag = "MovingCar";
+        obj.GetComponent<CarControllerCartoon>().isDead = false;
+        obj.GetComponent<CarControllerCartoon>().enabled = true;
+        foreach (var item in obj.GetComponentsInChildren<WheelRotate>())
         {
             item.enabled = true;
         }

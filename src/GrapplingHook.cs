@@ -56,7 +56,7 @@ public class GrapplingHook : MonoBehaviour
 
     [HideInInspector]
 
-    public GrappleMovement grappleMovementType = new GrappleMovement();
+    public GrappleMovement grappleMovementType = GrappleMovement.None;
 
 
 
@@ -267,7 +267,7 @@ public class GrapplingHook : MonoBehaviour
 
                 // Objects outside LayersToGraple hook with no movement. The person and car checks
                 // below are reached only for objects inside those layers.
-                if (!IsInLayerMask(GrapplingObject.transform.gameObject.layer, LayersToGraple))
+                if (!IsInLayerMask(GrapplingObject.layer, LayersToGraple))
 
                 {
 

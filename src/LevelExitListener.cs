@@ -311,14 +311,12 @@ public class LevelExitListener : MonoBehaviour
 		if (UserPrefs.isSound)
 		{
 			UserPrefs.isSound = false;
-			Sprite s = references.GetSprite("sound-off");
-			btnSound.GetComponent<Image>().sprite = s;
+			btnSound.GetComponent<Image>().sprite = references.GetSprite("sound-off");
 		}
 		else
 		{
 			UserPrefs.isSound = true;
-			Sprite s = references.GetSprite("sound-on");
-			btnSound.GetComponent<Image>().sprite = s;
+			btnSound.GetComponent<Image>().sprite = references.GetSprite("sound-on");
 
 		}
 		UserPrefs.Save();

@@ -77,7 +77,7 @@ public class LevelRateUsListener : MonoBehaviour {
 		// or Find returns null and this throws. A value of 0 or less enables none.
 		for (int i = 1; i <= numberOfStar; i++)
 		{
-			String imageName = "Image" + i.ToString();
+			String imageName = "Image" + i;
 			Image[] starImages = starsPanel.transform.Find(imageName).gameObject.GetComponentsInChildren<Image>();
 			for(int j = 0; j < starImages.Length; j++)
 			{

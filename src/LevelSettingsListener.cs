@@ -112,15 +112,13 @@ public class LevelSettingsListener : MonoBehaviour
         if (UserPrefs.isSound)
         {
             UserPrefs.isSound = false;
-            Sprite sprite = references.GetSprite("sound-off");
-            btnSound.GetComponent<Image>().sprite = sprite;
+            btnSound.GetComponent<Image>().sprite = references.GetSprite("sound-off");
             SingeltonBase<SoundManager>.Instance.MuteSound();
         }
         else
         {
             UserPrefs.isSound = true;
-            Sprite sprite = references.GetSprite("sound-on");
-            btnSound.GetComponent<Image>().sprite = sprite;
+            btnSound.GetComponent<Image>().sprite = references.GetSprite("sound-on");
             SingeltonBase<SoundManager>.Instance.UnMuteSound();
         }
         UserPrefs.Save();

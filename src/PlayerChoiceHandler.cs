@@ -58,9 +58,9 @@ public class PlayerChoiceHandler : MonoBehaviour
         // and the unlock menu opens.
         Textures(Variables.GoatMaskNumber);
 
-        PhotonRoom getRoom = FindObjectOfType<PhotonRoom>() as PhotonRoom;
-        MultiplayerSetting getSettings = FindObjectOfType<MultiplayerSetting>() as MultiplayerSetting;
-        PlayerInfo getInfo = FindObjectOfType<PlayerInfo>() as PlayerInfo;
+        PhotonRoom getRoom = FindObjectOfType<PhotonRoom>();
+        MultiplayerSetting getSettings = FindObjectOfType<MultiplayerSetting>();
+        PlayerInfo getInfo = FindObjectOfType<PlayerInfo>();
 
         // Offline, room, settings and player-info objects left over from an earlier online match
         // are destroyed so they do not carry into this session.

@@ -525,7 +525,7 @@ public class PlayerController : MonoBehaviour, IPunObservable
 
         if (PV.IsMine)
         {
-            smoothfollow.transform.parent = this.gameObject.transform;
+            smoothfollow.transform.parent = transform;
             smoothfollow.enabled = false;
         }
     }
@@ -728,7 +728,7 @@ public class PlayerController : MonoBehaviour, IPunObservable
         }
         else
         {
-            GetComponent<FS_ShadowSimple>().enabled = false; ;
+            GetComponent<FS_ShadowSimple>().enabled = false;
             isControl = false;
             Invoke("OnEnterTheCar", 1f);
         }
@@ -737,7 +737,7 @@ public class PlayerController : MonoBehaviour, IPunObservable
     [PunRPC]
     public void RPC_OnEnterCar()
     {
-        GetComponent<FS_ShadowSimple>().enabled = false; ;
+        GetComponent<FS_ShadowSimple>().enabled = false;
         isControl = false;
         Invoke("OnEnterTheCar", 1f);
     }
@@ -762,7 +762,7 @@ public class PlayerController : MonoBehaviour, IPunObservable
 
         // The seat is chosen from the car's object name. Any name without "Jeep" gets the tractor
         // seat. These positions are local to the car.
-        if (carToDrive.gameObject.name.Contains("Jeep"))
+        if (carToDrive.name.Contains("Jeep"))
         {
             SingeltonBase<SoundManager>.Instance.PlayVehicleAndBoosterSounds(GameManager.SoundState.JEEP);
             transform.localPosition = new Vector3(-0.08f, 1.249f, -1.91f);
@@ -774,7 +774,7 @@ public class PlayerController : MonoBehaviour, IPunObservable
         }
 
 
-        carToDrive.gameObject.GetComponent<Rigidbody>().isKinematic = false;
+        carToDrive.GetComponent<Rigidbody>().isKinematic = false;
         ground.GetComponent<BoxCollider>().enabled = false;
 
         carToDrive.GetComponent<UserCarController>().ToggleCollider(true);
@@ -817,7 +817,7 @@ public class PlayerController : MonoBehaviour, IPunObservable
         GetComponent<CapsuleCollider>().enabled = true;
         goatSpine.GetComponent<BoxCollider>().enabled = true;
 
-        carToDrive.gameObject.GetComponent<Rigidbody>().isKinematic = true;
+        carToDrive.GetComponent<Rigidbody>().isKinematic = true;
         // The car's BoxCollider comes back 0.2 s after the player's colliders. carToDrive is
         // cleared only there, and only if the car has a BoxCollider.
         Invoke("EnableCarCollider", 0.2f);

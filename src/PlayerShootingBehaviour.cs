@@ -548,8 +548,6 @@ public class PlayerShootingBehaviour : MonoBehaviour
         {
             playerAnimator.SetBool("Death", true);
         }
-
-        int random = UnityEngine.Random.Range(0, 4);
     }
     #endregion
 }

@@ -38,8 +38,7 @@ public class ReferenceScript : MonoBehaviour
     {
         if (effect)
         {
-            GameObject obj = (GameObject)Instantiate(effect);
-            Destroy(obj, 1f);
+            Destroy(Instantiate(effect), 1f);
         }
     }
 }

@@ -156,7 +156,7 @@ public class Refrences : SingletonForScripts<Refrences>
     {
         if (newjoyStick)
         {
-            newjoyStick.gameObject.SetActive(value);
+            newjoyStick.SetActive(value);
         }
     }
 
@@ -232,10 +232,10 @@ public class Refrences : SingletonForScripts<Refrences>
 
     public void ShowTargetsCount()
     {
-        targetCountText.text = Variables.currentMissionCount.ToString() + "/" + targetCount;
+        targetCountText.text = Variables.currentMissionCount + "/" + targetCount;
         // Float division gives the bar's target, e.g. 3 hits of 10 gives 0.3. A targetCount of
         // zero yields infinity or NaN rather than an exception.
-        PointsBarFillAmountvalue = (float)Variables.currentMissionCount / (float)targetCount;
+        PointsBarFillAmountvalue = (float)Variables.currentMissionCount / targetCount;
         if (Variables.currentMissionCount > targetCount)
         {
             // The text is capped at the goal (15 of 10 shows "10/10"), while the fill value can
@@ -294,7 +294,7 @@ public class Refrences : SingletonForScripts<Refrences>
     {
         // Same shutdown as the career path, but with no count or goal check and the HUD
         // CanvasGroup left interactable.
-        if (levelComplete == true)
+        if (levelComplete)
             return;
         levelComplete = true;
         ShowTargetsCount();
@@ -373,7 +373,7 @@ public class Refrences : SingletonForScripts<Refrences>
             // false.
             objectToInstantiate.GetComponent<CarControllerCartoon>().isDestroyingThroughGrapple = false;
         }
-        GameObject obj = Instantiate(objectToInstantiate, position, rotation);
+        Instantiate(objectToInstantiate, position, rotation);
     }
 
     public void DestroyObjectTextAndAnimation(string line)

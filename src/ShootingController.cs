@@ -59,7 +59,7 @@ public class ShootingController : MonoBehaviour
             }
             Variables.IsGunsBoosterActive = true;
             Gun_Timer = Mathf.Max(Gun_Timer - Time.deltaTime, 0);
-            SingeltonBase<EventHandler>.Instance.GunTimer.GetComponentInChildren<Text>().text = string.Empty + Mathf.Round(Gun_Timer).ToString();
+            SingeltonBase<EventHandler>.Instance.GunTimer.GetComponentInChildren<Text>().text = Mathf.Round(Gun_Timer).ToString();
         }
         else if (isBoosterRunning)
         {

@@ -16,7 +16,7 @@ public class Toast : MonoBehaviour
 		_canvasGroup = GetComponentInChildren<CanvasGroup>();
 		toast_Text = GetComponentInChildren<Text>();
 		_canvasGroup.alpha = 0f;
-		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+		DontDestroyOnLoad(gameObject);
 	}
 
 	public void Show(string message, float hideDelay = 1.5f)

@@ -149,7 +149,7 @@ public class TutorialManager : MonoBehaviour
 			}
 			// This checks only that the object exists, not that it is showing. So the attack step
 			// gets saved whenever fire or grenade is shown.
-			if ((bool)AttackTutorial)
+			if (AttackTutorial)
 			{
 				AttackTutorialCallDisable();
 			}
@@ -190,7 +190,7 @@ public class TutorialManager : MonoBehaviour
 			{
 				JumpTutorialCallDisable();
 			}
-			if ((bool)AttackTutorial)
+			if (AttackTutorial)
 			{
 				AttackTutorialCallDisable();
 			}

@@ -109,8 +109,6 @@ namespace UnityStandardAssets.Utility
                 // position follows the target.
                 currentRotationAngle = Mathf.LerpAngle(currentRotationAngle, wantedRotationAngle + RotationY, rotationDamping * Time.deltaTime);
             }
-            if (Free)
-            {currentRotationAngle = currentRotationAngle;}
 
             // Damp the height
             if (!Free)
@@ -118,15 +116,9 @@ namespace UnityStandardAssets.Utility
 
                 currentHeight = Mathf.Lerp(currentHeight, wantedHeight, heightDamping * Time.deltaTime);
             }
-            if (Free)
-            {
-                currentHeight = currentHeight;
-            }
-            var currentRotation= new Quaternion();
-
 
             // Convert the angle into a rotation
-            currentRotation = Quaternion.Euler(0, currentRotationAngle, 0);
+            var currentRotation = Quaternion.Euler(0, currentRotationAngle, 0);
 
             // Set the position of the camera on the x-z plane to:
             // distance meters behind the target
