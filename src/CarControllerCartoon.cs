@@ -20,20 +20,20 @@ public class CarControllerCartoon : MonoBehaviour
     [HideInInspector]
     public bool isDestroyingThroughGrapple;
 
-    private Vector3 DifferenceResult;
+    private Vector3 toNextPoint;
     private Quaternion LookTowardNextPoint;
     private float turnSpeed;
     private float MoveSpeed;
-    private Collider _Tempcol;
+    private Collider _col;
     private Collider col
     {
         get
         {
-            if(_Tempcol == null)
+            if(_col == null)
             {
-                _Tempcol = GetComponent<Collider>();
+                _col = GetComponent<Collider>();
             }
-            return _Tempcol;
+            return _col;
         }
     }
     public int carPathIndex;
@@ -87,17 +87,17 @@ public class CarControllerCartoon : MonoBehaviour
             	UpdatePathIndex(pathIndex);
         }
 
-        DifferenceResult = path[pathIndex].position -this.transform.position;
-        LookTowardNextPoint = Quaternion.LookRotation(DifferenceResult);
+        toNextPoint = path[pathIndex].position -this.transform.position;
+        LookTowardNextPoint = Quaternion.LookRotation(toNextPoint);
         LookTowardNextPoint.x = 0;
         LookTowardNextPoint.z = 0;
         transform.rotation = Quaternion.Lerp(this.transform.rotation, LookTowardNextPoint, Time.deltaTime * turnSpeed);
     }
 
     [PunRPC]
-    private void UpdatePathIndex(int _value)
+    private void UpdatePathIndex(int index)
     {
-        pathIndex = _value;
+        pathIndex = index;
     }
 
     private void Movement()

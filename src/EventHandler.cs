@@ -98,7 +98,7 @@ public class EventHandler : SingeltonBase<EventHandler>
     public Text PlayerInRoomText;
     #endregion
     #region Booleans
-    private bool KillerMode;
+    private bool killerModeTimeUp;
     private int Counter;
     #endregion
     #region GiftMenu
@@ -113,7 +113,7 @@ public class EventHandler : SingeltonBase<EventHandler>
     #endregion
     #endregion
 
-    private bool AdCounter;
+    private bool showAdOnQuestComplete;
 
     public Text[] GetText() => Text;
 
@@ -125,7 +125,7 @@ public class EventHandler : SingeltonBase<EventHandler>
     /// </summary>
     private void Awake()
     {
-        AdCounter = true;
+        showAdOnQuestComplete = true;
         xpForegeound.fillAmount = 0;
         LoadingImage.SetActive(true);
         LoadingImages = LoadingImage.GetComponentsInChildren<Image>();
@@ -154,7 +154,7 @@ public class EventHandler : SingeltonBase<EventHandler>
         GunName.text = string.Empty;
         Counter = 0;
         GiftTimer = 10;
-        KillerMode = false;
+        killerModeTimeUp = false;
         giftPresented = false;
         isXpBarAwarded = false;
         questPanelMoveIn = false;
@@ -276,12 +276,12 @@ public class EventHandler : SingeltonBase<EventHandler>
         playerController.isControl = true;
         questCompletedPopup.SetActive(false);
         // The ad fires on every other quest completion, for example on the 1st, 3rd and 5th.
-        if(AdCounter)
+        if(showAdOnQuestComplete)
         {
             SingletonForScripts<AdsManager>.Instance.ShowAdOnLevelEnd();
             Invoke("InvokeAdRequest", 5);
         }
-        AdCounter = !AdCounter;
+        showAdOnQuestComplete = !showAdOnQuestComplete;
     }
 
     public void OnClickDrinkButton()
@@ -397,14 +397,14 @@ public class EventHandler : SingeltonBase<EventHandler>
     {
         // The saved total jumps to the target at once, and only the display counts up, one point
         // per tick. For example, 120 to 150 takes 30 ticks.
-        int temp = UserPrefs.totalScore;
+        int displayedScore = UserPrefs.totalScore;
         UserPrefs.totalScore = targetScore;
         UserPrefs.Save();
-        while (temp < targetScore)
+        while (displayedScore < targetScore)
         {
             yield return new WaitForSeconds(.01f);
-            temp++;
-            scoreText.text = DecideTextPlacing(temp);
+            displayedScore++;
+            scoreText.text = DecideTextPlacing(displayedScore);
         }
         isUpdatingScore = false;
     }
@@ -414,16 +414,16 @@ public class EventHandler : SingeltonBase<EventHandler>
     /// Pads with spaces to approximate a fixed width. For example, 7 becomes "   07", 42 becomes "
     /// 42", 512 becomes " 512", and 1500 is unchanged.
     /// </summary>
-    private string DecideTextPlacing(int num)
+    private string DecideTextPlacing(int score)
     {
-        if (num < 10)
-            return "   0" + num.ToString();
-        else if (num < 100)
-            return "   " + num.ToString();
-        else if (num < 1000)
-            return " " + num.ToString();
+        if (score < 10)
+            return "   0" + score.ToString();
+        else if (score < 100)
+            return "   " + score.ToString();
+        else if (score < 1000)
+            return " " + score.ToString();
         else
-            return num.ToString();
+            return score.ToString();
     }
 
     public void carDriveButtonAvaliability(bool value) => carDriveButton.SetActive(value);
@@ -595,16 +595,16 @@ public class EventHandler : SingeltonBase<EventHandler>
         else if (!SingletonForScripts<Refrences>.Instance.CareerMode && Variables.currentModeType.Equals(Variables.ModeType.KILLERMODE) && Constants.isMegaKillContinue)
         {
             KillerModeTimer -= Time.deltaTime;
-            if (!KillerMode)
+            if (!killerModeTimeUp)
                 timeToCompleteLevelText.text = " " + Mathf.Round(KillerModeTimer);
             if (KillerModeTimer <= 4.0f)
                 SingletonForScripts<Refrences>.Instance.AnimationPlayCheck = true;
-            // The KillerMode flag makes the level-complete check fire once, even though the timer
+            // The killerModeTimeUp flag makes the level-complete check fire once, even though the timer
             // keeps falling below zero.
-            if (KillerModeTimer <= 0f && !KillerMode)
+            if (KillerModeTimer <= 0f && !killerModeTimeUp)
             {
                 SingletonForScripts<Refrences>.Instance.AnimationPlayCheck = true;
-                KillerMode = true;
+                killerModeTimeUp = true;
                 timeToCompleteLevelText.text = " " + 0;
                 KillerModeChecker();
             }

@@ -17,7 +17,7 @@ public class GernadeThrower : MonoBehaviour
     public bool isNPC_Death_By_Gernade;
     public bool isGernadeActive;
     Transform GernadeParent;
-    EventHandler eventhandlerOBJ;
+    EventHandler eventHandler;
     public float Gernade_Timer = 0;
     bool justOnce = false;
     Collider[] allColliders;
@@ -29,9 +29,9 @@ public class GernadeThrower : MonoBehaviour
         isNPC_Death_By_Gernade = false;
         GernadeParent = Gernade.transform.parent;
 
-        if (!eventhandlerOBJ)
+        if (!eventHandler)
         {
-            eventhandlerOBJ = GameObject.FindWithTag("Hud").GetComponent<EventHandler>();
+            eventHandler = GameObject.FindWithTag("Hud").GetComponent<EventHandler>();
         }
         GunController = this.GetComponent<ShootingController>();
         firstTimeGrenadeCapture = true;
@@ -51,21 +51,21 @@ public class GernadeThrower : MonoBehaviour
             }
 
 
-            if (!eventhandlerOBJ)
+            if (!eventHandler)
             {
-                eventhandlerOBJ = GameObject.FindWithTag("Hud").GetComponent<EventHandler>();
+                eventHandler = GameObject.FindWithTag("Hud").GetComponent<EventHandler>();
             }
 
-            if (eventhandlerOBJ)
+            if (eventHandler)
             {
                 // The button stays hidden while a booster is active, even during a countdown.
                 if(!SingeltonBase<EventHandler>.Instance.boosterActive)
                 {
-                    eventhandlerOBJ.GernadeBtn.gameObject.SetActive(true);
+                    eventHandler.GernadeBtn.gameObject.SetActive(true);
                 }
                 else
                 {
-                    eventhandlerOBJ.GernadeBtn.gameObject.SetActive(false);
+                    eventHandler.GernadeBtn.gameObject.SetActive(false);
                 }
                 
 
@@ -85,7 +85,7 @@ public class GernadeThrower : MonoBehaviour
             firstTimeGrenadeCapture = true;
             Gernade.SetActive(false);
             justOnce = false;
-            eventhandlerOBJ.GernadeBtn.gameObject.SetActive(false);
+            eventHandler.GernadeBtn.gameObject.SetActive(false);
         }
     }
 
@@ -153,17 +153,17 @@ public class GernadeThrower : MonoBehaviour
     public void ThrowGernade()
     {
         Gernade.SetActive(true);
-        GameObject G_Clone = Instantiate(Gernade, Gernade.transform.position, Quaternion.identity);
-        G_Clone.transform.localScale = new Vector3(2, 2, 2);
-        G_Clone.SetActive(true);
-        G_Clone.AddComponent<Rigidbody>();
+        GameObject grenadeClone = Instantiate(Gernade, Gernade.transform.position, Quaternion.identity);
+        grenadeClone.transform.localScale = new Vector3(2, 2, 2);
+        grenadeClone.SetActive(true);
+        grenadeClone.AddComponent<Rigidbody>();
         // The added Rigidbody has the default mass of 1, so the forward impulse from
         // Gernade_Throw_Height (12) and the upward one from Gernade_Throw_Length (7) become those
         // velocities directly.
-        G_Clone.GetComponent<Rigidbody>().AddForce(transform.forward * Gernade_Throw_Height, ForceMode.Impulse);
-        G_Clone.GetComponent<Rigidbody>().AddForce(transform.up * Gernade_Throw_Length, ForceMode.Impulse);
-        G_Clone.transform.Find("Smoke").gameObject.SetActive(true);
-        StartCoroutine(Gernade_Reaction(G_Clone));
+        grenadeClone.GetComponent<Rigidbody>().AddForce(transform.forward * Gernade_Throw_Height, ForceMode.Impulse);
+        grenadeClone.GetComponent<Rigidbody>().AddForce(transform.up * Gernade_Throw_Length, ForceMode.Impulse);
+        grenadeClone.transform.Find("Smoke").gameObject.SetActive(true);
+        StartCoroutine(Gernade_Reaction(grenadeClone));
         DisableGernade();
         StartCoroutine(checkGernadeStatus());
     }

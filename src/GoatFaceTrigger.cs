@@ -84,24 +84,24 @@ public class GoatFaceTrigger : MonoBehaviour
         }
     }
 
-    private void AddForceOnCarTrigger(Transform collide, string carType)
+    private void AddForceOnCarTrigger(Transform car, string carType)
     {
         if (carType == "MovingCar")
         {
             // Only the direction of this vector counts, because PlayerHitReaction normalizes it.
             // With forward (0,0,1) and up (0,1,0), dir is (0,3,-15), about (0,0.196,-0.981) after
             // normalizing; times 60 that is roughly (0,11.8,-58.8).
-            Vector3 dir = -player.transform.forward * 15f + collide.transform.up * 3f;
-            PlayerHitInfo hitInfo = new PlayerHitInfo("MovingCar", collide.transform, 60f, dir, 0.1f, 5.5f);
+            Vector3 dir = -player.transform.forward * 15f + car.up * 3f;
+            PlayerHitInfo hitInfo = new PlayerHitInfo("MovingCar", car, 60f, dir, 0.1f, 5.5f);
             PlayerHitReaction(player.transform, hitInfo);
         }
         else
         {
-            Vector3 dir = player.transform.position - collide.transform.position;
+            Vector3 dir = player.transform.position - car.position;
             // The fixed 0.5 lift is not scaled by distance, so after normalizing, a farther car
             // gives a flatter push.
             dir.y = 0.5f;
-            PlayerHitInfo hitInfo = new PlayerHitInfo("StaticCar", collide.transform, 40f, dir, 0.1f, 4f);
+            PlayerHitInfo hitInfo = new PlayerHitInfo("StaticCar", car, 40f, dir, 0.1f, 4f);
             PlayerHitReaction(player.transform, hitInfo);
         }
     }

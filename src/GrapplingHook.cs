@@ -116,7 +116,7 @@ public class GrapplingHook : MonoBehaviour
 
     [Header("Just to Hold Temp Object")]
 
-    GameObject TempObj;
+    GameObject hookedObject;
 
 
 
@@ -287,13 +287,13 @@ public class GrapplingHook : MonoBehaviour
 
 
 
-                        TempObj = GrapplingObject;
+                        hookedObject = GrapplingObject;
 
                         GetComponent<PlayerController>().resetSmoothfollow();
 
 
 
-                        transform.LookAt(TempObj.transform);
+                        transform.LookAt(hookedObject.transform);
 
                         HookObject = true;
 
@@ -311,7 +311,7 @@ public class GrapplingHook : MonoBehaviour
 
 
 
-                        TempObj.GetComponent<Animator>().SetTrigger("GetHit");
+                        hookedObject.GetComponent<Animator>().SetTrigger("GetHit");
 
                         // The delay gives the GetHit animation time to start before the person is
                         // grabbed.
@@ -333,11 +333,11 @@ public class GrapplingHook : MonoBehaviour
 
 
 
-                        TempObj = GrapplingObject;
+                        hookedObject = GrapplingObject;
 
 
 
-                        transform.LookAt(TempObj.transform);
+                        transform.LookAt(hookedObject.transform);
 
                         GetComponent<PlayerController>().resetSmoothfollow();
 
@@ -357,7 +357,7 @@ public class GrapplingHook : MonoBehaviour
 
 
 
-                        if (TempObj.CompareTag("Car"))
+                        if (hookedObject.CompareTag("Car"))
 
                         {
 
@@ -486,7 +486,7 @@ public class GrapplingHook : MonoBehaviour
 
 	{
 
-        if (TempObj)
+        if (hookedObject)
 
         {
 
@@ -496,7 +496,7 @@ public class GrapplingHook : MonoBehaviour
 
             {
 
-                TempObj.GetComponent<CarPhysics>().DestroyGrappleAttack(transform);
+                hookedObject.GetComponent<CarPhysics>().DestroyGrappleAttack(transform);
 
             }
 
@@ -691,15 +691,15 @@ public class GrapplingHook : MonoBehaviour
 
 
 
-        if (TempObj)
+        if (hookedObject)
 
         {
 
-            if (TempObj.GetComponent<HumanAI>())
+            if (hookedObject.GetComponent<HumanAI>())
 
             {
 
-                TempObj.GetComponent<HumanAI>().NPCGrab();
+                hookedObject.GetComponent<HumanAI>().NPCGrab();
 
             }
 
@@ -824,11 +824,11 @@ public class GrapplingHook : MonoBehaviour
                     // scheduling. The 0.3 s delay for a person matches the PullHuman delay.
                     case GrappleMovement.None:
 
-                        if (TempObj)
+                        if (hookedObject)
 
                         {
 
-                            if (TempObj.GetComponent<HumanAI>())
+                            if (hookedObject.GetComponent<HumanAI>())
 
                             {
 

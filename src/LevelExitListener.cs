@@ -49,8 +49,8 @@ public class LevelExitListener : MonoBehaviour
 		// sprite lookups below always have a ReferenceScript.
 		if (GameObject.FindWithTag("Referrer") == null)
 		{
-			GameObject MyObject = (GameObject)Instantiate(Resources.Load("Referrer"));
-			references = MyObject.GetComponent<ReferenceScript>();
+			GameObject referrer = (GameObject)Instantiate(Resources.Load("Referrer"));
+			references = referrer.GetComponent<ReferenceScript>();
 		}
 		else
 		{

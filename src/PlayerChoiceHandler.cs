@@ -58,25 +58,25 @@ public class PlayerChoiceHandler : MonoBehaviour
         // and the unlock menu opens.
         Textures(Variables.GoatMaskNumber);
 
-        PhotonRoom getRoom = FindObjectOfType<PhotonRoom>();
-        MultiplayerSetting getSettings = FindObjectOfType<MultiplayerSetting>();
-        PlayerInfo getInfo = FindObjectOfType<PlayerInfo>();
+        PhotonRoom room = FindObjectOfType<PhotonRoom>();
+        MultiplayerSetting settings = FindObjectOfType<MultiplayerSetting>();
+        PlayerInfo info = FindObjectOfType<PlayerInfo>();
 
         // Offline, room, settings and player-info objects left over from an earlier online match
         // are destroyed so they do not carry into this session.
         if (!UserPrefs.isMultiplayerMode)
         {
-            if (getRoom)
+            if (room)
             {
-                Destroy(getRoom.gameObject);
+                Destroy(room.gameObject);
             }
-            if (getSettings)
+            if (settings)
             {
-                Destroy(getSettings.gameObject);
+                Destroy(settings.gameObject);
             }
-            if (getInfo)
+            if (info)
             {
-                Destroy(getInfo.gameObject);
+                Destroy(info.gameObject);
             }
         }
     }

@@ -212,13 +212,13 @@ public class PlayerController : MonoBehaviour, IPunObservable
         if (!PV.IsMine)
             return;
 
-        Vector3 t = transform.position;
+        Vector3 position = transform.position;
 
         // A NaN position cannot be fixed by physics. The body is made kinematic and moved to the
         // origin, and ResetPlayerOnNAN turns physics back on one second later.
-        if (float.IsNaN(t.x) ||
-           float.IsNaN(t.y) ||
-           float.IsNaN(t.z))
+        if (float.IsNaN(position.x) ||
+           float.IsNaN(position.y) ||
+           float.IsNaN(position.z))
         {
             playerRigidbody.isKinematic = true;
             transform.position = Vector3.zero;
@@ -494,8 +494,8 @@ public class PlayerController : MonoBehaviour, IPunObservable
         // The free-look axis is divided by a twelfth of the camera's horizontal offset. For
         // example, an offset of 24 halves it. The sum with x is added as degrees of yaw on each
         // physics step.
-        float MouseRightleftSpeed = ETCInput.GetAxis("HorizontalFreeLook") / (smoothfollow.Touch_Horizontal_OffsetValue / 12);
-        playerRigidbody.rotation *= Quaternion.Euler(0, x + MouseRightleftSpeed, 0);
+        float freeLookYaw = ETCInput.GetAxis("HorizontalFreeLook") / (smoothfollow.Touch_Horizontal_OffsetValue / 12);
+        playerRigidbody.rotation *= Quaternion.Euler(0, x + freeLookYaw, 0);
 
     }
 
@@ -606,12 +606,12 @@ public class PlayerController : MonoBehaviour, IPunObservable
 
     void Slide()
     {
-        // A waypoint counts as reached within 2 units. k keeps its value between calls, and
+        // A waypoint counts as reached within 2 units. slidePointIndex keeps its value between calls, and
         // passing the last point hands control back and ends the slide.
-        if (Vector3.Distance(transform.position, slidePath[k].position) < 2f)
+        if (Vector3.Distance(transform.position, slidePath[slidePointIndex].position) < 2f)
         {
-            k++;
-            if (k >= slidePath.Length)
+            slidePointIndex++;
+            if (slidePointIndex >= slidePath.Length)
             {
                 slide = false;
                 isControl = true;
@@ -620,8 +620,8 @@ public class PlayerController : MonoBehaviour, IPunObservable
             }
         }
 
-        DifferenceResult = slidePath[k].position - transform.position;
-        LookTowardNextPoint = Quaternion.LookRotation(DifferenceResult);
+        toNextPoint = slidePath[slidePointIndex].position - transform.position;
+        LookTowardNextPoint = Quaternion.LookRotation(toNextPoint);
         // Zeroing x and z keeps only the turn about the vertical axis. Quaternion.Lerp normalises
         // the result.
         LookTowardNextPoint.x = 0;
@@ -879,7 +879,7 @@ public class PlayerController : MonoBehaviour, IPunObservable
         {
             slide = true;
             isControl = false;
-            k = 0;
+            slidePointIndex = 0;
             _animController.Enable_RollUp();
         }
         else if (collide.CompareTag("JetpackBooster"))
@@ -1076,8 +1076,8 @@ public class PlayerController : MonoBehaviour, IPunObservable
     }
     #endregion
 
-    Vector3 DifferenceResult;
-    int k;
+    Vector3 toNextPoint;
+    int slidePointIndex;
     Quaternion LookTowardNextPoint;
 
     /// <summary>

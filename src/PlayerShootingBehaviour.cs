@@ -13,7 +13,7 @@ using System.Collections.Generic;
 /// </summary>
 public class PlayerShootingBehaviour : MonoBehaviour
 {
-    PlayerController plyrController;
+    PlayerController playerController;
     #region Variables
     Rigidbody tempRigidbody;
     [SerializeField] Animator playerAnimator;
@@ -31,7 +31,7 @@ public class PlayerShootingBehaviour : MonoBehaviour
         PV = GetComponent<PhotonView>();
         // Replaces any Animator set in the inspector with the one on this GameObject.
         playerAnimator = GetComponent<Animator>();
-        plyrController = GetComponent<PlayerController>();
+        playerController = GetComponent<PlayerController>();
         canPlayDeathAnimation = true;
     }
     /// <summary>
@@ -265,9 +265,9 @@ public class PlayerShootingBehaviour : MonoBehaviour
                     {
                         EventHandler.Instance.XpBarReward(Constants.Rewards.fuel_machine);
                     }
-                    // Swaps in plyrController.Fullblack, so this object and plyrController must
+                    // Swaps in playerController.Fullblack, so this object and playerController must
                     // share the same renderer setup.
-                    _collider.gameObject.GetComponent<MeshRenderer>().material = plyrController.Fullblack;
+                    _collider.gameObject.GetComponent<MeshRenderer>().material = playerController.Fullblack;
                     Instantiate(Refrences.Instance.simple_Explosion, _collider.gameObject.transform.position, Quaternion.identity);
                     _collider.gameObject.tag = "Untagged";
                     tempRigidbody = _collider.gameObject.GetComponent<Rigidbody>();
@@ -308,7 +308,7 @@ public class PlayerShootingBehaviour : MonoBehaviour
                     }
                     QuestSystem.Instance.CheckQuest("Container");
                     _collider.gameObject.tag = "Untagged";
-                    _collider.gameObject.GetComponent<MeshRenderer>().material = plyrController.Fullblack;
+                    _collider.gameObject.GetComponent<MeshRenderer>().material = playerController.Fullblack;
                     _collider.gameObject.GetComponent<Rigidbody>().AddForce(this.transform.forward * 0.03f, ForceMode.Impulse);
                     _collider.gameObject.GetComponent<Rigidbody>().AddForce(this.transform.up * 0.03f, ForceMode.Impulse);
                     Refrences.Instance.LevelCompleteCheckUp(Constants.Rewards.smallProps);
@@ -343,7 +343,7 @@ public class PlayerShootingBehaviour : MonoBehaviour
                     {
                         EventHandler.Instance.XpBarReward(Constants.Rewards.smallProps);
                     }
-                    _collider.gameObject.GetComponent<MeshRenderer>().material = plyrController.Fullblack;
+                    _collider.gameObject.GetComponent<MeshRenderer>().material = playerController.Fullblack;
                     _collider.gameObject.tag = "Untagged";
                     StartCoroutine(Refrences.Instance.RepositioningOfObjects(targetPos, targetRotation, Refrences.Instance.Dumpster, Variables.GameObjectType.nonMoveableObjects));
                     // Plays this player's RunningAttack trigger on top of the dumpster effects.
@@ -446,35 +446,35 @@ public class PlayerShootingBehaviour : MonoBehaviour
                 case "Car":
                     // A car without CarPhysics gets one at hit time, set as destroyable and
                     // static.
-                    CarPhysics staticCarPhysicsChkCmp = _collider.GetComponent<CarPhysics>();
-                    if (staticCarPhysicsChkCmp == null)
+                    CarPhysics staticCarPhysics = _collider.GetComponent<CarPhysics>();
+                    if (staticCarPhysics == null)
                     {
-                        staticCarPhysicsChkCmp = _collider.gameObject.AddComponent<CarPhysics>();
-                        staticCarPhysicsChkCmp.carType = CarPhysics.CarType.DestroyAble;
-                        staticCarPhysicsChkCmp.motion = CarPhysics.CarMotion.Static;
+                        staticCarPhysics = _collider.gameObject.AddComponent<CarPhysics>();
+                        staticCarPhysics.carType = CarPhysics.CarType.DestroyAble;
+                        staticCarPhysics.motion = CarPhysics.CarMotion.Static;
                    }
-                    if (staticCarPhysicsChkCmp)
+                    if (staticCarPhysics)
                     {
                         // The car is wrecked only by the owner of this shooter, or by anyone when
                         // not in multiplayer. Otherwise every client would wreck the same car.
                         if (PV.IsMine || !UserPrefs.isMultiplayerMode)
-                           staticCarPhysicsChkCmp.DestroyShootingAttack(_collider, transform);
+                           staticCarPhysics.DestroyShootingAttack(_collider, transform);
                     }
                     break;
 
                 case "MovingCar":
                     // Same as for Car, but the added CarPhysics is marked as moving.
-                    CarPhysics movingCarPhysicsSc = _collider.GetComponent<CarPhysics>();
-                    if (movingCarPhysicsSc == null)
+                    CarPhysics movingCarPhysics = _collider.GetComponent<CarPhysics>();
+                    if (movingCarPhysics == null)
                     {
-                        movingCarPhysicsSc = _collider.gameObject.AddComponent<CarPhysics>();
-                        movingCarPhysicsSc.carType = CarPhysics.CarType.DestroyAble;
-                        movingCarPhysicsSc.motion = CarPhysics.CarMotion.MoveAble;
+                        movingCarPhysics = _collider.gameObject.AddComponent<CarPhysics>();
+                        movingCarPhysics.carType = CarPhysics.CarType.DestroyAble;
+                        movingCarPhysics.motion = CarPhysics.CarMotion.MoveAble;
                     }
-                    if (movingCarPhysicsSc)
+                    if (movingCarPhysics)
                     {
                         if (PV.IsMine || !UserPrefs.isMultiplayerMode)
-                            movingCarPhysicsSc.DestroyShootingAttack(_collider, transform);
+                            movingCarPhysics.DestroyShootingAttack(_collider, transform);
                     }
                     break;
 
@@ -511,10 +511,10 @@ public class PlayerShootingBehaviour : MonoBehaviour
         yield return new WaitForSeconds(30);
         collide.gameObject.tag = "Train";
         collide.transform.rotation = Quaternion.identity;
-        TrainController tempTrainController = collide.gameObject.GetComponent<TrainController>();
-        tempTrainController.index = 0;
-        tempTrainController.transform.position = tempTrainController.startPosition;
-        tempTrainController.enabled = true;
+        TrainController trainController = collide.gameObject.GetComponent<TrainController>();
+        trainController.index = 0;
+        trainController.transform.position = trainController.startPosition;
+        trainController.enabled = true;
     }
     /// <summary>
     /// Adds a Rigidbody and pushes it with a 20-unit impulse along this player's forward direction.

@@ -112,10 +112,10 @@ public class SelectionMenuButtonHandler : MonoBehaviour
     /// </summary>
     private void ButtonBackInvoke()
     {
-        GameObject BuySizePopUp = GameObject.FindWithTag("BuyPopup");
-        if (BuySizePopUp != null)
+        GameObject buyPopUp = GameObject.FindWithTag("BuyPopup");
+        if (buyPopUp != null)
         {
-            Destroy(BuySizePopUp);
+            Destroy(buyPopUp);
         }
         UserPrefs.Save();
 

@@ -49,12 +49,12 @@ public class TutorialManager : MonoBehaviour
 	/// Hides the prompt after 4.5 s if the player hasn't done it yet. No flag is saved, so that
 	/// step can show again later.
 	/// </summary>
-	private IEnumerator AutoDisableTutorial(GameObject obj)
+	private IEnumerator AutoDisableTutorial(GameObject tutorial)
 	{
 		yield return new WaitForSeconds(4.5f);
-		if (obj.activeSelf)
+		if (tutorial.activeSelf)
 		{
-			obj.SetActive(false);
+			tutorial.SetActive(false);
 		}
 	}
 
@@ -162,18 +162,18 @@ public class TutorialManager : MonoBehaviour
 		StartCoroutine(DisablePopupWithDelay("fire"));
 	}
 
-	private IEnumerator DisablePopupWithDelay(string str)
+	private IEnumerator DisablePopupWithDelay(string popupName)
 	{
 		yield return new WaitForSeconds(1f);
 		// Matches by lowercase substring, with "fire" checked first. Any other string does nothing
 		// after the delay.
-		if (str.ToLower().Contains("fire"))
+		if (popupName.ToLower().Contains("fire"))
 		{
 			FireTutorial.SetActive(false);
 			UserPrefs.fireTutorial = true;
 			UserPrefs.Save();
 		}
-		else if (str.ToLower().Contains("gernade"))
+		else if (popupName.ToLower().Contains("gernade"))
 		{
 			GernadeTutorial.SetActive(false);
 			UserPrefs.gernadeTutorial = true;

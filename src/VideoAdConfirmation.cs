@@ -8,7 +8,7 @@ public class VideoAdConfirmation : MonoBehaviour
 {
     public Image FreeModeText;
     public Image KillerModeText;
-    ModeSelectionListner obj;
+    ModeSelectionListner modeSelection;
 
     // Use this for initialization
     void Start()
@@ -17,7 +17,7 @@ public class VideoAdConfirmation : MonoBehaviour
         MenuManager.Avaliable = true;
         // FindWithTag returns null when no active object has the "MainMenu" tag, and GetComponent
         // then throws.
-        obj = GameObject.FindWithTag("MainMenu").GetComponent<ModeSelectionListner>();
+        modeSelection = GameObject.FindWithTag("MainMenu").GetComponent<ModeSelectionListner>();
         CheckMode();
     }
 
@@ -32,7 +32,7 @@ public class VideoAdConfirmation : MonoBehaviour
     /// </summary>
     private void CheckMode()
     {
-        if (obj.isFree == true)
+        if (modeSelection.isFree == true)
         {
             FreeModeText.enabled = true;
         }
@@ -60,7 +60,7 @@ public class VideoAdConfirmation : MonoBehaviour
         SingeltonBase<GameManager>.Instance.SetVideoAdVariables();
         // The source flag is set before ShowRewardedVideo, so it is already in place during that
         // call. Only one flag is set here and neither is cleared.
-        if (obj.isFree == true)
+        if (modeSelection.isFree == true)
         {
             Variables.isFreeModeBtnSource = true;
         }
