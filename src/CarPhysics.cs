@@ -129,7 +129,7 @@ public class CarPhysics : MonoBehaviour
             if (car && gameObject.name.StartsWith(car.name))
             {
                 SingletonForScripts<Refrences>.Instance.StartCoroutine(SingletonForScripts<Refrences>.Instance.RepositioningOfObjects(transform.position, transform.rotation, car, Variables.GameObjectType.nonMoveableObjects));
-                Destroy(gameObject, 30);
+                Destroy(gameObject, Constants.destroyTime);
                 return;
             }
         }

@@ -253,7 +253,7 @@ public class Constants
     /// The second index is the zero-based level, for example targetsPerLevel[0, Levels.LEVEL_FOUR]
     /// is 400. Targets only increase from level to level.
     /// </summary>
-    public static int[,] targetsPerLevel = new int[1, 18] {
+    public static int[,] targetsPerLevel = new int[1, levelsPerEpisode] {
         { 100, 150, 250, 400, 470, 560, 600, 640, 710, 770, 820, 860, 910, 970, 1020, 1150, 1230, 1300 }};
 
     /// <summary>

@@ -193,7 +193,7 @@ public class EventHandler : SingeltonBase<EventHandler>
         propertiesPanel.SetActive(false);
         // On levels 0 and 1 the hook stays hidden while both the aim and grapple tutorial flags
         // are still false.
-        if (UserPrefs.currentLevel.Equals(0) || UserPrefs.currentLevel.Equals(1))
+        if (UserPrefs.currentLevel.Equals(Constants.Levels.LEVEL_ONE) || UserPrefs.currentLevel.Equals(Constants.Levels.LEVEL_TWO))
             if (!UserPrefs.AimTutorial && !UserPrefs.GrappleTutorial)
                 Disable_GrappleFunctionality();
         if (SingletonForScripts<Refrences>.Instance.CareerMode && Variables.currentModeType == Variables.ModeType.CAREERMODE)

@@ -180,7 +180,7 @@ public class LevelFailListener : MonoBehaviour
 	/// </summary>
 	void UnlockNextEpisode()
 	{
-		if (UserPrefs.currentLevel >= 18)
+		if (UserPrefs.currentLevel >= Constants.levelsPerEpisode)
 		{
 
 			Debug.Log("Next Episode Unlocked");

@@ -25,7 +25,7 @@ public class LevelObjectiveListener : MonoBehaviour
 		Text = GetComponentsInChildren<Text>();
 
 		// Levels 0 and 1 are tutorials.
-		if (UserPrefs.currentLevel == 0 || UserPrefs.currentLevel == 1)
+		if (UserPrefs.currentLevel == Constants.Levels.LEVEL_ONE || UserPrefs.currentLevel == Constants.Levels.LEVEL_TWO)
 		{
 			MissionText2.text = "Tutorial Level";
 		}

@@ -844,7 +844,7 @@ public class PlayerController : MonoBehaviour, IPunObservable
     {
         // The tutorial counts as in progress only on level 1 and only until GrappleTutorial is
         // set.
-        if (!UserPrefs.currentLevel.Equals(1))
+        if (!UserPrefs.currentLevel.Equals(Constants.Levels.LEVEL_TWO))
         {
             return false;
         }
@@ -955,7 +955,7 @@ public class PlayerController : MonoBehaviour, IPunObservable
     {
         if (isAttackBusy == false && isOnWater == false)
         {
-            if (SingletonForScripts<Refrences>.Instance.CareerMode && UserPrefs.currentLevel == 0)
+            if (SingletonForScripts<Refrences>.Instance.CareerMode && UserPrefs.currentLevel == Constants.Levels.LEVEL_ONE)
             {
                 Tutorial.AttackTutorialCallDisable();
             }

@@ -196,7 +196,7 @@ public class PlayerShootingBehaviour : MonoBehaviour
                         // The prop is destroyed after 30 seconds. The respawn coroutine runs on
                         // this player and not on the prop, so destroying the prop does not stop
                         // it. Disabling or destroying this player's object does stop it.
-                        Destroy(_collider.gameObject, 30);
+                        Destroy(_collider.gameObject, Constants.destroyTime);
                         _collider.gameObject.tag = "Untagged";
                         StartCoroutine(Refrences.Instance.RepositioningOfObjects(targetPos, targetRotation, Refrences.Instance.RotatingSwing, Variables.GameObjectType.nonMoveableObjects));
                         Refrences.Instance.LevelCompleteCheckUp(Constants.Rewards.smallProps);
@@ -213,7 +213,7 @@ public class PlayerShootingBehaviour : MonoBehaviour
                         {
                             EventHandler.Instance.XpBarReward(Constants.Rewards.jhoola);
                         }
-                        Destroy(_collider.gameObject, 30);
+                        Destroy(_collider.gameObject, Constants.destroyTime);
                         _collider.gameObject.tag = "Untagged";
                         StartCoroutine(Refrences.Instance.RepositioningOfObjects(targetPos, targetRotation, Refrences.Instance.KidsSwing, Variables.GameObjectType.nonMoveableObjects));
                         Refrences.Instance.LevelCompleteCheckUp(Constants.Rewards.smallProps);
@@ -276,7 +276,7 @@ public class PlayerShootingBehaviour : MonoBehaviour
                     tempRigidbody.AddForce(this.transform.forward * 0.01f, ForceMode.Impulse);
                     tempRigidbody.AddForce(this.transform.up * 0.01f, ForceMode.Impulse);
                     // The fuel machine is destroyed after 30 seconds and gets no respawn.
-                    Destroy(_collider.gameObject, 30);
+                    Destroy(_collider.gameObject, Constants.destroyTime);
                     Refrences.Instance.LevelCompleteCheckUp(Constants.Rewards.fuel_machine);
                     EventHandler.Instance.TargetLeftTextVariations();
                     break;

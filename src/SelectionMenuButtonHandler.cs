@@ -33,7 +33,7 @@ public class SelectionMenuButtonHandler : MonoBehaviour
 
             // The menu switch happens 0.5 s after the transition starts. Invoke finds
             // ButtonBackInvoke by name.
-            Invoke("ButtonBackInvoke", 0.5f);
+            Invoke("ButtonBackInvoke", Constants.TRANSITIONTIME);
         }
         else if (sender.name.Equals("btn_Play"))
         {

@@ -27,7 +27,7 @@ public class TutorialManager : MonoBehaviour
 	private void Start()
 	{
 		TutorialSetup();
-		if (SingletonForScripts<Refrences>.Instance.CareerMode && UserPrefs.currentLevel == 1)
+		if (SingletonForScripts<Refrences>.Instance.CareerMode && UserPrefs.currentLevel == Constants.Levels.LEVEL_TWO)
 		{
 			CameraSetupTutorial();
 		}
@@ -76,7 +76,7 @@ public class TutorialManager : MonoBehaviour
 	{
 		// The chain only starts in career mode on level 0, and every Disable step checks the same
 		// two conditions.
-		if (SingletonForScripts<Refrences>.Instance.CareerMode && UserPrefs.currentLevel == 0 && !UserPrefs.joysticktutorial)
+		if (SingletonForScripts<Refrences>.Instance.CareerMode && UserPrefs.currentLevel == Constants.Levels.LEVEL_ONE && !UserPrefs.joysticktutorial)
 		{
 			Invoke("JoystickTutorialCallEnable", 1f);
 		}
@@ -90,7 +90,7 @@ public class TutorialManager : MonoBehaviour
 
 	public void JoystickTutorialCallDisable()
 	{
-		if (SingletonForScripts<Refrences>.Instance.CareerMode && UserPrefs.currentLevel == 0)
+		if (SingletonForScripts<Refrences>.Instance.CareerMode && UserPrefs.currentLevel == Constants.Levels.LEVEL_ONE)
 		{
 			JoystickTutorial.SetActive(false);
 			UserPrefs.joysticktutorial = true;
@@ -110,7 +110,7 @@ public class TutorialManager : MonoBehaviour
 
 	public void JumpTutorialCallDisable()
 	{
-		if (SingletonForScripts<Refrences>.Instance.CareerMode && UserPrefs.currentLevel == 0)
+		if (SingletonForScripts<Refrences>.Instance.CareerMode && UserPrefs.currentLevel == Constants.Levels.LEVEL_ONE)
 		{
 			Jump.SetActive(false);
 			UserPrefs.jumptutorial = true;
@@ -130,7 +130,7 @@ public class TutorialManager : MonoBehaviour
 
 	public void AttackTutorialCallDisable()
 	{
-		if (SingletonForScripts<Refrences>.Instance.CareerMode && UserPrefs.currentLevel == 0)
+		if (SingletonForScripts<Refrences>.Instance.CareerMode && UserPrefs.currentLevel == Constants.Levels.LEVEL_ONE)
 		{
 			AttackTutorial.SetActive(false);
 			UserPrefs.attackTutorial = true;
