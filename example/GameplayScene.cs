@@ -304,8 +304,8 @@ public static partial class Scenes
         GameObject train = At(Obj("Train", null, "Train", typeof(Rigidbody), typeof(ConstantForce), typeof(RotateObject), typeof(MeshRenderer)), 200, 0, 0);
         Box(train, 3, 3, 10);
         train.GetComponent<RotateObject>().enabled = false;
-        var rails = train.AddComponent<TrainController>();
-        rails.points = Many(2, i => At(Obj("TrainPoint" + i), 200, 0, 100 * i).transform);
+        var trainController = train.AddComponent<TrainController>();
+        trainController.points = Many(2, i => At(Obj("TrainPoint" + i), 200, 0, 100 * i).transform);
     }
 
     static GameObject Instantiate(string path) => Object.Instantiate(Prefab(path));

@@ -20,9 +20,9 @@ public static partial class Scenes
         foreach (string name in new[] { "btn_Career", "btn_Free", "btn_Killer", "btn_Settings" })
             Press(name, main.transform);
         GameObject levels = Obj("LevelSelectionMenu", null, "LevelSelectionMenu");
-        var levelList = levels.AddComponent<MainMenuListener>();
-        levelList.Text = new[] { Label("Title", levels.transform, "Levels") };
-        levelList.Images = new[] { Picture("Panel", levels.transform) };
+        var levelMenu = levels.AddComponent<MainMenuListener>();
+        levelMenu.Text = new[] { Label("Title", levels.transform, "Levels") };
+        levelMenu.Images = new[] { Picture("Panel", levels.transform) };
         levels.AddComponent<LevelSelectionMenuListener>().glowImage = Picture("Glow", levels.transform);
         Many(Constants.NUMBER_OF_LEVELS, i => Press("Level" + i, levels.transform));
 
@@ -109,9 +109,9 @@ public static partial class Scenes
             // The listener sits on the buttons too (Start and BtnOnClick branch on the name), wired as the root's.
             foreach (GameObject button in new[] { exit.btn_Home.gameObject, exit.btn_resume.gameObject, exit.btn_restart.gameObject, Press("btnCancel", m).gameObject })
             {
-                var on = button.AddComponent<LevelExitListener>();
-                (on.btn_Home, on.btn_resume, on.btn_restart, on.ObjectiveText) = (exit.btn_Home, exit.btn_resume, exit.btn_restart, exit.ObjectiveText);
-                (on.MainPanel, on.DefaultPanel, on.disconnectedPanel) = (exit.MainPanel, exit.DefaultPanel, exit.disconnectedPanel);
+                var listener = button.AddComponent<LevelExitListener>();
+                (listener.btn_Home, listener.btn_resume, listener.btn_restart, listener.ObjectiveText) = (exit.btn_Home, exit.btn_resume, exit.btn_restart, exit.ObjectiveText);
+                (listener.MainPanel, listener.DefaultPanel, listener.disconnectedPanel) = (exit.MainPanel, exit.DefaultPanel, exit.disconnectedPanel);
             }
             return menu;
         });
